@@ -528,18 +528,18 @@ namespace CT7
 			// later reads agree.
 			if (strTestMode == "OPO")
 			{
-				Console.m_OPOMode = true;
-				Console.m_OPOTestMode = false;
+				Console.m_SELVERIXMode = true;
+				Console.m_SELVERIXTestMode = false;
 			}
 			else if (strTestMode == "OPOTest")
 			{
-				Console.m_OPOMode = true;
-				Console.m_OPOTestMode = true;
+				Console.m_SELVERIXMode = true;
+				Console.m_SELVERIXTestMode = true;
 			}
 			else
 			{
-				Console.m_OPOMode = false;
-				Console.m_OPOTestMode= false;
+				Console.m_SELVERIXMode = false;
+				Console.m_SELVERIXTestMode= false;
 				Microsoft.Win32.Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ExecMode", "normal");
 			}
 			//
@@ -554,9 +554,9 @@ namespace CT7
 			//
 			// set check boxes
 			//
-			m_OptionNormalcheckBox.Checked = (!Console.m_OPOMode);
-			m_OptionOPOcheckBox.Checked = Console.m_OPOMode;
-			m_OptionOPOTestcheckBox.Checked = Console.m_OPOTestMode;
+			m_OptionNormalcheckBox.Checked = (!Console.m_SELVERIXMode);
+			m_OptionOPOcheckBox.Checked = Console.m_SELVERIXMode;
+			m_OptionOPOTestcheckBox.Checked = Console.m_SELVERIXTestMode;
 			m_OptionExternalcheckBox.Checked = Console.m_ExternalMode;
 
 		}
@@ -766,8 +766,8 @@ namespace CT7
 			if (!( m_OptionNormalcheckBox.Checked || m_OptionOPOcheckBox.Checked))
 				m_OptionNormalcheckBox.Checked = true;
 			//
-			Console.m_OPOMode = m_OptionOPOcheckBox.Checked;
-			Console.m_OPOTestMode = m_OptionOPOTestcheckBox.Checked;
+			Console.m_SELVERIXMode = m_OptionOPOcheckBox.Checked;
+			Console.m_SELVERIXTestMode = m_OptionOPOTestcheckBox.Checked;
 			//
 			bool reconfigResult = Console.CT7Connected;
 			// Function 99 runs before 2000, and 2000 loads the chapter file for the selected

@@ -52,15 +52,15 @@ namespace CT7
             m_SELVERIXTestMode = false;
             String s;
 
-            // A stored mode other than "SELVERIX" or "SELVERIXTest" is treated as normal and
+            // A stored mode other than "OPO" or "OPOTest" (the values About writes) is treated as normal and
             // written back as "normal".
             s = ((String)(Microsoft.Win32.Registry.GetValue(m_HKEY_CT7, "CT7ExecMode", "normal")));
-            if (s == "SELVERIX")
+            if (s == "OPO")
             {
                 m_SELVERIXMode = true;
                 m_SELVERIXTestMode = false;
             }
-            else if (s == "SELVERIXTest")
+            else if (s == "OPOTest")
             {
                 m_SELVERIXMode = true;
                 m_SELVERIXTestMode = true;
@@ -982,7 +982,7 @@ namespace CT7
                     if (result == DialogResult.OK) // Test result.
                     {
                         // The folder is everything before the last '\\' of the chosen path.
-                        ct7docdirectory = m_openFileDialog.FileName.Substring(0, m_openFileDialog.FileName.LastIndexOf('\\'));
+                        ct7docdirectory = Path.GetDirectoryName(m_openFileDialog.FileName);
                         CT7Help = m_openFileDialog.FileName;
                         Microsoft.Win32.Registry.SetValue(m_HKEY_CT7, "CT7HelpFile", CT7Help);
                         try { System.Diagnostics.Process.Start(CT7Help); }

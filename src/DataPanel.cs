@@ -1031,7 +1031,7 @@ namespace CT7
 
             // Only the file part of the stored path goes into the dialog; the folder is given
             // through InitialDirectory.
-            string FileName = m_LastExportedMesureFileName.Substring(m_LastExportedMesureFileName.LastIndexOf('\\') + 1);
+            string FileName = Path.GetFileName(m_LastExportedMesureFileName);
             m_ExportFileDialog.FileName = FileName;
             m_ExportFileDialog.Filter = "(*.csv)|*.csv";
             m_ExportFileDialog.InitialDirectory = m_LastExportedMesureFileDirectory;
@@ -1043,8 +1043,8 @@ namespace CT7
             }
             m_LastExportedMesureFileName = m_ExportFileDialog.FileName;
             // Assumes the chosen path contains a '\\', which the save dialog gives.
-            m_LastExportedMesureFileDirectory = m_LastExportedMesureFileName.Substring(0, m_LastExportedMesureFileName.LastIndexOf('\\'));
-            FileName = m_LastExportedMesureFileName.Substring(m_LastExportedMesureFileName.LastIndexOf('\\') + 1);
+            m_LastExportedMesureFileDirectory = Path.GetDirectoryName(m_LastExportedMesureFileName);
+            FileName = Path.GetFileName(m_LastExportedMesureFileName);
 
             //open registry for writing
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ExportFileName", m_LastExportedMesureFileName);

@@ -40,8 +40,8 @@ namespace CT7
             m_CT7OLEDProgramFileName = m_OpenFileDialog.FileName;
             // The chosen folder is remembered before the name check, so a rejected file still sets
             // the start folder for the next dialog.
-            m_CT7DSPProgramDirectory = m_CT7OLEDProgramFileName.Substring(0, m_CT7OLEDProgramFileName.LastIndexOf('\\'));
-            string fileNameShort = m_CT7OLEDProgramFileName.Substring(m_CT7OLEDProgramFileName.LastIndexOf('\\') + 1);
+            m_CT7DSPProgramDirectory = Path.GetDirectoryName(m_CT7OLEDProgramFileName);
+            string fileNameShort = Path.GetFileName(m_CT7OLEDProgramFileName);
             // The name is compared case-insensitively, so ct7.bin is accepted. Any other name
             // stops the upload before anything is sent to the device.
             if (fileNameShort.ToUpper() != "CT7.BIN")

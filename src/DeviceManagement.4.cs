@@ -610,13 +610,13 @@ namespace CT7
                                 qRef = RuleOfThreeMax / rDvalBuff[i] * Dmodul[j, i];
                                 Dmodul[j, i] = qDet < qRef ? qDet : qRef;
                             }
-                            else if (DvalBuff[j, i] > (0.7 * DefectPoint) || DvalBuff[j, i + 7] > (0.75 * RuleOfThreeMax))
-                            {
-                                Dmodul[j, i] += deltaMregular / 4;
-                            }
                             else if (DvalBuff[j, i] > (0.85 * DefectPoint) || DvalBuff[j, i + 7] > (0.85 * RuleOfThreeMax))
                             {
                                 Dmodul[j, i] += deltaMregular / 6;
+                            }
+                            else if (DvalBuff[j, i] > (0.7 * DefectPoint) || DvalBuff[j, i + 7] > (0.75 * RuleOfThreeMax))
+                            {
+                                Dmodul[j, i] += deltaMregular / 4;
                             }
                             else
                             {
@@ -684,7 +684,7 @@ namespace CT7
                     // Scores one gain combination per channel. Staying under a limit raises the
                     // score. Exceeding 1.2 times a limit subtracts 3. Closeness between the two
                     // readings adds up to 1.1.
-                    fmax = DvalBuff[j, k] > DefectPoint ? DefectPoint / DvalBuff[j, k] : DvalBuff[j, k] / RuleOfThreeMax;
+                    fmax = DvalBuff[j, k] > DefectPoint ? DefectPoint / DvalBuff[j, k] : DvalBuff[j, k] / DefectPoint;
                     double Gcoeff_d = 0.4 * fmax;
 
                     fmax = DvalBuff[j, k + 7] > RuleOfThreeMax ? RuleOfThreeMax / DvalBuff[j, k + 7] : DvalBuff[j, k + 7] / RuleOfThreeMax;

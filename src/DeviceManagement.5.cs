@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using System.Globalization;
-using SurveyBridge;
 using System.Data.Odbc;
 
 namespace CT7
@@ -18,7 +17,6 @@ namespace CT7
     #region CT7 CALIBRATION HEALPER FUNCTIONS
 
     #region PARAMS
-    public static CT7Params m_CT7Params;
 
     #endregion
 
@@ -428,14 +426,14 @@ namespace CT7
                             YpOLD[i] = Y0OLD[i];
                         }
                         else
-                            if (Y[1, i] > 0.7 * TargetLimitRef)
+                            if (Y[1, i] > 0.9 * TargetLimitRef)
                             {
-                                X[1, i] += dibits / 3;
+                                X[1, i] += dibits / 6;
                             }
                             else
-                                if (Y[1, i] > 0.9 * TargetLimitRef)
+                                if (Y[1, i] > 0.7 * TargetLimitRef)
                                 {
-                                    X[1, i] += dibits / 6;
+                                    X[1, i] += dibits / 3;
                                 }
                                 else
                                 {
@@ -454,14 +452,14 @@ namespace CT7
                             Yp[2, i] = YOLD[i];
                         }
                         else
-                            if (Y[2, i] > 0.7 * TargetLimit)
+                            if (Y[2, i] > 0.9 * TargetLimit)
                             {
-                                X[2, i] += dibits / 3;
+                                X[2, i] += (int)(dibits / 6);
                             }
                             else
-                                if (Y[2, i] > 0.9 * TargetLimit)
+                                if (Y[2, i] > 0.7 * TargetLimit)
                                 {
-                                    X[2, i] += (int)(dibits / 6);
+                                    X[2, i] += dibits / 3;
                                 }
                                 else
                                 {

@@ -4,7 +4,6 @@ using System.IO.Ports;
 using System.IO;
 using System.Threading;
 using System.Diagnostics;
-using CT7_Console.Properties;
 using Microsoft.Win32;
 
 
@@ -59,7 +58,7 @@ namespace CT7
                         // and null when the key itself is missing.
                         string CT7Folder = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7Folder", (CT7UserDocumentsFolder ?? (string)""));
 
-                        string CT7DirPath = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "MesureDirectory", CT7UserDocumentsFolder+"\\Results");
+                        string CT7DirPath = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ResultsFolder", CT7UserDocumentsFolder+"\\Results");
 
 
                         var CT7FileName = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7LogFile", "not found");
@@ -67,14 +66,14 @@ namespace CT7
                         // covers a missing key.
                         if (CT7FileName == null || CT7FileName == "not found")
                         {
-                            m_saveFileDialogParams.FileName = CT7Folder + "\\CT7_Log_" + m_MeasureFileName + ".csv";
+                            m_MeasureFileName = CT7Folder + "\\CT7_Log_" + m_MeasureFileName + ".csv";
                         }
                         else
                         {
                             m_MeasureFileName = CT7FileName;
                             // The folder of the remembered file becomes the dialog's start folder,
                             // e.g. "C:\Data\a.csv" gives "C:\Data".
-                            CT7DirPath = CT7FileName.Substring(0, CT7FileName.LastIndexOf('\\'));
+                            CT7DirPath = Path.GetDirectoryName(CT7FileName);
                         }
 
 
@@ -436,8 +435,7 @@ namespace CT7
                 string CT7UserDocumentsFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\CT7";
                 string CT7Folder = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7Folder", (CT7UserDocumentsFolder ?? (string)""));
 
-                // The raw file start folder is read from "CT7ResultsFolder", not the
-                // "MesureDirectory" value used for the log.
+                // The raw file start folder is read from "CT7ResultsFolder", as the log does.
                 string CT7DirPath = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ResultsFolder", CT7UserDocumentsFolder + "\\Results");
 
                 m_saveFileDialogParams.FileName = "CT7_RAW.txt";
@@ -616,7 +614,7 @@ namespace CT7
                     m_CT7Params.OLEDBuiltDate=results[4];
 
 
-                    m_DSPVersionLbl1.Text = m_CT7Params.DSPversion + m_CT7Params.DSPBuiltDate;
+                    m_DSPVersionLbl1.Text = m_CT7Params.DSPversion;
                     m_DSPVersionLbl2.Text = " Built:" + m_CT7Params.DSPBuiltDate;
 
                     m_CT7SystemVersions.Text = "OLED v" + m_CT7Params.OLEDversion + " Built: " + m_CT7Params.OLEDBuiltDate;

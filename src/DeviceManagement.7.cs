@@ -200,7 +200,7 @@ namespace CT7
         {
             // Any open log file is closed before the box is cleared, so toggling visibility always
             // ends logging.
-            if (m_LogToFileChkBox.Checked) LogWriter.Close();
+            if (m_LogToFileChkBox.Checked && LogWriter != null) LogWriter.Close();
             m_LogToFileChkBox.Checked = false;
 
             // External data is shown and enabled only in external mode.

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO.Ports;
-using CT7ToolBox;
-using Msg;
-using GraphPop;
 
 namespace CT7
 {
@@ -16,7 +13,7 @@ namespace CT7
         /// <summary>
         /// Static and shared by all instances; it stays null until something assigns it.
         /// </summary>
-        public static GLabels m_RAWLabels;
+        public static GraphPop.GLabels m_RAWLabels;
 
         /// <summary>
         /// Holds one instrument's settings. The constructor sizes every per-channel array to 7

@@ -507,8 +507,8 @@ namespace CT7
                 m_CT7DSPProgramFileName = m_OpenFileDialog.FileName;
                 // Splits the chosen path at its last backslash into folder and file name. The
                 // folder is saved to the registry only after a successful upload.
-                m_CT7DSPProgramDirectory = m_CT7DSPProgramFileName.Substring(0, m_CT7DSPProgramFileName.LastIndexOf('\\'));
-                string n = m_CT7DSPProgramFileName.Substring(m_CT7DSPProgramFileName.LastIndexOf('\\') +1);
+                m_CT7DSPProgramDirectory = Path.GetDirectoryName(m_CT7DSPProgramFileName);
+                string n = Path.GetFileName(m_CT7DSPProgramFileName);
                 // Only a file named CT7_DSP.BIN is accepted; the comparison ignores case.
                 if (n.ToUpper() != ("CT7_DSP.BIN"))
                 {

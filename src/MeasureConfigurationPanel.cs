@@ -173,7 +173,7 @@ namespace CT7
             if (dr == DialogResult.OK)
             {
                 this.m_MeasureConfigurationFileName = this.m_OpenFileDialog.FileName;
-                this.m_MeasureConfigDirectory = this.m_MeasureConfigurationFileName.Substring(0, this.m_MeasureConfigurationFileName.LastIndexOf('\\'));
+                this.m_MeasureConfigDirectory = System.IO.Path.GetDirectoryName(this.m_MeasureConfigurationFileName);
 
                 System.IO.StreamReader sr = new System.IO.StreamReader(this.m_MeasureConfigurationFileName);
 
@@ -251,6 +251,7 @@ namespace CT7
             if (dr == DialogResult.OK)
             {
                 m_MeasureConfigurationFileName = this.m_SaveFileDialog.FileName;
+                this.m_MeasureConfigDirectory = System.IO.Path.GetDirectoryName(m_MeasureConfigurationFileName);
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(m_MeasureConfigurationFileName, false);
 
                 sw.WriteLine("CT7 measure configuration file");
