@@ -644,6 +644,7 @@ namespace CT7
                         }
                         else // if user wants to skip error display `Date format error` message box next time
                         {
+                            DateFormatErrSkipAuto = true;
                             msgrslt = MessageBox.Show("Show this message again?", "Data Format error", MessageBoxButtons.YesNo);
                             if (msgrslt == DialogResult.Yes) DateFormatErrShowMsg = true;
                             else

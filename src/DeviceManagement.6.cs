@@ -4,6 +4,7 @@ using System.IO.Ports;
 using System.IO;
 using System.Threading;
 using System.Diagnostics;
+using System.Globalization;
 using Microsoft.Win32;
 
 
@@ -370,7 +371,6 @@ namespace CT7
             //N.display raw data in graph window
             if (m_RawToGraphChBx.Checked)
             {
-                GraphPop GRP = new GraphPop();
                 // These fixed limits are replaced by the computed symmetric range before the graph
                 // is shown.
                 GraphPop.GProp.Ymax = 400; GraphPop.GProp.Ymin = -400; GraphPop.GProp.Ymid = 0;
@@ -392,6 +392,7 @@ namespace CT7
                     GraphPop.GProp.GraphLabelGreen = "Signal";
                 }
 
+                GraphPop GRP = new GraphPop();
                 GRP.StartPosition = FormStartPosition.Manual; GRP.StartPosition = FormStartPosition.CenterParent;
 
                 double yMax = -65000, yMin = 65000;
@@ -807,6 +808,199 @@ namespace CT7
                     m_RI2C_W2_Lbl.Text = results[2];
                 }
             }
+        }
+
+        /// <summary>
+        /// Run once before a series of measurements: a measure configuration must be selected and
+        /// the device clock must read back valid, or be set from the PC clock when the user agrees.
+        /// </summary>
+        private bool PreMeasure()
+        {
+            if (m_MeasureConfig.MeasureConfigList == null)
+            {
+                MessageBox.Show(Console.ResMan().GetString("ConfigNotInitialised"), "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return false;
+            }
+            if (m_MeasureConfig.MeasureConfigIndex == -1)
+            {
+                MessageBox.Show(Console.ResMan().GetString("SelectMeasureFirst"), "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return false;
+            }
+            mGetCT7TimeBtn_Click(null, null);
+            return m_CT7TimeOK || m_ProposeExportPCClock();
+        }
+
+        /// <summary>
+        /// One measurement of the selected configuration, read again on every call because the
+        /// optimisers untick channels between passes. Sends "SMnnn;cc;name;R0..R6;D0..D6;100" (nnn the
+        /// index, cc the configuration index, flags 1/0 from Rx and Sx), polls with "\n" while the
+        /// device answers "Progress", and expects "SMnnn;temperature;R0..R6;D0..D6". With display
+        /// the reply becomes a MeasureDGV row. Returns false on a timeout or a bad reply.
+        /// </summary>
+        private bool Measure(int index, bool display)
+        {
+            int cfgIndex = m_MeasureConfig.MeasureConfigIndex;
+            if (cfgIndex < 0) return false;
+            MeasureConfiguration cfg = m_MeasureConfig.MeasureConfigList[cfgIndex];
+            string tag = "SM" + index.ToString("000");
+            string sendCommand = tag + ";" + cfgIndex.ToString("00") + ";" + cfg.Name + ";";
+            for (int i = 0; i < 14; i++) sendCommand += ((i < 7) ? cfg.Rx[i] : cfg.Sx[i - 7]) ? "1;" : "0;";
+            string response;
+            m_ProgressBar.Minimum = 0; m_ProgressBar.Maximum = 100; m_ProgressBar.Value = 0; m_ProgressBar.Visible = true;
+            bool ok = Console.CT7SendReceive(false, sendCommand + "100\n", out response, ResponseTimeout);
+            // Each "Progress" line carries the percentage after its 9th character.
+            while (ok && response.StartsWith("Progress"))
+            {
+                int p;
+                if (response.Length > 9 && int.TryParse(response.Substring(9), out p) && p >= 0 && p <= 100) m_ProgressBar.Value = p;
+                m_ProgressBar.Refresh();
+                ok = Console.CT7SendReceive(false, "\n", out response, ResponseTimeout);
+            }
+            m_ProgressBar.Visible = false;
+            if (!ok)
+            {
+                MessageBox.Show(Console.ResMan().GetString("TimeoutMeasure"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+            if (!response.StartsWith(tag + ";") || response.Split(';').Length != 16)
+            {
+                MessageBox.Show(Console.ResMan().GetString("ProtocolError"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+            return !display || AddReplyToDataGrid(response, 100, 1, tag + " " + cfg.Name);
+        }
+
+        /// <summary>
+        /// Adds one MeasureDGV row for a reply "tag;temperature;R0..R6;D0..D6" (RASI or the final
+        /// SM line, dot decimals): date and time, label, temperature, R in columns 3..9 and D in
+        /// col_Dcal..col_IDS-1. The two numbers, the command's 100 and one row, change nothing here.
+        /// A bad reply adds no row and returns false.
+        /// </summary>
+        private bool AddReplyToDataGrid(string reply, int range, int rows, string label)
+        {
+            string[] fields = reply.Split(';');
+            double[] values = new double[15];
+            bool ok = fields.Length == 16;
+            for (int i = 0; ok && i < 15; i++)
+                ok = double.TryParse(fields[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]);
+            if (!ok)
+            {
+                MessageBox.Show(Console.ResMan().GetString("ProtocolError"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+            DataGridViewRow row = MeasureDGV.Rows[MeasureDGV.Rows.Add()];
+            row.Cells[0].Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            row.Cells[1].Value = label;
+            for (int i = 0; i < 15; i++) row.Cells[2 + i].Value = values[i];
+            return true;
+        }
+
+        /// <summary>
+        /// Reads the detector temperature and the device clock. temp is the temperature (99.9 when
+        /// unread); tempExtend holds the first three log columns: date and time (the PC clock when
+        /// the device clock is not valid), configuration name and temperature.
+        /// </summary>
+        private bool GetTimeDataTemp(out string tempExtend, out string temp)
+        {
+            double t;
+            bool ok = GetDetTemp(out t);
+            mGetCT7TimeBtn_Click(null, null);
+            DateTime dt = m_CT7TimeOK ? m_CT7Params.CT7Time : DateTime.Now;
+            int cfgIndex = m_MeasureConfig.MeasureConfigIndex;
+            temp = t.ToString(CultureInfo.InvariantCulture);
+            tempExtend = dt.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + ((cfgIndex < 0) ? "" : m_MeasureConfig.MeasureConfigList[cfgIndex].Name) + "\t" + temp;
+            return ok;
+        }
+
+        /// <summary>
+        /// After a calibration run the device holds the new coefficients: they are read back into
+        /// the parameter grid, Rcal in column 1 or Dcal in col_Dcal.
+        /// </summary>
+        private void AddCalibrationToDataGrid(bool dust)
+        {
+            if (!(dust ? GetDcalParams() : GetCalibParams()))
+                MessageBox.Show(Console.ResMan().GetString("ErrorReadingParameters"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            ChannelParametersDGV.Refresh();
+        }
+
+        /// <summary>
+        /// Offered when the device clock is not valid. Yes copies the PC clock to the device and
+        /// reads it back; the result tells whether the clock is valid now. No returns false.
+        /// </summary>
+        private bool m_ProposeExportPCClock()
+        {
+            if (MessageBox.Show("The CT7 clock could not be read or is not valid.\nCopy the PC clock to the CT7?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return false;
+            m_TimePCBtn_Click(null, null);
+            mGetCT7TimeBtn_Click(null, null);
+            return m_CT7TimeOK;
+        }
+
+        /// <summary>
+        /// Starts continuous measurement at the period chosen in m_PeriodSelect, with a first
+        /// measurement at once; m_ContinousMeasureStopBtn_Click is its counterpart.
+        /// </summary>
+        private void m_ContinousMeasureBtn_Click(object sender, EventArgs e)
+        {
+            if (!PreMeasure()) return;
+            m_PeriodSelect_SelectedIndexChanged(null, null);
+            m_ContinousMeasureBtn.Enabled = false;
+            m_ContinousMeasureStopBtn.Enabled = true;
+            m_ContinousMeasureBtn.Text = m_PeriodSelect.Text;
+            m_ProgressBarLabel.Text = "";
+            m_ProgressBarLabel.Visible = true;
+            EnableUpdate(false);
+            m_RefreshTimer.Enabled = true;
+            m_MeasureTimer_Tick(null, null);
+        }
+
+        /// <summary>
+        /// One measurement of the selected configuration as a MeasureDGV row, completed with
+        /// battery, temperatures, humidity (external data) and supplies (V AUX box) as the log
+        /// header has them; while a log file is open the row is written to it in that order. The
+        /// timer pauses while measuring, so an error box cannot pile up ticks; a failure stops the run.
+        /// </summary>
+        private void m_MeasureTimer_Tick(object sender, EventArgs e)
+        {
+            int i;
+            double v, t;
+            m_MeasureTimer.Enabled = false;
+            if (!Measure(0, true))
+            {
+                m_ContinousMeasureStopBtn_Click(null, null);
+                return;
+            }
+            DataGridViewRow row = MeasureDGV.Rows[MeasureDGV.Rows.Count - 2];
+            if (GetBattVolt(out v)) row.Cells[col_IDS].Value = v;
+            if (GetDetTemp(out v)) row.Cells[col_DNO].Value = v;
+            if (GetBattTemp(out v)) row.Cells[col_DMC].Value = v;
+            if (GetLEDTemp(out v)) row.Cells[col_LEDdc].Value = v;
+            if (m_ExternalDataFlag && m_ReadRh(out t, out v)) row.Cells[PARAM_lastColumn].Value = v;
+            if (m_CT7_AUX_V_Chbox.Checked && GetAux(false))
+                for (i = 0; i < 8; i++) row.Cells[29 + i].Value = m_CT7Params.VxADC[i];
+            m_ProgressBarLabel.Text = (string)row.Cells[0].Value;
+            if (LogWriter != null)
+            {
+                // Columns 21-28 are the external block, left empty before the supplies when
+                // external data is off.
+                string line = (string)row.Cells[0].Value;
+                for (i = 1; i < 37; i++)
+                    if (i <= col_LEDdc || (i < 29 && m_ExternalDataFlag) || m_CT7_AUX_V_Chbox.Checked)
+                        line += "\t" + Convert.ToString(row.Cells[i].Value, CultureInfo.InvariantCulture);
+                LogWriter.Write(line + "\n");
+                LogWriter.Flush();
+            }
+            m_MeasureTimer.Enabled = true;
+        }
+
+        /// <summary>
+        /// Runs beside m_MeasureTimer during continuous measurement and only keeps the display
+        /// current between measurements.
+        /// </summary>
+        private void m_RefreshTimer_Tick(object sender, EventArgs e)
+        {
+            m_ProgressBarLabel.Refresh();
+            MeasureDGV.Refresh();
         }
     }
 }

@@ -12,6 +12,122 @@ namespace CT7
 {
     public partial class DeviceManagement : UserControl
     {
+        // Columns of ChannelParametersDGV: R values in 1..9, D values in col_Dcal..col_DMC (R + 9,
+        // DNO only on the D side), LEDdc last. MeasureDGV reuses them (3..9 R, col_Dcal..16 D,
+        // then the extra columns from col_IDS).
+        private const int col_Dcal = 10, col_DTcal = 11, col_DTcoef = 12, col_Dmodul = 13, col_GDR = 14, col_IDR = 15;
+        private const int col_IDS = 17, col_DNO = 18, col_DMC = 19, col_LEDdc = 20, PARAM_lastColumn = 21;
+        // Samples per LED in the instrument's raw buffers.
+        private const int RAWDATA_LENGTH = 4800;
+        private const int ResponseTimeout = Console.ResponseTimeout;
+        // Constants, because CT7Params' constructor reads them from a static initializer.
+        private const int m_LEDDC_Default = 128;
+        private const double m_LEDcurrent_Default = 0.6;
+
+        private MeasureConfigurationPanel m_MeasureConfig;
+        // Writer: parameter and raw-data files; LogWriter: the measurement log (null when off).
+        private StreamWriter Writer, LogWriter;
+        private short[,] RRawData = new short[8, RAWDATA_LENGTH], SRawData = new short[8, RAWDATA_LENGTH];
+        private bool m_CT7TimeOK, m_ExternalDataFlag;
+        private string m_MeasureFileName;
+        private string m_CT7DSPProgramDirectory, m_CT7DSPProgramFileName, m_CT7OLEDProgramFileName;
+        // Controls that only talk to the instrument; ConnectionChanged enables them.
+        private Control[] m_DeviceControls;
+
+        /// <summary>
+        /// Built by the console before the serial port exists, so nothing is sent from here.
+        /// </summary>
+        public DeviceManagement(MeasureConfigurationPanel MeasureConfig)
+        {
+            InitializeComponent();
+            m_MeasureConfig = MeasureConfig;
+            for (int i = 0; i < 7; i++)
+            {
+                m_ChannelNameDGV.Rows[i].Cells[0].Value = i.ToString();
+                m_ChannelNameDGV.Rows[i].Cells[1].Value = Console.ChannelNames[i];
+            }
+            ChannelNamesUpdate();
+            string updateFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Update";
+            m_CT7DSPProgramDirectory = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7UpdateFolder", updateFolder) ?? updateFolder;
+            m_CT7DSPProgramFileName = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7DSPProgramFileName", "") ?? "";
+            m_CT7OLEDProgramFileName = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7OLEDProgramFileName", "") ?? "";
+            m_PeriodSelect.SelectedIndex = 0;
+            m_OptiRestoreDefaultsBtn_Click(null, null);
+            m_DeviceControls = new Control[] { m_ParamWritePnl, m_ParamDeviceGrp, m_PLLGrp, m_AnalysisGrp, m_ExternalDataGrp, m_CalibTab,
+                m_DeviceTab, m_IOTab, m_RawTab, m_MeasureBtn };
+        }
+
+        private void EnableUpdate(bool Enable)
+        {
+            Console.GetConsole().EnableUpdate(Enable);
+        }
+
+        /// <summary>
+        /// Shows the channel names in this panel's headers and parameter rows.
+        /// </summary>
+        private void ChannelNamesUpdate()
+        {
+            for (int i = 0; i < 7; i++)
+            {
+                MeasureDGV.Columns[3 + i].HeaderText = "R " + Console.ChannelNames[i];
+                MeasureDGV.Columns[col_Dcal + i].HeaderText = "D " + Console.ChannelNames[i];
+                ChannelParametersDGV.Rows[i].Cells[0].Value = Console.ChannelNames[i];
+            }
+        }
+
+        /// <summary>
+        /// Enables the instrument controls while connected. On loss of the connection a running
+        /// measurement is stopped and the log file closed; nothing is sent.
+        /// </summary>
+        public void ConnectionChanged(bool Connected)
+        {
+            m_CT7Params.Connected = Connected;
+            if (!Connected)
+            {
+                // The Stop button is enabled only while continuous measurement runs.
+                if (m_ContinousMeasureStopBtn.Enabled) m_ContinousMeasureStopBtn_Click(null, null);
+                m_MeasureTimer.Enabled = false;
+                m_RefreshTimer.Enabled = false;
+                // Its handler closes LogWriter.
+                m_LogToFileChkBox.Checked = false;
+            }
+            foreach (Control c in m_DeviceControls) c.Enabled = Connected;
+            m_ContinousMeasureBtn.Enabled = Connected && !m_ContinousMeasureStopBtn.Enabled;
+        }
+
+        /// <summary>
+        /// One measurement of the selected configuration, added to MeasureDGV.
+        /// </summary>
+        private void m_MeasureBtn_Click(object sender, EventArgs e)
+        {
+            if (PreMeasure()) Measure(0, true);
+        }
+
+        /// <summary>
+        /// Shortcuts sent through Console.CallSubpanelFunction by DataPanel (1..9) and About
+        /// (99 apply options, 610/611 external mode on/off, set in Console before the call).
+        /// </summary>
+        public void m_ButonClick(int select)
+        {
+            switch (select)
+            {
+                case 1: m_CalibrationBtn_Click(null, null); break;
+                case 4: m_LastCalibrBtn_Click_1(null, null); break;
+                case 5: m_AdjustTimeBtn_Click(null, null); break;
+                case 6: m_SaveConfigBtn_Click(null, null); break;
+                case 7: m_LoadParamsBtn_Click(null, null); break;
+                case 8: mTestVsupplyBtn_Click(null, null); break;
+                case 9: m_TestPowerBtn_Click(null, null); break;
+                case 99:
+                case 610:
+                case 611:
+                    m_ExternalDataGrp.Visible = Console.ExternalMode;
+                    m_ExternalDataChkBox.Checked = Console.ExternalMode;
+                    break;
+                default: break;
+            }
+        }
+
         /// <summary>
         /// Reads the seven per-channel calibration values with "RCAL" and fills grid column 1 and
         /// m_CT7Params.Rcal.

@@ -113,6 +113,7 @@ namespace CT7
             
             // Swaps the pair so ymin <= ymax even if the user drags one control past the other.
             // For example, max -5 and min 10 become min -5 and max 10.
+            if (ymax < ymin) GProp.Ymin = ymax; // a swap changes the other limit too: store it
             temp = (ymax < ymin) ? ymax : ymin;
             ymax = (ymax < ymin) ? ymin : ymax;
             ymin = temp;
@@ -128,6 +129,7 @@ namespace CT7
             ymin = Convert.ToDouble(m_YminNum.Value);
             ymax = Convert.ToDouble(m_YmaxNum.Value);
 
+            if (ymax < ymin) GProp.Ymax = ymin; // a swap changes the other limit too: store it
             temp = (ymax < ymin) ? ymax : ymin;
             ymax = (ymax < ymin) ? ymin : ymax;
             ymin = temp;
@@ -142,6 +144,7 @@ namespace CT7
             double xmax, xmin, temp;
             xmin = Convert.ToDouble(m_XminNum.Value);
             xmax = Convert.ToDouble(m_XmaxNum.Value);
+            if (xmax < xmin) GProp.Xmin = xmax; // a swap changes the other limit too: store it
             temp = (xmax < xmin) ? xmax : xmin;
             xmax = (xmax < xmin) ? xmin : xmax;
             xmin = temp;
@@ -156,6 +159,7 @@ namespace CT7
             double xmax, xmin, temp;
             xmin = Convert.ToDouble(m_XminNum.Value);
             xmax = Convert.ToDouble(m_XmaxNum.Value);
+            if (xmax < xmin) GProp.Xmax = xmin; // a swap changes the other limit too: store it
             temp = (xmax < xmin) ? xmax : xmin;
             xmax = (xmax < xmin) ? xmin : xmax;
             xmin = temp;

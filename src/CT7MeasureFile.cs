@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace CT7
+{
+    /// <summary>
+    /// Archive header: record count, device serials and time stamps (ticks) of the first and last
+    /// archived measures, and the serial number of the instrument the archive belongs to.
+    /// </summary>
+    public struct St_MeasureFileHeader
+    {
+        public int MeasureNumber;
+        public int FirstIndex;
+        public int LastIndex;
+        public long FirstDateTime;
+        public long LastDateTime;
+        public string CT7SerialNumber;
+    }
+
+    /// <summary>
+    /// One measure read from the instrument (GLMS/GPMS reply fields, in the same order).
+    /// </summary>
+    public struct St_Measure
+    {
+        public int Serial;
+        public long TimeStamp;
+        public byte ID;
+        public string Label;
+        public float Temperature;
+        public float Rx0, Rx1, Rx2, Rx3, Rx4, Rx5, Rx6;
+        public float Sx0, Sx1, Sx2, Sx3, Sx4, Sx5, Sx6;
+    }
+
+    //---------------------------------------------------
+    //          CT7MeasureFile
+    //---------------------------------------------------
+    // Measurement archive of one instrument, kept as a text file:
+    //  line 1: "CT7 measure archive file"
+    //  line 2: SN=<serial>;MeasureNumber=<n>;FirstIndex=<i>;LastIndex=<j>;FirstDateTime=<ticks>;LastDateTime=<ticks>
+    //  then one line per measure, in archive order, tab separated:
+    //  Serial, TimeStamp (ticks), ID, Label, Temperature, R0..R6, D0..D6 (invariant culture)
+    // The whole file is loaded on open; the indexer works on memory and the header setter
+    // rewrites the file. The path is kept in registry value CT7ResultFile.
+    //---------------------------------------------------
+    public class CT7MeasureFile
+    {
+        public enum CT7MeasureFileStatus { NOT_INITIALISED, OK }
+
+        private const string m_HKEY_CT7 = "HKEY_CURRENT_USER\\SOFTWARE\\CT7";
+        private const string m_FileKind = "CT7 measure archive file";
+        private string m_FileName = "";
+        private CT7MeasureFileStatus m_Status = CT7MeasureFileStatus.NOT_INITIALISED;
+        private St_MeasureFileHeader m_Header;
+        private List<St_Measure> m_Measures = new List<St_Measure>();
+
+        /// <summary>
+        /// Reopens the archive remembered in CT7ResultFile; without one, or when it is missing or
+        /// broken, the status stays NOT_INITIALISED.
+        /// </summary>
+        public CT7MeasureFile()
+        {
+            m_Header.CT7SerialNumber = "";
+            string FileName = (string)Registry.GetValue(m_HKEY_CT7, "CT7ResultFile", "");
+            if ((FileName != null) && (FileName != "NA")) m_FileName = FileName;
+            Open(false);
+        }
+
+        public CT7MeasureFileStatus Status
+        {
+            get { return m_Status; }
+        }
+
+        public string MeasureFileName
+        {
+            get { return m_FileName; }
+        }
+
+        /// <summary>
+        /// Get gives a copy of the header; set stores it and rewrites the archive file.
+        /// </summary>
+        public St_MeasureFileHeader Header
+        {
+            get { return m_Header; }
+            set
+            {
+                m_Header = value;
+                try
+                {
+                    Save(m_FileName);
+                    m_Status = CT7MeasureFileStatus.OK;
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show(Console.ResMan().GetString("ArchiveFileError") + "\n" + m_FileName, Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    // back to what the file holds
+                    m_Status = CT7MeasureFileStatus.NOT_INITIALISED;
+                    Open(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Measure by position 0..MeasureNumber-1. Setting at the end appends; a position out of
+        /// range reads as an empty measure.
+        /// </summary>
+        public St_Measure this[long index]
+        {
+            get { return (index >= 0 && index < m_Measures.Count) ? m_Measures[(int)index] : new St_Measure(); }
+            set
+            {
+                if (index == m_Measures.Count) m_Measures.Add(value);
+                else m_Measures[(int)index] = value;
+            }
+        }
+
+        //---------------------------------------------------
+        //          Open
+        //---------------------------------------------------
+        // SelectFile false: reloads MeasureFileName, never creates a file; true when the archive is usable.
+        // SelectFile true: file dialog starting in CT7ResultsFolder; an existing archive is loaded,
+        //  a new name creates an empty archive. False on cancel or a bad file (state unchanged).
+        //---------------------------------------------------
+        public bool Open(bool SelectFile)
+        {
+            if (!SelectFile)
+            {
+                if (m_Status == CT7MeasureFileStatus.OK) return true;
+                return Load(m_FileName);
+            }
+
+            string Folder = (string)Registry.GetValue(m_HKEY_CT7, "CT7ResultsFolder",
+                Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Results");
+            OpenFileDialog Dialog = new OpenFileDialog();
+            Dialog.CheckFileExists = false;
+            Dialog.Filter = "(*.ct7)|*.ct7|(*.*)|*.*";
+            Dialog.DefaultExt = "ct7";
+            Dialog.InitialDirectory = Folder;
+            Dialog.FileName = Path.GetFileName(m_FileName);
+            if (Dialog.ShowDialog() != DialogResult.OK) return false;
+            string FileName = Dialog.FileName;
+
+            string OldFileName = m_FileName;
+            St_MeasureFileHeader OldHeader = m_Header;
+            List<St_Measure> OldMeasures = m_Measures;
+            CT7MeasureFileStatus OldStatus = m_Status;
+            bool Done;
+            if (File.Exists(FileName))
+                Done = Load(FileName);
+            else
+            {
+                try
+                {
+                    St_MeasureFileHeader Header = new St_MeasureFileHeader();
+                    Header.CT7SerialNumber = "";
+                    m_Header = Header;
+                    m_Measures = new List<St_Measure>();
+                    Save(FileName);
+                    m_FileName = FileName;
+                    m_Status = CT7MeasureFileStatus.OK;
+                    Done = true;
+                }
+                catch (Exception)
+                {
+                    Done = false;
+                }
+            }
+            if (!Done)
+            {
+                m_FileName = OldFileName;
+                m_Header = OldHeader;
+                m_Measures = OldMeasures;
+                m_Status = OldStatus;
+                MessageBox.Show(Console.ResMan().GetString("ArchiveFileError") + "\n" + FileName, Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            Registry.SetValue(m_HKEY_CT7, "CT7ResultFile", m_FileName);
+            return true;
+        }
+
+        // Reads a whole archive; on success it becomes the current one with status OK.
+        private bool Load(string FileName)
+        {
+            if (FileName == "" || !File.Exists(FileName)) return false;
+            try
+            {
+                St_MeasureFileHeader Header = new St_MeasureFileHeader();
+                List<St_Measure> Measures = new List<St_Measure>();
+                using (StreamReader sr = new StreamReader(FileName))
+                {
+                    if (sr.ReadLine() != m_FileKind) return false;
+                    Dictionary<string, string> Values = new Dictionary<string, string>();
+                    foreach (string Field in sr.ReadLine().Split(';'))
+                    {
+                        int Equal = Field.IndexOf('=');
+                        if (Equal > 0) Values[Field.Substring(0, Equal)] = Field.Substring(Equal + 1);
+                    }
+                    Header.CT7SerialNumber = Values["SN"];
+                    Header.MeasureNumber = int.Parse(Values["MeasureNumber"], CultureInfo.InvariantCulture);
+                    Header.FirstIndex = int.Parse(Values["FirstIndex"], CultureInfo.InvariantCulture);
+                    Header.LastIndex = int.Parse(Values["LastIndex"], CultureInfo.InvariantCulture);
+                    Header.FirstDateTime = long.Parse(Values["FirstDateTime"], CultureInfo.InvariantCulture);
+                    Header.LastDateTime = long.Parse(Values["LastDateTime"], CultureInfo.InvariantCulture);
+                    for (int i = 0; i < Header.MeasureNumber; i++)
+                    {
+                        string[] f = sr.ReadLine().Split('\t');
+                        float[] v = new float[15];
+                        for (int n = 0; n < 15; n++) v[n] = float.Parse(f[4 + n], CultureInfo.InvariantCulture);
+                        St_Measure Measure = new St_Measure();
+                        Measure.Serial = int.Parse(f[0], CultureInfo.InvariantCulture);
+                        Measure.TimeStamp = long.Parse(f[1], CultureInfo.InvariantCulture);
+                        Measure.ID = byte.Parse(f[2], CultureInfo.InvariantCulture);
+                        Measure.Label = f[3];
+                        Measure.Temperature = v[0];
+                        Measure.Rx0 = v[1]; Measure.Rx1 = v[2]; Measure.Rx2 = v[3]; Measure.Rx3 = v[4];
+                        Measure.Rx4 = v[5]; Measure.Rx5 = v[6]; Measure.Rx6 = v[7];
+                        Measure.Sx0 = v[8]; Measure.Sx1 = v[9]; Measure.Sx2 = v[10]; Measure.Sx3 = v[11];
+                        Measure.Sx4 = v[12]; Measure.Sx5 = v[13]; Measure.Sx6 = v[14];
+                        Measures.Add(Measure);
+                    }
+                }
+                m_Header = Header;
+                m_Measures = Measures;
+                m_FileName = FileName;
+                m_Status = CT7MeasureFileStatus.OK;
+                return true;
+            }
+            catch (Exception)
+            {
+                // missing line, missing header value or bad number: broken archive
+                return false;
+            }
+        }
+
+        // Writes header and measures to a temporary file, then puts it in place of the archive.
+        private void Save(string FileName)
+        {
+            string Temp = FileName + ".tmp";
+            using (StreamWriter sw = new StreamWriter(Temp, false))
+            {
+                sw.WriteLine(m_FileKind);
+                sw.WriteLine("SN=" + m_Header.CT7SerialNumber + ";MeasureNumber=" + m_Header.MeasureNumber +
+                             ";FirstIndex=" + m_Header.FirstIndex + ";LastIndex=" + m_Header.LastIndex +
+                             ";FirstDateTime=" + m_Header.FirstDateTime + ";LastDateTime=" + m_Header.LastDateTime);
+                for (int i = 0; i < m_Header.MeasureNumber && i < m_Measures.Count; i++)
+                {
+                    St_Measure m = m_Measures[i];
+                    float[] v = { m.Temperature, m.Rx0, m.Rx1, m.Rx2, m.Rx3, m.Rx4, m.Rx5, m.Rx6,
+                                  m.Sx0, m.Sx1, m.Sx2, m.Sx3, m.Sx4, m.Sx5, m.Sx6 };
+                    string Line = m.Serial + "\t" + m.TimeStamp + "\t" + m.ID + "\t" + m.Label;
+                    foreach (float f in v) Line += "\t" + f.ToString("R", CultureInfo.InvariantCulture);
+                    sw.WriteLine(Line);
+                }
+            }
+            if (File.Exists(FileName)) File.Delete(FileName);
+            File.Move(Temp, FileName);
+        }
+    }
+}
