@@ -45,9 +45,9 @@ namespace CT7
                 m_SelectedPort = (string)ComPortNames.SelectedItem;
             }            
             
-            // Hides instead of closing, so the form stays usable and SelectedPort can still be
-            // read.
-            Hide();
+            // Closing a modal form only hides it, so SelectedPort can still be read; Mono
+            // re-enables the console only when the dialog is closed, not when it is hidden.
+            Close();
         }
 
         private void m_Refresh_Click(object sender, EventArgs e)
