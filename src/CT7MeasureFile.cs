@@ -132,8 +132,9 @@ namespace CT7
                 return Load(m_FileName);
             }
 
-            string Folder = (string)Registry.GetValue(m_HKEY_CT7, "CT7ResultsFolder",
-                Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Results");
+            string Folder = Convert.ToString(Registry.GetValue(m_HKEY_CT7, "CT7ResultsFolder",
+                Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Results")).Replace('\\', Path.DirectorySeparatorChar);
+            try { Directory.CreateDirectory(Folder); } catch (Exception) { }
             OpenFileDialog Dialog = new OpenFileDialog();
             Dialog.CheckFileExists = false;
             Dialog.Filter = "(*.ct7)|*.ct7|(*.*)|*.*";
