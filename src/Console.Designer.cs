@@ -154,7 +154,7 @@ namespace CT7
             // 
             resources.ApplyResources(this.m_VersionLbl, "m_VersionLbl");
             this.m_VersionLbl.BackColor = System.Drawing.Color.Transparent;
-            this.m_VersionLbl.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.m_VersionLbl.ForeColor = System.Drawing.SystemColors.ControlText;
             this.m_VersionLbl.Name = "m_VersionLbl";
             // 
             // m_ShowSerialBox
