@@ -135,46 +135,32 @@ namespace CT7
             string Folder = Convert.ToString(Registry.GetValue(m_HKEY_CT7, "CT7ResultsFolder",
                 Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Results")).Replace('\\', Path.DirectorySeparatorChar);
             try { Directory.CreateDirectory(Folder); } catch (Exception) { }
-            OpenFileDialog Dialog = new OpenFileDialog();
-            Dialog.CheckFileExists = false;
-            Dialog.Filter = "(*.ct7)|*.ct7|(*.*)|*.*";
-            Dialog.DefaultExt = "ct7";
-            Dialog.InitialDirectory = Folder;
-            Dialog.FileName = Path.GetFileName(m_FileName);
-            if (Dialog.ShowDialog() != DialogResult.OK) return false;
-            string FileName = Dialog.FileName;
-
-            string OldFileName = m_FileName;
-            St_MeasureFileHeader OldHeader = m_Header;
-            List<St_Measure> OldMeasures = m_Measures;
-            CT7MeasureFileStatus OldStatus = m_Status;
-            bool Done;
-            if (File.Exists(FileName))
-                Done = Load(FileName);
-            else
+            string FileName;
+            using (OpenFileDialog Dialog = new OpenFileDialog())
             {
-                try
-                {
-                    St_MeasureFileHeader Header = new St_MeasureFileHeader();
-                    Header.CT7SerialNumber = "";
-                    m_Header = Header;
-                    m_Measures = new List<St_Measure>();
-                    Save(FileName);
-                    m_FileName = FileName;
-                    m_Status = CT7MeasureFileStatus.OK;
-                    Done = true;
-                }
-                catch (Exception)
-                {
-                    Done = false;
-                }
+                Dialog.CheckFileExists = false;
+                Dialog.Filter = "(*.ct7)|*.ct7|(*.*)|*.*";
+                Dialog.DefaultExt = "ct7";
+                Dialog.InitialDirectory = Folder;
+                Dialog.FileName = Path.GetFileName(m_FileName);
+                if (Dialog.ShowDialog() != DialogResult.OK) return false;
+                FileName = Dialog.FileName;
             }
-            if (!Done)
+            if (!File.Exists(FileName))
             {
-                m_FileName = OldFileName;
+                // New name: an empty archive is written, then opened like any other
+                St_MeasureFileHeader OldHeader = m_Header;
+                List<St_Measure> OldMeasures = m_Measures;
+                m_Header = new St_MeasureFileHeader();
+                m_Header.CT7SerialNumber = "";
+                m_Measures = new List<St_Measure>();
+                try { Save(FileName); } catch (Exception) { }
                 m_Header = OldHeader;
                 m_Measures = OldMeasures;
-                m_Status = OldStatus;
+            }
+            // Load leaves the current archive as it was when it fails
+            if (!Load(FileName))
+            {
                 MessageBox.Show(Console.ResMan().GetString("ArchiveFileError") + "\n" + FileName, Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
