@@ -59,11 +59,13 @@ namespace CT7.Tests
             Wait(() => Console.CT7Connected, 30000);
         }
 
+        static readonly HashSet<Form> Handling = new HashSet<Form>();
+
         static void AnswerDialogs()
         {
             foreach (Form f in new List<Form>(EnumerateForms()))
             {
-                if (!f.Visible || f is Console) continue;
+                if (!f.Visible || f is Console || Handling.Contains(f)) continue;
                 Type t = f.GetType();
                 if (t.Name == "MessageBoxForm")
                 {
@@ -76,19 +78,36 @@ namespace CT7.Tests
                             : b == MessageBoxButtons.AbortRetryIgnore ? DialogResult.Ignore
                             : b == MessageBoxButtons.RetryCancel ? DialogResult.Cancel : DialogResult.OK;
                     f.DialogResult = r;
+                    continue;
                 }
-                else if (t.Name == "DialogForm" && Get(f, "owner") is FileDialog d)
+                // Clicks run after this tick, so a message box they open is answered by later ticks.
+                Action act = null;
+                if (t.Name == "DialogForm" && Get(f, "owner") is FileDialog d)
                 {
                     string path;
                     lock (Messages) path = Files.Count > 0 ? Files.Dequeue() : null;
-                    if (path == null) ((Button)Get(d, "cancelButton")).PerformClick();
-                    else
+                    act = () =>
                     {
-                        ((ComboBox)Get(d, "fileNameComboBox")).Text = path;
-                        ((Button)Get(d, "openSaveButton")).PerformClick();
-                    }
+                        if (path == null) ((Button)Get(d, "cancelButton")).PerformClick();
+                        else
+                        {
+                            ((ComboBox)Get(d, "fileNameComboBox")).Text = path;
+                            ((Button)Get(d, "openSaveButton")).PerformClick();
+                        }
+                    };
                 }
-                else if (OnForm != null) OnForm(f);
+                else if (OnForm != null)
+                {
+                    Func<Form, bool> handler = OnForm;
+                    act = () => handler(f);
+                }
+                if (act == null) continue;
+                Handling.Add(f);
+                f.BeginInvoke((MethodInvoker)delegate
+                {
+                    try { act(); }
+                    finally { Handling.Remove(f); }
+                });
             }
         }
 
