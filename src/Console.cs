@@ -981,7 +981,7 @@ namespace CT7
 
                     if (result == DialogResult.OK) // Test result.
                     {
-                        // The folder is everything before the last '\\' of the chosen path.
+                        // The folder of the chosen path.
                         ct7docdirectory = Path.GetDirectoryName(m_openFileDialog.FileName);
                         CT7Help = m_openFileDialog.FileName;
                         Microsoft.Win32.Registry.SetValue(m_HKEY_CT7, "CT7HelpFile", CT7Help);

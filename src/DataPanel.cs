@@ -1043,7 +1043,6 @@ namespace CT7
                 return;
             }
             m_LastExportedMesureFileName = m_ExportFileDialog.FileName;
-            // Assumes the chosen path contains a '\\', which the save dialog gives.
             m_LastExportedMesureFileDirectory = Path.GetDirectoryName(m_LastExportedMesureFileName);
             FileName = Path.GetFileName(m_LastExportedMesureFileName);
 

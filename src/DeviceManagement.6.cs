@@ -78,8 +78,8 @@ namespace CT7
                         }
 
 
-                        // The dialog is prefilled with the remembered log path, or with the
-                        // measurement name when none is stored.
+                        // The dialog is prefilled with the remembered log path, or with the default
+                        // CT7_Log_<configuration>.csv when none is stored.
                         m_saveFileDialogParams.FileName = m_MeasureFileName;
 
 

@@ -621,7 +621,7 @@ namespace CT7
             {
                 System.Threading.Thread.Sleep(500);
                 m_CT7DSPProgramFileName = m_OpenFileDialog.FileName;
-                // Splits the chosen path at its last backslash into folder and file name. The
+                // Splits the chosen path into folder and file name. The
                 // folder is saved to the registry only after a successful upload.
                 m_CT7DSPProgramDirectory = Path.GetDirectoryName(m_CT7DSPProgramFileName);
                 string n = Path.GetFileName(m_CT7DSPProgramFileName);
