@@ -296,6 +296,7 @@ namespace CT7.Tests
         {
             DeviceManagement dm = Show();
             Click("m_APowerONBtn");
+            Click("m_LEDoffBtn");
             App.ClearMessages();
             Click("m_GetLEDTempBtn");
             double cold = Num(Text("m_LEDTempLbl"));
