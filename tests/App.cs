@@ -43,6 +43,8 @@ namespace CT7.Tests
         static void Start()
         {
             Registry.SetValue(Key, "CT7ComPortName", "/dev/ttyS0");
+            // Mono's file dialog falls back to ~/Desktop when its start folder is missing.
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Desktop"));
             Thread ui = new Thread(() =>
             {
                 System.Windows.Forms.Timer watcher = new System.Windows.Forms.Timer { Interval = 100 };

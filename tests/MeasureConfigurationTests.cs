@@ -17,6 +17,7 @@ namespace CT7.Tests
         static readonly string[] Flags = { "WVL1T", "WVL2T", "WVL3T", "WVL4T", "WVL5T", "WVL6T", "WVL7T", "WVL1D", "WVL2D", "WVL3D", "WVL4D", "WVL5D", "WVL6D", "WVL7D" };
         static readonly bool[] Pattern = { true, false, true, false, false, true, false, false, true, false, false, false, true, true };
 
+
         static MeasureConfigurationPanel Panel { get { return App.Panel<MeasureConfigurationPanel>("m_MeasurementConfiguration"); } }
         static DataGridView Grid { get { return Panel.m_MeasureCfgDGV; } }
         static ResourceManager Strings { get { return (ResourceManager)App.Call(typeof(Console), "ResMan"); } }
@@ -28,6 +29,7 @@ namespace CT7.Tests
             Dictionary<string, object> saved = SettingsTests.Save("CT7MeasConfigFile", "CT7ConfigFolder");
             object[][] grid = Snapshot();
             string file = Path.Combine(SettingsTests.TempDir(), "mine.MeasCfg");
+            App.ClearMessages();
             try
             {
                 App.Do(() =>

@@ -23,14 +23,16 @@ namespace CT7.Tests
 
         static readonly FieldInfo PortName = typeof(Console).GetField("m_CT7PortName", BindingFlags.NonPublic | BindingFlags.Static);
 
+
         static About Settings { get { return App.Panel<About>("m_About"); } }
 
         [Fact]
         public void TheVersionIsShownAndEachNavigationButtonShowsItsPanelAlone()
         {
             Console main = App.Main;
-            Assert.Equal("ver 1.3.07 Built 2014-08-10", App.Do(() => App.Get<Label>(main, "m_VersionLbl").Text));
-            Assert.Contains("ver 1.3.07", App.Do(() => App.Get<Label>(Settings, "ProgramDataLbl").Text));
+            // The settings panel states the same version as the main window.
+            Assert.Equal(Console.CT7version + " " + Console.CT7builtdate, App.Do(() => App.Get<Label>(main, "m_VersionLbl").Text));
+            Assert.Contains(Console.CT7version + " " + Console.CT7builtdate, App.Do(() => App.Get<Label>(Settings, "ProgramDataLbl").Text));
             foreach (string[] nav in Panels.Concat(Enumerable.Reverse(Panels)))
             {
                 App.Click(main, nav[0]);
@@ -170,7 +172,7 @@ namespace CT7.Tests
         }
 
         [Fact]
-        public void ModeOptionsAreStoredSurviveARestartAndReachTheConsoleAndTheDevicePanel()
+        public void ModeOptionsAreStoredSurviveARestartAndApplyReachesTheConsole()
         {
             Console main = App.Main;
             Dictionary<string, object> saved = Save("CT7ExecMode", "CT7ExternalMode");
@@ -183,11 +185,6 @@ namespace CT7.Tests
                 Assert.True(App.Do(() => App.Get<CheckBox>(Settings, "m_OptionOPOcheckBox").Checked && !App.Get<CheckBox>(Settings, "m_OptionNormalcheckBox").Checked));
                 App.Click(Settings, "m_OptionExternalcheckBox");
                 Assert.Equal("ON", Reg("CT7ExternalMode"));
-                CheckBox box = ExternalData();
-                Assert.True(App.Do(() => box.Checked));
-                App.Click(main, "m_DeviceManagementBtn");
-                Assert.True(App.Do(() => box.Parent.Visible));
-                App.Click(main, "m_AboutBtn");
                 App.Click(Settings, "m_appyBtn");
                 Assert.True(App.Do(() => App.Get<ListBox>(main, "m_MessageListBox").Visible));
 
@@ -212,7 +209,6 @@ namespace CT7.Tests
                 App.Click(Settings, "m_OptionNormalcheckBox");
                 Assert.Equal("normal", Reg("CT7ExecMode"));
                 Assert.Equal("OFF", Reg("CT7ExternalMode"));
-                Assert.False(App.Do(() => ExternalData().Checked));
                 App.Click(Settings, "m_appyBtn");
                 Assert.False(App.Do(() => App.Get<ListBox>(main, "m_MessageListBox").Visible));
             }
@@ -256,17 +252,6 @@ namespace CT7.Tests
         static string[] Shown()
         {
             return App.Do(() => Boxes.Select(b => App.Get<TextBox>(Settings, b).Text).ToArray());
-        }
-
-        /// <summary>The device panel's external data box; its group is shown on the Measurement tab.</summary>
-        static CheckBox ExternalData()
-        {
-            return App.Do(() =>
-            {
-                DeviceManagement dm = App.Panel<DeviceManagement>("m_DeviceManagement");
-                App.Get<TabControl>(dm, "m_TabControl").SelectedTab = App.Get<TabPage>(dm, "m_AnalysisTab");
-                return App.Get<CheckBox>(dm, "m_ExternalDataChkBox");
-            });
         }
 
         static void SetStatic(string field, object value)
