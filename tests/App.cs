@@ -40,8 +40,11 @@ namespace CT7.Tests
             }
         }
 
+        static bool s_Starting;
+
         static void Start()
         {
+            s_Starting = true;
             Registry.SetValue(Key, "CT7ComPortName", "/dev/ttyS0");
             // Mono's file dialog falls back to ~/Desktop when its start folder is missing.
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Desktop"));
@@ -141,6 +144,7 @@ namespace CT7.Tests
         /// <summary>Waits until the condition, checked on the UI thread, holds.</summary>
         public static bool Wait(Func<bool> condition, int ms = 20000)
         {
+            if (!s_Starting) { Console unused = Main; }
             DateTime end = DateTime.Now.AddMilliseconds(ms);
             while (DateTime.Now < end)
             {
