@@ -293,7 +293,7 @@ namespace CT7
             // GraphPop
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(888, 601);
             this.Controls.Add(this.m_YControlBox);
             this.Controls.Add(this.m_XControlBox);
