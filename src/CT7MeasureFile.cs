@@ -50,7 +50,6 @@ namespace CT7
     {
         public enum CT7MeasureFileStatus { NOT_INITIALISED, OK }
 
-        private const string m_HKEY_CT7 = "HKEY_CURRENT_USER\\SOFTWARE\\CT7";
         private const string m_FileKind = "CT7 measure archive file";
         private string m_FileName = "";
         private CT7MeasureFileStatus m_Status = CT7MeasureFileStatus.NOT_INITIALISED;
@@ -64,7 +63,7 @@ namespace CT7
         public CT7MeasureFile()
         {
             m_Header.CT7SerialNumber = "";
-            string FileName = (string)Registry.GetValue(m_HKEY_CT7, "CT7ResultFile", "");
+            string FileName = (string)Registry.GetValue(Console.m_HKEY_CT7, "CT7ResultFile", "");
             if ((FileName != null) && (FileName != "NA")) m_FileName = FileName;
             Open(false);
         }
@@ -90,7 +89,7 @@ namespace CT7
                 m_Header = value;
                 try
                 {
-                    Save(m_FileName);
+                    Save(m_FileName, m_Header, m_Measures);
                     m_Status = CT7MeasureFileStatus.OK;
                 }
                 catch (Exception)
@@ -132,7 +131,7 @@ namespace CT7
                 return Load(m_FileName);
             }
 
-            string Folder = Convert.ToString(Registry.GetValue(m_HKEY_CT7, "CT7ResultsFolder",
+            string Folder = Convert.ToString(Registry.GetValue(Console.m_HKEY_CT7, "CT7ResultsFolder",
                 Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Results")).Replace('\\', Path.DirectorySeparatorChar);
             try { Directory.CreateDirectory(Folder); } catch (Exception) { }
             string FileName;
@@ -149,14 +148,8 @@ namespace CT7
             if (!File.Exists(FileName))
             {
                 // New name: an empty archive is written, then opened like any other
-                St_MeasureFileHeader OldHeader = m_Header;
-                List<St_Measure> OldMeasures = m_Measures;
-                m_Header = new St_MeasureFileHeader();
-                m_Header.CT7SerialNumber = "";
-                m_Measures = new List<St_Measure>();
-                try { Save(FileName); } catch (Exception) { }
-                m_Header = OldHeader;
-                m_Measures = OldMeasures;
+                try { Save(FileName, new St_MeasureFileHeader { CT7SerialNumber = "" }, new List<St_Measure>()); }
+                catch (Exception) { }
             }
             // Load leaves the current archive as it was when it fails
             if (!Load(FileName))
@@ -164,7 +157,7 @@ namespace CT7
                 MessageBox.Show(Console.ResMan().GetString("ArchiveFileError") + "\n" + FileName, Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            Registry.SetValue(m_HKEY_CT7, "CT7ResultFile", m_FileName);
+            Registry.SetValue(Console.m_HKEY_CT7, "CT7ResultFile", m_FileName);
             return true;
         }
 
@@ -223,18 +216,18 @@ namespace CT7
         }
 
         // Writes header and measures to a temporary file, then puts it in place of the archive.
-        private void Save(string FileName)
+        private static void Save(string FileName, St_MeasureFileHeader h, List<St_Measure> measures)
         {
             string Temp = FileName + ".tmp";
             using (StreamWriter sw = new StreamWriter(Temp, false))
             {
                 sw.WriteLine(m_FileKind);
-                sw.WriteLine("SN=" + m_Header.CT7SerialNumber + ";MeasureNumber=" + m_Header.MeasureNumber +
-                             ";FirstIndex=" + m_Header.FirstIndex + ";LastIndex=" + m_Header.LastIndex +
-                             ";FirstDateTime=" + m_Header.FirstDateTime + ";LastDateTime=" + m_Header.LastDateTime);
-                for (int i = 0; i < m_Header.MeasureNumber && i < m_Measures.Count; i++)
+                sw.WriteLine("SN=" + h.CT7SerialNumber + ";MeasureNumber=" + h.MeasureNumber +
+                             ";FirstIndex=" + h.FirstIndex + ";LastIndex=" + h.LastIndex +
+                             ";FirstDateTime=" + h.FirstDateTime + ";LastDateTime=" + h.LastDateTime);
+                for (int i = 0; i < h.MeasureNumber && i < measures.Count; i++)
                 {
-                    St_Measure m = m_Measures[i];
+                    St_Measure m = measures[i];
                     float[] v = { m.Temperature, m.Rx0, m.Rx1, m.Rx2, m.Rx3, m.Rx4, m.Rx5, m.Rx6,
                                   m.Sx0, m.Sx1, m.Sx2, m.Sx3, m.Sx4, m.Sx5, m.Sx6 };
                     string Line = m.Serial + "\t" + m.TimeStamp + "\t" + m.ID + "\t" + m.Label;

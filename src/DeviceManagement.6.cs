@@ -896,19 +896,15 @@ namespace CT7
         }
 
         /// <summary>
-        /// Reads the detector temperature and the device clock. temp is the temperature (99.9 when
-        /// unread); tempExtend holds the first three log columns: date and time (the PC clock when
-        /// the device clock is not valid), configuration name and temperature.
+        /// Reads the detector temperature. temp is the temperature (99.9 when unread); tempExtend
+        /// is the PC's date and time followed by the temperature.
         /// </summary>
         private bool GetTimeDataTemp(out string tempExtend, out string temp)
         {
             double t;
             bool ok = GetDetTemp(out t);
-            mGetCT7TimeBtn_Click(null, null);
-            DateTime dt = m_CT7TimeOK ? m_CT7Params.CT7Time : DateTime.Now;
-            int cfgIndex = m_MeasureConfig.MeasureConfigIndex;
             temp = t.ToString(CultureInfo.InvariantCulture);
-            tempExtend = dt.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + ((cfgIndex < 0) ? "" : m_MeasureConfig.MeasureConfigList[cfgIndex].Name) + "\t" + temp;
+            tempExtend = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + temp;
             return ok;
         }
 
@@ -943,14 +939,12 @@ namespace CT7
         private void m_ContinousMeasureBtn_Click(object sender, EventArgs e)
         {
             if (!PreMeasure()) return;
-            m_PeriodSelect_SelectedIndexChanged(null, null);
             m_ContinousMeasureBtn.Enabled = false;
             m_ContinousMeasureStopBtn.Enabled = true;
             m_ContinousMeasureBtn.Text = m_PeriodSelect.Text;
             m_ProgressBarLabel.Text = "";
             m_ProgressBarLabel.Visible = true;
             EnableUpdate(false);
-            m_RefreshTimer.Enabled = true;
             m_MeasureTimer_Tick(null, null);
         }
 
@@ -991,16 +985,6 @@ namespace CT7
                 LogWriter.Flush();
             }
             m_MeasureTimer.Enabled = true;
-        }
-
-        /// <summary>
-        /// Runs beside m_MeasureTimer during continuous measurement and only keeps the display
-        /// current between measurements.
-        /// </summary>
-        private void m_RefreshTimer_Tick(object sender, EventArgs e)
-        {
-            m_ProgressBarLabel.Refresh();
-            MeasureDGV.Refresh();
         }
     }
 }

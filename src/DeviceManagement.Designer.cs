@@ -444,7 +444,6 @@ namespace CT7
             m_MeasureTimer.Interval = 500;
             m_MeasureTimer.Tick += new EventHandler(m_MeasureTimer_Tick);
             m_RefreshTimer.Interval = 1000;
-            m_RefreshTimer.Tick += new EventHandler(m_RefreshTimer_Tick);
 
             Name = "DeviceManagement";
             Size = new Size(1000, 650);

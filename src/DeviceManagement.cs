@@ -48,9 +48,7 @@ namespace CT7
             }
             ChannelNamesUpdate();
             string updateFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\CT7\\Update";
-            m_CT7DSPProgramDirectory = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7UpdateFolder", updateFolder) ?? updateFolder;
-            m_CT7DSPProgramFileName = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7DSPProgramFileName", "") ?? "";
-            m_CT7OLEDProgramFileName = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7OLEDProgramFileName", "") ?? "";
+            m_CT7DSPProgramDirectory = (string)Registry.GetValue(Console.m_HKEY_CT7, "CT7UpdateFolder", updateFolder) ?? updateFolder;
             m_PeriodSelect.SelectedIndex = 0;
             m_OptiRestoreDefaultsBtn_Click(null, null);
             m_DeviceControls = new Control[] { m_ParamWritePnl, m_ParamDeviceGrp, m_PLLGrp, m_AnalysisGrp, m_ExternalDataGrp, m_CalibTab,
@@ -86,8 +84,6 @@ namespace CT7
             {
                 // The Stop button is enabled only while continuous measurement runs.
                 if (m_ContinousMeasureStopBtn.Enabled) m_ContinousMeasureStopBtn_Click(null, null);
-                m_MeasureTimer.Enabled = false;
-                m_RefreshTimer.Enabled = false;
                 // Its handler closes LogWriter.
                 m_LogToFileChkBox.Checked = false;
             }

@@ -187,9 +187,9 @@ namespace CT7
                     return "STIMOK";
                 case "GTIM": return "GTIM" + Now.ToString(DateFormat, s_Inv);
                 case "G137":
-                    // The DS1307 registers: seconds, minutes, hours, weekday, day, month, year, in BCD.
+                    // The DS1307 registers in BCD.
                     t = Now;
-                    return "G137;" + string.Join(";", new[] { t.Second, t.Minute, t.Hour, (int)t.DayOfWeek + 1, t.Day, t.Month, t.Year % 100 }.Select(x => x.ToString("00")));
+                    return "G137;" + string.Join(";", Ds1307(t).Select(x => x.ToString("00")));
                 case "GVER":
                     m_Pending.Enqueue("Built " + m_DspDate);
                     m_Pending.Enqueue("GVEROK");
@@ -206,7 +206,8 @@ namespace CT7
                 case "GAUX":
                 case "GAUY":
                     // Power-on pattern 0xFF99: bits 2 and 6 low feed V-LED, bits 1 and 5 low feed the analog +/-5 V.
-                    double[] v = { (m_IO & 0x44) != 0 ? 0.6 : 8.5, 3.3, 5.0, Vbat, 5.0, (m_IO & 0x22) != 0 ? 0.2 : 5.0, 3.3, 4.0 };
+                    // The instrument is on USB (5 V), so the DC/DC converter sees USB behind its diode.
+                    double[] v = { (m_IO & 0x44) != 0 ? 0.6 : 8.5, 3.3, 5.0, Vbat, 5.0, (m_IO & 0x22) != 0 ? 0.2 : 5.0, 3.3, 4.25 };
                     return key + ";" + string.Join(";", v.Select(x => F(x + 0.02 * (m_Rnd.NextDouble() - 0.5), "0.00")));
                 case "WIOP":
                     if (!Int(f, 1, 0, 65535, out a)) return key + "KO";
@@ -244,7 +245,7 @@ namespace CT7
                     if (!(f[1].StartsWith("0x") ? int.TryParse(f[1].Substring(2), NumberStyles.AllowHexSpecifier, s_Inv, out a) : int.TryParse(f[1], out a))) return key + "KO";
                     t = Now;
                     // The clock chip (0x68) answers its BCD registers; other addresses what was written, else 0.
-                    int[] regs = a == 0x68 ? new[] { t.Second, t.Minute, t.Hour, (int)t.DayOfWeek + 1, t.Day, t.Month, t.Year % 100 }.Select(x => x / 10 * 16 + x % 10).ToArray()
+                    int[] regs = a == 0x68 ? Ds1307(t).Select(x => x / 10 * 16 + x % 10).ToArray()
                         : m_I2C.ContainsKey(a) ? m_I2C[a] : new int[0];
                     return "RI2C;" + string.Join(";", Enumerable.Range(0, Math.Max(1, b)).Select(i => i < regs.Length ? regs[i] : 0));
                 case "ASIS":
@@ -470,6 +471,8 @@ namespace CT7
         private static double[] Fill(int n, double v) { return Enumerable.Repeat(v, n).ToArray(); }
         private static double Clip(double c) { return Math.Max(1, Math.Min(65535, Math.Round(c))); }
         private static string F(double v, string format) { return v.ToString(format, s_Inv); }
+        // The clock chip's registers: seconds, minutes, hours, weekday, day, month, year.
+        private static int[] Ds1307(DateTime t) { return new[] { t.Second, t.Minute, t.Hour, (int)t.DayOfWeek + 1, t.Day, t.Month, t.Year % 100 }; }
         private double Noise(double a) { return a * (2 * m_Rnd.NextDouble() - 1); }
     }
 }
