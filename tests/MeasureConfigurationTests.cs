@@ -47,6 +47,7 @@ namespace CT7.Tests
                 Assert.Equal("CT7 measure configuration file", lines[0]);
                 Assert.Equal("5;Saved5;" + string.Join(";", Pattern) + ";", lines[6]);
                 Assert.Equal(file, SettingsTests.Reg("CT7MeasConfigFile"));
+                Assert.Equal(Path.GetDirectoryName(file), SettingsTests.Reg("CT7ConfigFolder"));
 
                 App.Do(() => Set(5, "Changed", new bool[14]));
                 App.Files.Enqueue(file);
