@@ -380,7 +380,13 @@ namespace CT7.Tests
             try
             {
                 // The results folder, where the dialog starts without a stored log, is another one.
-                SettingsTests.Restore(new Dictionary<string, object> { { "CT7LogFile", null }, { "CT7ResultsFolder", SettingsTests.TempDir() } });
+                string results = SettingsTests.TempDir();
+                SettingsTests.Restore(new Dictionary<string, object> { { "CT7LogFile", null }, { "CT7ResultsFolder", results } });
+                // Without a stored log the dialog offers CT7_Log_<configuration>.csv in the results folder.
+                App.Files.Enqueue(null);
+                Tick("m_LogToFileChkBox", true);
+                Assert.Equal(results, Ui(() => C<FileDialog>("m_saveFileDialogParams").InitialDirectory));
+                Assert.EndsWith("CT7_Log_" + Ui(() => Cfg.MeasureConfigList[Cfg.MeasureConfigIndex].Name) + ".csv", Ui(() => C<FileDialog>("m_saveFileDialogParams").FileName));
                 App.Files.Enqueue(path);
                 Tick("m_LogToFileChkBox", true);
                 RunContinuous(1);
