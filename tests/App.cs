@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
@@ -202,6 +203,20 @@ namespace CT7.Tests
         {
             Console unused = Main;
             return Get<T>(typeof(Console), name);
+        }
+
+        /// <summary>The instrument stand-in's work queue: a job added there holds back its replies while it runs.</summary>
+        public static BlockingCollection<Action> InstrumentJobs
+        {
+            get { return (BlockingCollection<Action>)Get(Get(typeof(SerialPort), "s_Device"), "m_Jobs"); }
+        }
+
+        /// <summary>Waits until the stand-in has sent the replies it held back.</summary>
+        public static void Flush()
+        {
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            InstrumentJobs.Add(done.Set);
+            if (!done.Wait(30000)) throw new TimeoutException("the instrument stand-in did not catch up");
         }
 
         public static void ClearMessages()

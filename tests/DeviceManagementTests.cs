@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
@@ -105,12 +104,9 @@ namespace CT7.Tests
         /// <summary>Runs act while the stand-in holds its replies for 3.5 s (the console waits 2 s), then lets the late replies arrive.</summary>
         static void Unanswered(Action act)
         {
-            BlockingCollection<Action> jobs = (BlockingCollection<Action>)App.Get(App.Get(typeof(SerialPort), "s_Device"), "m_Jobs");
-            jobs.Add(() => Thread.Sleep(3500));
+            App.InstrumentJobs.Add(() => Thread.Sleep(3500));
             act();
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            jobs.Add(done.Set);
-            Assert.True(done.Wait(20000));
+            App.Flush();
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -33,7 +32,6 @@ namespace CT7.Tests
         static bool Enabled(string control) => Ui(() => C<Control>(control).Enabled);
         static double Num(string control) => (double)Ui(() => C<NumericUpDown>(control).Value);
         static string Res(string key) => ((ResourceManager)App.Call(typeof(Console), "ResMan")).GetString(key);
-        static BlockingCollection<Action> Jobs => (BlockingCollection<Action>)App.Get(App.Get(typeof(SerialPort), "s_Device"), "m_Jobs");
 
         /// <summary>MeasureDGV's data rows (its last row is the new-row line).</summary>
         static int Count() => Ui(() => C<DataGridView>("MeasureDGV").Rows.Count - 1);
@@ -279,14 +277,6 @@ namespace CT7.Tests
             finally { App.OnForm = null; Put(cal, dca); App.Click(App.Main, "m_DeviceManagementBtn"); Click("GetParams"); }
         }
 
-        /// <summary>Lets the instrument's replies arrive that it held back.</summary>
-        static void Flush()
-        {
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            Jobs.Add(done.Set);
-            Assert.True(done.Wait(30000));
-        }
-
         [Fact]
         public void AnUnreadableClockOffersThePcClockAndCalibrationOpensOnlyWhenAccepted()
         {
@@ -302,9 +292,9 @@ namespace CT7.Tests
                     // The instrument holds its replies for 3.5 s; the console waits 2 s for the clock.
                     App.ClearMessages();
                     App.Answers.Enqueue(answer);
-                    Jobs.Add(() => Thread.Sleep(3500));
+                    App.InstrumentJobs.Add(() => Thread.Sleep(3500));
                     Click("m_CalibrationBtn");
-                    Flush();
+                    App.Flush();
                     Assert.Equal(new[] { offer }, App.Messages);
                     Assert.Equal(answer == DialogResult.Yes ? 1 : 0, opened.Count);
                     DateTime clock = DateTime.ParseExact(Ask("GTIM")[0].Substring(4), "yyyy-MM-dd HH:mm:ss", Inv);
@@ -453,15 +443,15 @@ namespace CT7.Tests
                 hook = () =>
                 {
                     if (((string)App.Get(typeof(Console), "m_ReceivedFromCT7") ?? "").StartsWith("Progress")) Thread.Sleep(11000);
-                    else if (DateTime.Now < end) { Thread.Sleep(1); Jobs.Add(hook); }
+                    else if (DateTime.Now < end) { Thread.Sleep(1); App.InstrumentJobs.Add(hook); }
                 };
-                Jobs.Add(hook);
+                App.InstrumentJobs.Add(hook);
                 Click("m_LintestBtn");
                 Assert.Equal(new[] { "Error|" + Res("TimeoutMeasure") }, App.Messages);
                 Assert.Equal(n, Count());
                 Assert.False(Ui(() => C<ProgressBar>("m_ProgressBar").Visible));
             }
-            finally { Flush(); Slot(10, old); }
+            finally { App.Flush(); Slot(10, old); }
         }
     }
 }
