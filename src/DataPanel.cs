@@ -259,7 +259,7 @@ namespace CT7
                 }
             }
             m_lstSelectedLabels.Items.Clear();
-            foreach(Object obj in Selected) m_lstSelectedLabels.Items.Add(obj);
+            foreach(Object obj in Selected) { m_lstSelectedLabels.Items.Add(obj); m_lstAvailableLabels.Items.Remove(obj); }
         }
         
 

@@ -185,6 +185,26 @@ namespace CT7.Tests
         }
 
         [Fact]
+        public void AfterADateChangeASelectedLabelIsNotOfferedAgainAndOneDeselectRemovesIt()
+        {
+            DataPanel p = Show();
+            Choose(p, Archive("reselect.ct7", "0012345", "A", "B", "C", "A"));
+            App.Click(p, "m_btnDeselectAll");
+            App.Do(() => App.Get<ListBox>(p, "m_lstFullAvailableLabels").SetSelected(0, true));
+            App.Click(p, "m_btnSelect");
+            App.Do(() => App.Get<DateTimePicker>(p, "m_tbDateTimeStop").Value = Day.AddDays(1).AddHours(12));
+            Assert.Equal(new[] { "B", "C" }, Items(p, "m_lstAvailableLabels"));
+
+            App.Click(p, "m_SelectAllBtn");
+            App.Click(p, "m_btnSelect");
+            Assert.Equal(new[] { "A", "B", "C" }, Items(p, "m_lstSelectedLabels"));
+            App.Do(() => App.Get<ListBox>(p, "m_lstSelectedLabels").SetSelected(0, true));
+            App.Click(p, "m_btnDeselect");
+            App.Click(p, "View");
+            Assert.Equal(new[] { "B", "C" }, Rows(p).Select(r => r[3]));
+        }
+
+        [Fact]
         public void ViewAllShowsTheWholeArchiveAfterANarrowerFilter()
         {
             DataPanel p = Show();
