@@ -716,6 +716,8 @@ namespace CT7
 				// Hiding the box alone would leave external mode active, so it is also unchecked.
 				// That raises the handler that switches external mode off.
 				m_OptionExternalcheckBox.Checked = false;
+				if (m_OptionOPOcheckBox.Checked)
+					Microsoft.Win32.Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ExecMode", "OPO");
 			}
 		}
 

@@ -188,21 +188,7 @@ namespace CT7.Tests
                 App.Click(Settings, "m_appyBtn");
                 Assert.True(App.Do(() => App.Get<ListBox>(main, "m_MessageListBox").Visible));
 
-                // A restart: the console reads the stored mode first, then a new settings panel.
-                App.Do(() =>
-                {
-                    object console = App.Get(typeof(Console), "m_Console"), rm = App.Get(typeof(Console), "m_RM");
-                    Console.SELVERIXMode = Console.SELVERIXTestMode = Console.ExternalMode = false;
-                    try { new Console().Dispose(); }
-                    finally
-                    {
-                        SetStatic("m_Console", console);
-                        SetStatic("m_RM", rm);
-                    }
-                    Assert.True(Console.SELVERIXMode && Console.SELVERIXTestMode && Console.ExternalMode);
-                    using (About again = new About())
-                        Assert.True(App.Get<CheckBox>(again, "m_OptionOPOTestcheckBox").Checked && App.Get<CheckBox>(again, "m_OptionExternalcheckBox").Checked);
-                });
+                Assert.Equal(new[] { true, true, true, true, true, true }, Restart());
                 Assert.Equal("OPOTest", Reg("CT7ExecMode"));
 
                 App.Click(main, "m_AboutBtn");
@@ -215,6 +201,31 @@ namespace CT7.Tests
             finally
             {
                 if (!App.Do(() => App.Get<CheckBox>(Settings, "m_OptionNormalcheckBox").Checked)) App.Click(Settings, "m_OptionNormalcheckBox");
+                Restore(saved);
+                Console.SELVERIXMode = mode;
+                Console.SELVERIXTestMode = test;
+                Console.ExternalMode = external;
+            }
+        }
+
+        [Fact]
+        public void UntickingTestModeWithOPOStillTickedStoresOPOAndARestartComesBackInOPOMode()
+        {
+            Dictionary<string, object> saved = Save("CT7ExecMode", "CT7ExternalMode");
+            bool mode = Console.SELVERIXMode, test = Console.SELVERIXTestMode, external = Console.ExternalMode;
+            try
+            {
+                App.Click(App.Main, "m_AboutBtn");
+                App.Click(Settings, "m_OptionOPOTestcheckBox");
+                App.Click(Settings, "m_OptionOPOTestcheckBox");
+                Assert.True(App.Do(() => App.Get<CheckBox>(Settings, "m_OptionOPOcheckBox").Checked));
+                Assert.Equal("OPO", Reg("CT7ExecMode"));
+                App.Click(Settings, "m_appyBtn");
+                Assert.Equal(new[] { true, false, false, true, false, false }, Restart());
+            }
+            finally
+            {
+                App.Click(Settings, "m_OptionNormalcheckBox");
                 Restore(saved);
                 Console.SELVERIXMode = mode;
                 Console.SELVERIXTestMode = test;
@@ -252,6 +263,29 @@ namespace CT7.Tests
         static string[] Shown()
         {
             return App.Do(() => Boxes.Select(b => App.Get<TextBox>(Settings, b).Text).ToArray());
+        }
+
+        /// <summary>
+        /// A restart: a new console reads the stored mode first, then a new settings panel is built.
+        /// Returns the console's OPO, test and external modes, then the panel's three boxes.
+        /// </summary>
+        static bool[] Restart()
+        {
+            return App.Do(() =>
+            {
+                object console = App.Get(typeof(Console), "m_Console"), rm = App.Get(typeof(Console), "m_RM");
+                Console.SELVERIXMode = Console.SELVERIXTestMode = Console.ExternalMode = false;
+                try { new Console().Dispose(); }
+                finally
+                {
+                    SetStatic("m_Console", console);
+                    SetStatic("m_RM", rm);
+                }
+                bool[] read = { Console.SELVERIXMode, Console.SELVERIXTestMode, Console.ExternalMode };
+                using (About again = new About())
+                    return read.Concat(new[] { "m_OptionOPOcheckBox", "m_OptionOPOTestcheckBox", "m_OptionExternalcheckBox" }
+                        .Select(b => App.Get<CheckBox>(again, b).Checked)).ToArray();
+            });
         }
 
         static void SetStatic(string field, object value)
