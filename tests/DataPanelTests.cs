@@ -58,6 +58,14 @@ namespace CT7.Tests
             App.Click(p, "m_CngFileBtn");
         }
 
+        /// <summary>"<<", then the first label in range highlighted and moved back with ">".</summary>
+        protected static void SelectOnlyFirstLabel(DataPanel p)
+        {
+            App.Click(p, "m_btnDeselectAll");
+            App.Do(() => App.Get<ListBox>(p, "m_lstFullAvailableLabels").SetSelected(0, true));
+            App.Click(p, "m_btnSelect");
+        }
+
         protected static string Text(Control p, string control) => App.Do(() => App.Get<Control>(p, control).Text);
         protected static bool Shown(Control p, string control) => App.Do(() => App.Get<Control>(p, control).Visible);
         protected static string[] Items(Control p, string list) => App.Do(() => App.Get<ListBox>(p, list).Items.Cast<object>().Select(o => o.ToString()).ToArray());
@@ -169,9 +177,7 @@ namespace CT7.Tests
         {
             DataPanel p = Show();
             Choose(p, Archive("labels.ct7", "0012345", "A", "B", "C", "A"));
-            App.Click(p, "m_btnDeselectAll");
-            App.Do(() => App.Get<ListBox>(p, "m_lstFullAvailableLabels").SetSelected(0, true));
-            App.Click(p, "m_btnSelect");
+            SelectOnlyFirstLabel(p);
             Assert.Equal(new[] { "A" }, Items(p, "m_lstSelectedLabels"));
             Assert.Equal(new[] { "B", "C" }, Items(p, "m_lstAvailableLabels"));
             App.Click(p, "View");
@@ -189,9 +195,7 @@ namespace CT7.Tests
         {
             DataPanel p = Show();
             Choose(p, Archive("reselect.ct7", "0012345", "A", "B", "C", "A"));
-            App.Click(p, "m_btnDeselectAll");
-            App.Do(() => App.Get<ListBox>(p, "m_lstFullAvailableLabels").SetSelected(0, true));
-            App.Click(p, "m_btnSelect");
+            SelectOnlyFirstLabel(p);
             App.Do(() => App.Get<DateTimePicker>(p, "m_tbDateTimeStop").Value = Day.AddDays(1).AddHours(12));
             Assert.Equal(new[] { "B", "C" }, Items(p, "m_lstAvailableLabels"));
 
@@ -224,9 +228,7 @@ namespace CT7.Tests
         {
             DataPanel p = Show();
             Choose(p, Archive("export.ct7", "0012345", "A", "B", "C", "A"));
-            App.Click(p, "m_btnDeselectAll");
-            App.Do(() => App.Get<ListBox>(p, "m_lstFullAvailableLabels").SetSelected(0, true));
-            App.Click(p, "m_btnSelect");
+            SelectOnlyFirstLabel(p);
             App.Click(p, "View");
             List<string[]> rows = Rows(p);
 

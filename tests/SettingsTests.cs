@@ -175,9 +175,7 @@ namespace CT7.Tests
         public void ModeOptionsAreStoredSurviveARestartAndApplyReachesTheConsole()
         {
             Console main = App.Main;
-            Dictionary<string, object> saved = Save("CT7ExecMode", "CT7ExternalMode");
-            bool mode = Console.SELVERIXMode, test = Console.SELVERIXTestMode, external = Console.ExternalMode;
-            try
+            KeepingModes(() =>
             {
                 App.Click(main, "m_AboutBtn");
                 App.Click(Settings, "m_OptionOPOTestcheckBox");
@@ -197,23 +195,13 @@ namespace CT7.Tests
                 Assert.Equal("OFF", Reg("CT7ExternalMode"));
                 App.Click(Settings, "m_appyBtn");
                 Assert.False(App.Do(() => App.Get<ListBox>(main, "m_MessageListBox").Visible));
-            }
-            finally
-            {
-                if (!App.Do(() => App.Get<CheckBox>(Settings, "m_OptionNormalcheckBox").Checked)) App.Click(Settings, "m_OptionNormalcheckBox");
-                Restore(saved);
-                Console.SELVERIXMode = mode;
-                Console.SELVERIXTestMode = test;
-                Console.ExternalMode = external;
-            }
+            });
         }
 
         [Fact]
         public void UntickingTestModeWithOPOStillTickedStoresOPOAndARestartComesBackInOPOMode()
         {
-            Dictionary<string, object> saved = Save("CT7ExecMode", "CT7ExternalMode");
-            bool mode = Console.SELVERIXMode, test = Console.SELVERIXTestMode, external = Console.ExternalMode;
-            try
+            KeepingModes(() =>
             {
                 App.Click(App.Main, "m_AboutBtn");
                 App.Click(Settings, "m_OptionOPOTestcheckBox");
@@ -222,15 +210,7 @@ namespace CT7.Tests
                 Assert.Equal("OPO", Reg("CT7ExecMode"));
                 App.Click(Settings, "m_appyBtn");
                 Assert.Equal(new[] { true, false, false, true, false, false }, Restart());
-            }
-            finally
-            {
-                App.Click(Settings, "m_OptionNormalcheckBox");
-                Restore(saved);
-                Console.SELVERIXMode = mode;
-                Console.SELVERIXTestMode = test;
-                Console.ExternalMode = external;
-            }
+            });
         }
 
         [Fact]
@@ -263,6 +243,22 @@ namespace CT7.Tests
         static string[] Shown()
         {
             return App.Do(() => Boxes.Select(b => App.Get<TextBox>(Settings, b).Text).ToArray());
+        }
+
+        /// <summary>Runs body, then puts back normal mode, the stored modes and the console's mode flags.</summary>
+        static void KeepingModes(Action body)
+        {
+            Dictionary<string, object> saved = Save("CT7ExecMode", "CT7ExternalMode");
+            bool mode = Console.SELVERIXMode, test = Console.SELVERIXTestMode, external = Console.ExternalMode;
+            try { body(); }
+            finally
+            {
+                if (!App.Do(() => App.Get<CheckBox>(Settings, "m_OptionNormalcheckBox").Checked)) App.Click(Settings, "m_OptionNormalcheckBox");
+                Restore(saved);
+                Console.SELVERIXMode = mode;
+                Console.SELVERIXTestMode = test;
+                Console.ExternalMode = external;
+            }
         }
 
         /// <summary>
