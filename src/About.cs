@@ -525,8 +525,8 @@ namespace CT7
 			string strExternalMode = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ExternalMode", "OFF");
 			// Only "OPO" and "OPOTest" are recognised. Anything else, including a missing or
 			// misspelt value, falls to normal mode, and the registry is rewritten to "normal" so
-			// later reads agree.
-			if (strTestMode == "OPO")
+			// later reads agree; the console's -SELVERIX switch keeps OPO mode for this run.
+			if (strTestMode == "OPO" || (Console.m_SELVERIXMode && strTestMode != "OPOTest"))
 			{
 				Console.m_SELVERIXMode = true;
 				Console.m_SELVERIXTestMode = false;
@@ -893,12 +893,13 @@ namespace CT7
 				string  m_CT7_TestNameError = "Directory creation failed:" +  (string)ee.ToString();
 				MessageBoxIcon iconOne = MessageBoxIcon.Hand;	// "Hand" for error, "Exclamation" for warning
 				DialogResult result = MessageBox.Show(m_CT7_TestNameError, m_CT7_Folder, MessageBoxButtons.OK, iconOne);
+				return;
 			}
 			finally
 			{
 			}
 			// These calls are outside the try block. An exception here reaches the caller without
-			// a message box.
+			// a message box; a failed main folder has already returned after its message.
 			System.IO.Directory.CreateDirectory(m_CT7_Folder)	;
 			System.IO.Directory.CreateDirectory(m_CT7_ResultsFolder)	;
 			System.IO.Directory.CreateDirectory(m_CT7_ConfigFolder)	;

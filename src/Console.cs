@@ -48,14 +48,14 @@ namespace CT7
             else m_CT7RegistryKeyPresent = true;
             m_FirstDisplayed = true;
 
-            m_SELVERIXMode = false;
+            // m_SELVERIXMode keeps the -SELVERIX switch read above.
             m_SELVERIXTestMode = false;
             String s;
 
             // A stored mode other than "OPO" or "OPOTest" (the values About writes) is treated as normal and
-            // written back as "normal".
+            // written back as "normal", unless the -SELVERIX switch asks for OPO mode.
             s = ((String)(Microsoft.Win32.Registry.GetValue(m_HKEY_CT7, "CT7ExecMode", "normal")));
-            if (s == "OPO")
+            if (s == "OPO" || (m_SELVERIXMode && s != "OPOTest"))
             {
                 m_SELVERIXMode = true;
                 m_SELVERIXTestMode = false;
@@ -93,12 +93,12 @@ namespace CT7
                 // three numeric parts makes Convert.ToInt16 or the indexing throw.
                 String[] oldversionnumber = ct7consoleversion.Split(new char[] { ' ', '.' });
 
-                // The three checks are nested, so all three parts must be at or below 1, 2 and 10
-                // for the LED names to be reset to the nominal wavelengths. For example "ver
-                // 1.2.05" resets them and "ver 1.3.00" does not.
+                // Versions up to 1.2.10 reset the LED names to the nominal wavelengths; a lower
+                // major or minor part decides alone. For example "ver 1.2.05" and "ver 1.1.15"
+                // reset them and "ver 1.3.00" does not.
                 if (Convert.ToInt16(oldversionnumber[1]) <= 1)
-                    if (Convert.ToInt16(oldversionnumber[2]) <= 2)
-                        if (Convert.ToInt16(oldversionnumber[3]) <= 10)
+                    if (Convert.ToInt16(oldversionnumber[1]) < 1 || Convert.ToInt16(oldversionnumber[2]) <= 2)
+                        if (Convert.ToInt16(oldversionnumber[1]) < 1 || Convert.ToInt16(oldversionnumber[2]) < 2 || Convert.ToInt16(oldversionnumber[3]) <= 10)
                         {
                             {
                                 for (int i = 0; i < 7; i++)
@@ -235,9 +235,12 @@ namespace CT7
         private static bool m_CT7Opened = false;
         private static bool m_ConnectedToOled = false;
         private int m_ConnectionTest;
-        private static int m_CT7SerialTimeout;
-        private static String m_ReceivedFromCT7 = "";
-        private static bool m_ReplyReceived;
+        // Written by the serial and timer threads and read by the waiting UI thread, so volatile;
+        // the reply text is appended and cleared under m_ReceiveLock.
+        private static volatile int m_CT7SerialTimeout;
+        private static volatile String m_ReceivedFromCT7 = "";
+        private static volatile bool m_ReplyReceived;
+        private static readonly object m_ReceiveLock = new object();
 
         private bool m_CT7RegistryKeyPresent;
         private bool m_FirstDisplayed;
@@ -616,7 +619,7 @@ namespace CT7
         /// </summary>
         private void m_CT7Serial_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            m_ReceivedFromCT7 += m_CT7Serial.ReadExisting();
+            lock (m_ReceiveLock) m_ReceivedFromCT7 += m_CT7Serial.ReadExisting();
 
             if (m_ReceivedFromCT7.IndexOf('\n', 0) >= 0)
             {
@@ -660,6 +663,11 @@ namespace CT7
                         m_ConnectedToOled = true;
                         Thread.Sleep(200);
                     }
+                    else
+                    {
+                        reply = null;
+                        return false;
+                    }
                 }
                 else  // needs to be DSP
                 {
@@ -683,7 +691,12 @@ namespace CT7
                     {
                         MessageBox.Show("Tempo SLDP ???");
                     }
-                    // The side is recorded as DSP even if the acknowledgement did not arrive.
+                    // The side is only recorded as DSP when the switch is acknowledged.
+                    if (rr != "SLDP\nSLDPOK\n")
+                    {
+                        reply = null;
+                        return false;
+                    }
                     m_ConnectedToOled = false;
                 }
             }
@@ -697,6 +710,7 @@ namespace CT7
         /// </summary>
         public static bool CT7SR(String command, out String reply, int TimeOut)
         {
+            System.Threading.Timer timeOutTimer = null;
             try
             {
                 // The short pause and the discard drop any late bytes from an earlier exchange, so
@@ -704,14 +718,13 @@ namespace CT7
                 Thread.Sleep(ResponseTimeout);
                 m_CT7Serial.DiscardInBuffer();
 
-                m_ReplyReceived = false;
-                m_ReceivedFromCT7 = "";
+                lock (m_ReceiveLock) { m_ReplyReceived = false; m_ReceivedFromCT7 = ""; }
 
                 m_CT7SerialTimeout = 0;
                 TimerCallback timerDelegate = new TimerCallback(m_Console.TimeOut_Tick);
                 // This timer counts 100 ms ticks from a thread-pool thread. The limit is
                 // TimeOut*ResponseTimeout ticks, so TimeOut 2 gives 20 ticks, about 2 s.
-                System.Threading.Timer timeOutTimer = new System.Threading.Timer(timerDelegate, null, 0, 100);
+                timeOutTimer = new System.Threading.Timer(timerDelegate, null, 0, 100);
 
                 if (command != "") { m_CT7Serial.Write(command); }
                 // monitors event AND time - I1
@@ -740,6 +753,7 @@ namespace CT7
             }
             catch (InvalidOperationException)
             {
+                if (timeOutTimer != null) timeOutTimer.Dispose();
                 m_CT7Connected = false;
                 m_CT7Opened = false;
                 m_Console.ConnectionChanged(false);
@@ -776,8 +790,7 @@ namespace CT7
             Thread.Sleep(ResponseTimeout);
             m_CT7Serial.DiscardInBuffer();
 
-            m_ReplyReceived = false;
-            m_ReceivedFromCT7 = "";
+            lock (m_ReceiveLock) { m_ReplyReceived = false; m_ReceivedFromCT7 = ""; }
 
             m_CT7SerialTimeout = 0;
             TimerCallback timerDelegate = new TimerCallback(m_Console.TimeOut_Tick);
@@ -957,17 +970,14 @@ namespace CT7
             }
             catch (Exception)
             {
-                // This default is used only when CT7HelpFile is missing. Otherwise the same stored
-                // path is tried again.
-                CT7Help = ((String)(Microsoft.Win32.Registry.GetValue(m_HKEY_CT7,
-                    "CT7HelpFile", ct7docdirectory + "\\umCT711001i01_user manual.pdf")));
+                // The stored path failed, so the older default file name is tried next.
+                CT7Help = ct7docdirectory + "\\umCT711001i01_user manual.pdf";
                 Microsoft.Win32.Registry.SetValue(m_HKEY_CT7, "CT7HelpFile", CT7Help);
 
                 try { System.Diagnostics.Process.Start(CT7Help); }
                 catch (Exception)
                 {
-                    CT7Help = ((String)(Microsoft.Win32.Registry.GetValue(m_HKEY_CT7,
-                        "CT7HelpFile", ct7docdirectory + "\\umCT711001i02_user manual.pdf")));
+                    CT7Help = ct7docdirectory + "\\umCT711001i02_user manual.pdf";
                     Microsoft.Win32.Registry.SetValue(m_HKEY_CT7, "CT7HelpFile", CT7Help);
 
                     String message = "Can not open CT7 help file: \n" + CT7Help + "\n Please check the path.";
@@ -1014,6 +1024,7 @@ namespace CT7
                 HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
                 StreamReader sr = new StreamReader(WebResp.GetResponseStream());
                 String ssret = sr.ReadToEnd();
+                sr.Close();
 
                 // Keeps the 80 characters starting at the checkip input tag, then takes the text
                 // between value=" and two characters before "/>".
@@ -1045,6 +1056,7 @@ namespace CT7
                 HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
                 StreamReader sr = new StreamReader(WebResp.GetResponseStream());
                 String ssret = sr.ReadToEnd();
+                sr.Close();
 
                 String s_Console = ssret.Substring(ssret.IndexOf(">CT7 Console software version:") + 30, 12);
                 String s_DSP = ssret.Substring(ssret.IndexOf(">CT7 DSP software version:") + 26, 12); ;

@@ -83,7 +83,7 @@ namespace CT7
             m_MeasureCfgDGV.DefaultCellStyle.BackColor = Color.LightCyan;
             m_MeasureConfigList = new List<MeasureConfiguration>();
 
-            this.m_MeasureConfigurationFileName = (string)Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\CT7", "CT7MeasConfigFile", "");
+            this.m_MeasureConfigurationFileName = (string)Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\CT7", "CT7MeasConfigFile", "") ?? "";
             this.m_MeasureConfigDirectory = (string)Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\CT7", "CT7ConfigFolder", "C:\\");
 
             m_MeasureCfgDGV.Rows.Add(64);
@@ -164,7 +164,8 @@ namespace CT7
 
         private bool SelectExistingConfigurationMeasureFile()
         {
-            if (m_DoNotAskForFileName) return true;
+            // Without asking, the remembered file is loaded only while it still exists.
+            if (m_DoNotAskForFileName) return System.IO.File.Exists(this.m_MeasureConfigurationFileName);
 
             this.m_OpenFileDialog.InitialDirectory = this.m_MeasureConfigDirectory;
             this.m_OpenFileDialog.FileName = this.m_MeasureConfigurationFileName;
@@ -197,7 +198,7 @@ namespace CT7
         {
             if (SelectExistingConfigurationMeasureFile())
             {
-                System.IO.StreamReader sr = new System.IO.StreamReader(this.m_MeasureConfigurationFileName);
+                using System.IO.StreamReader sr = new System.IO.StreamReader(this.m_MeasureConfigurationFileName);
                 String dummy;
                 dummy = sr.ReadLine();
 

@@ -63,6 +63,10 @@ namespace CT7.Tests
                     {
                         using (MeasureConfigurationPanel again = new MeasureConfigurationPanel())
                             Assert.Equal(Row("Saved5", Pattern), Row(again.m_MeasureCfgDGV.Rows[5]));
+                        // A remembered file that is gone leaves the defaults.
+                        File.Delete(file);
+                        using (MeasureConfigurationPanel again = new MeasureConfigurationPanel())
+                            Assert.Equal(Strings.GetString("NoSourceAvailable"), App.Get<TextBox>(again, "MeasureConfigSourceName").Text);
                     }
                     finally { Console.CT7Connected = true; }
                 });

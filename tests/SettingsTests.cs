@@ -116,7 +116,8 @@ namespace CT7.Tests
                 App.ClearMessages();
                 App.Files.Enqueue(manual);
                 App.Click(App.Main, "m_HelpBtn");
-                Assert.Equal(new[] { Reg("CT7Folder") + "|Can not open CT7 help file: \n" + missing + "\n Please check the path." }, App.Messages);
+                // The stored file and then the older default fail; the newer default is offered.
+                Assert.Equal(new[] { Reg("CT7Folder") + "|Can not open CT7 help file: \n" + Reg("CT7DocDirectory") + "\\umCT711001i02_user manual.pdf\n Please check the path." }, App.Messages);
                 Assert.Equal(manual, Reg("CT7HelpFile"));
                 Assert.True(App.Wait(() => File.Exists(marker), 5000));
 
@@ -210,6 +211,22 @@ namespace CT7.Tests
                 Assert.Equal("OPO", Reg("CT7ExecMode"));
                 App.Click(Settings, "m_appyBtn");
                 Assert.Equal(new[] { true, false, false, true, false, false }, Restart());
+            });
+        }
+
+        [Fact]
+        public void TheSelverixSwitchStartsInOPOMode()
+        {
+            FieldInfo args = typeof(Console).Assembly.GetType("CT7.Program").GetField("m_Args", BindingFlags.NonPublic | BindingFlags.Static);
+            KeepingModes(() =>
+            {
+                Registry.SetValue(App.Key, "CT7ExecMode", "normal");
+                Registry.SetValue(App.Key, "CT7ExternalMode", "OFF");
+                args.SetValue(null, new[] { "-SELVERIX" });
+                try { Assert.Equal(new[] { true, false, false, true, false, false }, Restart()); }
+                finally { args.SetValue(null, new string[0]); }
+                // The settings panel ticks OPO, which stores it as a tick by the user does.
+                Assert.Equal("OPO", Reg("CT7ExecMode"));
             });
         }
 
