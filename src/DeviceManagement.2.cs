@@ -52,6 +52,7 @@ namespace CT7
 
             FileStream readStream = File.OpenRead(m_CT7OLEDProgramFileName);
             nowBytesInArrey = readStream.Read(fileBuffer, 0, 0x10000);
+            readStream.Close();
             indexBytesArrey = 0;
             m_ProgressBarLabel.Text = Console.ResMan().GetString("OledProgramDownload");
             m_ProgressBarLabel.Refresh();

@@ -54,11 +54,10 @@ namespace CT7
 
             int i;
             // Exactly seven channel rows are expected in the grid; fewer rows throw, and an empty
-            // cell leaves a null name that makes Channels[i].ToString() throw when the file is
-            // built.
+            // cell gives an empty name.
             for (i = 0; i < 7; i++)
             {
-                m_CT7Params.Channels[i] = (string)m_ChannelNameDGV.Rows[i].Cells[1].Value;
+                m_CT7Params.Channels[i] = Convert.ToString(m_ChannelNameDGV.Rows[i].Cells[1].Value);
             }
 
             m_DSPVerBtn_Click(null, null);
@@ -124,8 +123,6 @@ namespace CT7
                 string CFD = Path.GetDirectoryName(m_saveFileDialogParams.FileName) + Path.DirectorySeparatorChar;
                 Microsoft.Win32.Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ConfigFolder", CFD);
 
-                // false overwrites any existing file rather than appending.
-                Writer = new StreamWriter(m_saveFileDialogParams.FileName, false);
                 string sParamContent;
                 // The file is INI-like: a ';' comment line, then [section] headers with key=value
                 // lines joined by CRLF. Console version and build date are fixed text here, not
@@ -254,6 +251,8 @@ namespace CT7
 
                 // The whole file is built in memory and written in one call; Writer is cleared
                 // afterwards so no handle stays open between saves.
+                // false overwrites any existing file rather than appending.
+                Writer = new StreamWriter(m_saveFileDialogParams.FileName, false);
                 Writer.Write(sParamContent);
                 Writer.Close();
                 Writer = null;

@@ -529,6 +529,15 @@ namespace CT7
                     dDvalBuff[k] = 0;
                 }
                 m_GainToBits(j, out vBits, out aBits);
+                // The combination's two coefficients (bit + 1, so 1 or 2) go to the selected
+                // channels' two-level stages, IRR/IRS or IDR/IDS, before they are measured.
+                for (i = 0; i < 7; ++i)
+                    if (selected[i])
+                    {
+                        ChannelParametersDGV.Rows[i].Cells[isT ? 6 : col_IDR].Value = vBits + 1;
+                        ChannelParametersDGV.Rows[i].Cells[isT ? 8 : col_IDS].Value = aBits + 1;
+                    }
+                if (!SetColumnOfParams(isT ? "WIRR" : "WIDR", isT ? 6 : col_IDR) || !SetColumnOfParams(isT ? "WIRS" : "WIDS", isT ? 8 : col_IDS)) return;
 
                 for (i = 0; i < 7; ++i)
                 {
@@ -643,11 +652,11 @@ namespace CT7
                         }
                     }
 
-                    for (k = 0; k < 7; k++)
+                    for (i = 0; i < 7; i++)
                     {
                         // Run-away channels are unticked in the configuration, so later passes
-                        // measure only the channels still being tuned.
-                        current[k] = current[k] && (!Runaway[j, k] && !Runaway[j, k + 7]);
+                        // measure only the channels still being tuned. k stays the pass count.
+                        current[i] = current[i] && (!Runaway[j, i] && !Runaway[j, i + 7]);
                     }
 
                     if (isT)
@@ -721,6 +730,11 @@ namespace CT7
                 }
 
                 m_GainToBits(fitModelMax, out vBits, out aBits);
+                if (selected[i])
+                {
+                    ChannelParametersDGV.Rows[i].Cells[isT ? 6 : col_IDR].Value = vBits + 1;
+                    ChannelParametersDGV.Rows[i].Cells[isT ? 8 : col_IDS].Value = aBits + 1;
+                }
                 if (isT)
                     ChannelParametersDGV.Rows[i].Cells[4].Value = Dmodul[fitModelMax, i].ToString("0.00");
                 else
@@ -729,7 +743,7 @@ namespace CT7
 
             ChannelParametersDGV.Refresh();
             // Restores the original wavelength selection, then writes the chosen modulation and
-            // takes a final measurement.
+            // coefficients and takes a final measurement.
             if (isT)
             {
                 row.Cells["WVL1T"].Value = selected[0];
@@ -752,6 +766,7 @@ namespace CT7
             }
             m_MeasureConfig.m_MeasureCfgDGV.Refresh();
             if (!SetModulParams()) return;
+            if (!SetColumnOfParams(isT ? "WIRR" : "WIDR", isT ? 6 : col_IDR) || !SetColumnOfParams(isT ? "WIRS" : "WIDS", isT ? 8 : col_IDS)) return;
 
             ChannelParametersDGV.Refresh();
             GetParams_Click(null, null);

@@ -354,10 +354,9 @@ namespace CT7
                 if (ChannelOn2[i]) ChannelParametersDGV.Rows[i].Cells[col_OPTI_X1].Value = X[1, i].ToString("0");
                 if (ChannelOn2[i]) ChannelParametersDGV.Rows[i].Cells[col_OPTI_X2].Value = X[2, i].ToString("0");
             }
-            // A failed write aborts the whole run. The configuration flags may then still hold the
-            // narrowed working set.
-            if (!SetColumnOfParams(X1, col_OPTI_X1)) return;
-            if (!SetColumnOfParams(X2, col_OPTI_X2)) return;
+            // A failed write ends the passes; the user's channel flags are restored below.
+            if (!SetColumnOfParams(X1, col_OPTI_X1)) break;
+            if (!SetColumnOfParams(X2, col_OPTI_X2)) break;
             ChannelParametersDGV.Refresh();
 
             // Measures with the new gains. The results are appended to MeasureDGV.
@@ -418,9 +417,9 @@ namespace CT7
                         // (int)(6.02 + 0.3*6.02) = 7.
                         if (j > 1)
                         {
-                            // A reading of 0 divides by zero here and gives an infinite y. The
-                            // (int) cast of that result is then undefined.
-                            y = 20 * Math.Log10(TargetLimitRef / (double)Y0OLD[i]);
+                            // A reading below 1 counts as 1, so a dark channel gets the largest
+                            // finite step up.
+                            y = 20 * Math.Log10(TargetLimitRef / Math.Max(Y0OLD[i], 1));
                             dXi[1, i] += y;
                             X[1, i] += (int)(coefK * y + coefK2 * dXi[1, i]);
                             YpOLD[i] = Y0OLD[i];
@@ -446,7 +445,7 @@ namespace CT7
                         // gives y ≈ 18.06 and a first step of (int)(18.06 + 0.3*18.06) = 23.
                         if (j > 1)
                         {
-                            y = 60 * Math.Log10(TargetLimit / (double)YOLD[i]);
+                            y = 60 * Math.Log10(TargetLimit / Math.Max(YOLD[i], 1));
                             dXi[2, i] += y;
                             X[2, i] += (int)(coefK * y + coefK2 * dXi[2, i]);
                             Yp[2, i] = YOLD[i];

@@ -239,8 +239,8 @@ namespace CT7
             int i;
             const int n = 60;
             const int MAXLENGTH = 4800;
-            // A start of 4740 or more is rejected, so start + 60 never passes 4800.
-            if (m_nstart >= MAXLENGTH - n) return false;
+            // A start above 4740 is rejected, so start + 60 never passes 4800.
+            if (m_nstart > MAXLENGTH - n) return false;
             if (m_nstart < 0) return false;
             if (m_Type > 1 || m_Type < 0) return false;
             // LED numbers 0 to 7 are accepted, type only 0 or 1.
@@ -407,10 +407,10 @@ namespace CT7
                     GRP.GAddPoint(data);
                 }
                 // Each limit is rounded to its leading digit plus one step, e.g. yMax 237 gives
-                // 300 and yMin -180 gives -300.
-                double unit = Math.Floor(Math.Log10(yMax)); bool isNeg = yMin < 0;
+                // 300 and yMin -180 gives -300; magnitudes below 1 take a step of 1.
+                double unit = Math.Floor(Math.Log10(Math.Max(yMax, 1))); bool isNeg = yMin < 0;
                 unit = Math.Pow(10, unit); yMax = (Math.Round(yMax / unit) + 1) * unit;
-                unit = Math.Floor(Math.Log10(Math.Abs(yMin))); unit = Math.Pow(10, unit);
+                unit = Math.Floor(Math.Log10(Math.Max(Math.Abs(yMin), 1))); unit = Math.Pow(10, unit);
                 yMin = Math.Round(Math.Abs(yMin) / unit + 1) * unit; if (isNeg) yMin = -yMin;
                 // The range is then made symmetric about zero using the larger magnitude, e.g. 300
                 // and -500 become 500 and -500.
@@ -654,8 +654,8 @@ namespace CT7
                     m_CT7Params.LastDcalib = Convert.ToDateTime(myDate);
                     myDate = results[5] + "-" + results[6] + "-" + results[7] + " " + results[8] + "h";
                     m_CalibDatesLbl.Text = m_CalibDatesLbl.Text + " / Dust: " + myDate; 
-                    m_CT7Params.LastRcalibT = Convert.ToDouble(results[9]);
-                    m_CT7Params.LastDcalibT = Convert.ToDouble(results[10]);
+                    m_CT7Params.LastRcalibT = Convert.ToDouble(results[9], CultureInfo.InvariantCulture);
+                    m_CT7Params.LastDcalibT = Convert.ToDouble(results[10], CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -726,13 +726,13 @@ namespace CT7
             if (tmpStr != null)
             {
                 // Values with an "0x" prefix are read as hex, all others as decimal; e.g. "0x4C"
-                // and "76" give the same address.
+                // and "76" give the same address. A value that is neither sends nothing.
                 if (tmpStr.StartsWith("0x") &&
                     int.TryParse(tmpStr.Substring(2), System.Globalization.NumberStyles.AllowHexSpecifier, null, out addr))
                 {
                     //success, "num" has a proper value
                 }
-                else addr = Convert.ToInt16(tmpStr);
+                else if (!int.TryParse(tmpStr, out addr)) return false;
             }
             if (m_I2Cword1Box.Text == "" || m_I2Cword1Box.Text == null)
             {
@@ -748,7 +748,7 @@ namespace CT7
                 {
                     //success, "num" has a proper value
                 }
-                else w1 = Convert.ToInt16(tmpStr);
+                else if (!int.TryParse(tmpStr, out w1)) return false;
 
                 if (m_I2Cword2Box.Text == "" || m_I2Cword2Box.Text == null)
                 {
@@ -762,7 +762,7 @@ namespace CT7
                     {
                         //success, "num" has a proper value
                     }
-                    else w2 = Convert.ToInt16(tmpStr);
+                    else if (!int.TryParse(tmpStr, out w2)) return false;
                     n = 2;
                 }
 

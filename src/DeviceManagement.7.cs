@@ -171,9 +171,8 @@ namespace CT7
                 s = s + ((m_CT7Params.VxADC[3] > 2.2) ? ((m_CT7Params.VxADC[3] > 3.45) ? "Battery not present. Check contacts. \n" : "") : "Battery Deeply discharged. Try replacing it.\n");
                 s = s + ((m_CT7Params.VxADC[4] < 4.8) || (m_CT7Params.VxADC[4] > 5.14) ? "5V Digital: Possible circuit failure - contact ValriMex\n" : "");
                 s = s + ((m_CT7Params.VxADC[5] < 4.8) || (m_CT7Params.VxADC[5] > 5.14) ? "5V Analog: Possible circuit failure - contact ValriMex\n" : "");
-                // The DSP lower limit here is 3.15 V, while the table above uses 3.2 V, so 3.18 V
-                // reads NOK in the table but adds no conclusion.
-                s = s + ((m_CT7Params.VxADC[6] < 3.15) || (m_CT7Params.VxADC[6] > 3.45) ? "3.3V DSP: Possible circuit failure - contact ValriMex\n" : "");
+                // The DSP lower limit is 3.2 V, as in the table above.
+                s = s + ((m_CT7Params.VxADC[6] < 3.2) || (m_CT7Params.VxADC[6] > 3.45) ? "3.3V DSP: Possible circuit failure - contact ValriMex\n" : "");
                 // The DCDC bands can overlap: 1.5 V adds both the deep discharge line and the
                 // battery failure line. A value between 4.5 and 4.0 reported as USB in the table
                 // gets no "OK" line here only above 4.5.

@@ -521,7 +521,7 @@ namespace CT7
 
         /// <summary>
         /// Rewrites any cell whose displayed text uses a decimal comma as a double parsed from the
-        /// dot form, so the value sent later is not comma-separated. Column 0 is skipped.
+        /// dot form in the invariant culture, so the value sent later is not comma-separated. Column 0 is skipped.
         /// </summary>
         private void CommaToDot()
         {
@@ -535,7 +535,7 @@ namespace CT7
                     if (S1.Contains(","))
                     {
                         S2 = S1.Replace(',', '.');
-                        ChannelParametersDGV.Rows[i].Cells[j].Value = Convert.ToDouble(S2);
+                        ChannelParametersDGV.Rows[i].Cells[j].Value = Convert.ToDouble(S2, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -562,7 +562,7 @@ namespace CT7
                         if (S1.Contains(","))
                         {
                             string S2 = S1.Replace(',', '.');
-                            ChannelParametersDGV.Rows[i].Cells[j].Value = Convert.ToDouble(S2);
+                            ChannelParametersDGV.Rows[i].Cells[j].Value = Convert.ToDouble(S2, System.Globalization.CultureInfo.InvariantCulture);
                         }
                     }
                 }

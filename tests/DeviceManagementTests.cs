@@ -154,6 +154,28 @@ namespace CT7.Tests
         }
 
         [Fact]
+        public void InACommaCultureATypedCommaValueIsWrittenAsItsDecimal()
+        {
+            Show();
+            Click("GetParams");
+            double[,] old = ReadGrid();
+            try
+            {
+                SetColumn(1, i => "0,5");
+                // Mono keeps a thread's culture only within one call onto the UI thread.
+                App.Do(() =>
+                {
+                    CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    try { App.Call(C<Button>(WriteBtns[0]), "OnClick", EventArgs.Empty); }
+                    finally { Thread.CurrentThread.CurrentCulture = culture; }
+                });
+                Assert.Equal(Enumerable.Repeat(0.5, 7), Ask("RCAL").Skip(1).Select(v => double.Parse(v, Inv)));
+            }
+            finally { WriteAll(old); }
+        }
+
+        [Fact]
         public void PresetButtonsFillTheirColumns()
         {
             Show();
@@ -361,6 +383,12 @@ namespace CT7.Tests
             Click("m_readI2CBtn");
             Assert.Equal("18 300", Text("m_RI2C_W1_Lbl") + " " + Text("m_RI2C_W2_Lbl"));
             Assert.Empty(App.Messages);
+
+            // An address that is no number sends nothing.
+            int sent = Log().Count;
+            App.Do(() => C<TextBox>("m_I2CAddressBox").Text = "abc");
+            Click("m_writeI2CBtn");
+            Assert.Equal(sent, Log().Count);
         }
 
         [Fact]
@@ -430,9 +458,13 @@ namespace CT7.Tests
             Func<int, string> list = c => "={" + string.Join(";", Enumerable.Range(0, 7).Select(i => old[i, c].ToString())) + "}\r\n";
             try
             {
+                // An empty channel name is saved empty.
+                App.Do(() => C<DataGridView>("m_ChannelNameDGV").Rows[1].Cells[1].Value = null);
                 App.Files.Enqueue(path);
-                Click("m_SaveConfigBtn");
+                try { Click("m_SaveConfigBtn"); }
+                finally { App.Do(() => C<DataGridView>("m_ChannelNameDGV").Rows[1].Cells[1].Value = Console.ChannelNames[1]); }
                 string text = File.ReadAllText(path);
+                Assert.Contains("\r\nChannels={" + Console.ChannelNames[0] + ";;" + Console.ChannelNames[2] + ";", text);
                 Assert.Contains("[CT7version]\r\nserial=" + Serial() + "\r\n", text);
                 Assert.Contains("\r\nRcal" + list(1), text);
                 Assert.Contains("\r\nLEDdc" + list(20), text);

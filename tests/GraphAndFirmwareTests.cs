@@ -108,7 +108,7 @@ namespace CT7.Tests
         {
             try
             {
-                foreach (var range in new[] { (3000, 100), (0, 200) })
+                foreach (var range in new[] { (3000, 100), (0, 200), (4680, 120) })
                 {
                     GraphPop graph = ReadRaw(range.Item1, range.Item2);
                     bool iLed = App.Do(() => C<CheckBox>(Dm, "m_ILEDbox").Checked);
@@ -131,6 +131,24 @@ namespace CT7.Tests
                 }
             }
             finally { CloseGraph(); }
+        }
+
+        [Fact]
+        public void SamplesThatAreAllZeroStillGetASymmetricRange()
+        {
+            short[,,] raw = (short[,,])App.Get(App.Get(typeof(SerialPort), "s_Device"), "m_Raw");
+            short[,] kept = new short[2, 100];
+            for (int t = 0; t < 2; t++) for (int k = 0; k < 100; k++) { kept[t, k] = raw[Led, t, k]; raw[Led, t, k] = 0; }
+            try
+            {
+                GraphPop graph = ReadRaw(0, 100);
+                Assert.Equal("1|-1", Text(graph, "m_YmaxLbl") + "|" + Text(graph, "m_YminLbl"));
+            }
+            finally
+            {
+                for (int t = 0; t < 2; t++) for (int k = 0; k < 100; k++) raw[Led, t, k] = kept[t, k];
+                CloseGraph();
+            }
         }
 
         [Fact]

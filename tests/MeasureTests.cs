@@ -181,15 +181,25 @@ namespace CT7.Tests
         {
             Show();
             string[] mod = Ask("RMOD");
+            string[][] stages = { Ask("RIRR"), Ask("RIRS"), Ask("RIDR"), Ask("RIDS") };
             bool[] flags = CfgFlags(0);
+            ListBox log = App.Get<ListBox>(App.Main, "m_MessageListBox");
             try
             {
                 Put(Same("RMOD", "0.3", 14));
                 foreach (var o in new[] { ("m_OptimizeMirrorBtn", "CalibWarning", 0, 4, "R"), ("m_OptimizeDustBtn", "CalibDWarning", 7, 13, "D") })
                 {
                     App.ClearMessages();
+                    int logged = Ui(() => log.Items.Count);
                     Click(o.Item1);
                     Assert.Equal(new[] { "Warning|" + Res(o.Item2) }, App.Messages);
+                    // Each of the four gain combinations reaches the two-level stages before its
+                    // passes, then the chosen one is written.
+                    string[] sent = Ui(() => log.Items.Cast<object>().Skip(logged).Select(x => "" + x).Where(x => x.StartsWith("WI" + o.Item5) && x.Contains(";")).ToArray());
+                    Assert.Equal(10, sent.Length);
+                    for (int j = 0; j < 4; j++)
+                        Assert.Equal(new[] { "WI" + o.Item5 + "R;" + string.Join(";", Enumerable.Repeat(1 + j / 2, 7)) + "\n", "WI" + o.Item5 + "S;" + string.Join(";", Enumerable.Repeat(1 + j % 2, 7)) + "\n" }, sent.Skip(2 * j).Take(2));
+                    Assert.Equal(sent[8] + sent[9], "W" + string.Join(";", Ask("RI" + o.Item5 + "R")).Substring(1) + "\nW" + string.Join(";", Ask("RI" + o.Item5 + "S")).Substring(1) + "\n");
                     double[] found = Found("RMOD", o.Item3, o.Item4);
                     Assert.Equal(flags, CfgFlags(0));
                     // The final analysis at the found modulations: each channel is driven up to a
@@ -206,7 +216,7 @@ namespace CT7.Tests
                     }
                 }
             }
-            finally { Put(mod); Click("GetParams"); }
+            finally { Put(mod); Put(stages); Click("GetParams"); }
         }
 
         [Fact]
