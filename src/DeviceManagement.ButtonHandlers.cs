@@ -165,9 +165,9 @@ namespace CT7
             m_ProgressBarLabel.Text = Console.ResMan().GetString("OledProg");
             m_ProgressBarLabel.Refresh();
             m_ProgressBar.Visible = false;
-            // Nothing new is sent here. The empty command only waits, with the col_Dcal argument,
-            // for the device to report "PCOLOK\n" once it has finished programming.
-            if (!Console.CT7SendReceive(false, "", out reply, col_Dcal))
+            // Nothing new is sent here. The empty command only waits, with the ResponseTimeout
+            // factor, for the device to report "PCOLOK\n" once it has finished programming.
+            if (!Console.CT7SendReceive(false, "", out reply, ResponseTimeout))
             {
                 MessageBox.Show(Console.ResMan().GetString("TimeOutOledProg"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 m_ProgressBarLabel.Text = "              ";
@@ -197,9 +197,9 @@ namespace CT7
 
         private void DeviceManagement_Paint(object sender, PaintEventArgs e)
         {
-            // Moves the splitter by the gap between the measure button's Y position and col_IDR.
+            // Moves the splitter by the gap between the measure button's Y position and 15.
             // When the two are equal the layout does not change.
-            splitContainer1.SplitterDistance += m_MeasureBtn.Location.Y - col_IDR;
+            splitContainer1.SplitterDistance += m_MeasureBtn.Location.Y - 15;
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace CT7
         private void m_ModeUpdateOLED_Click(object sender, EventArgs e)
         {
             string reply;
-            if (!Console.CT7SendReceive(false, "SLOU\n", out reply, col_Dcal))
+            if (!Console.CT7SendReceive(false, "SLOU\n", out reply, ResponseTimeout))
             {
                 MessageBox.Show(Console.ResMan().GetString("TimeOutRQOledUpdateMode"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -320,11 +320,10 @@ namespace CT7
                 m_testProgressBar1.Minimum = 0;
                 m_testProgressBar1.Maximum = 100;
                 m_testProgressBar1.Value = 0;
-                for (i = indexMin; i < col_Dmodul; i++)
+                for (i = indexMin; i < 13; i++)
                 {
                     m_testProgressBar1.Value = (int)(100.0 / 13 * i);
-                    // A failed measurement sets i to 25. This ends the loop whenever col_Dmodul is
-                    // 26 or less.
+                    // A failed measurement sets i to 25, which ends the loop.
                     if (!Measure(i, true)) i = 25;
                 }
                 m_testProgressBar1.Value = 0;
@@ -368,18 +367,18 @@ namespace CT7
 
                 int indexS, indexD, indexT;
                 int indexModulMin, indexModulMax;
-                // With the combined box checked the range runs from 1 up to col_Dmodul. Otherwise
-                // it runs from col_Dcal up to col_DTcal. The upper bound is exclusive in both
+                // With the combined box checked the range runs from 1 up to 13. Otherwise it runs
+                // from 10 up to 11. The upper bound is exclusive in both
                 // cases.
                 if (m_AsisCombinedBox.Checked)
                 {
                     indexModulMin = 1;
-                    indexModulMax = col_Dmodul;
+                    indexModulMax = 13;
                 }
                 else
                 {
-                    indexModulMin = col_Dcal;
-                    indexModulMax = col_DTcal;
+                    indexModulMin = 10;
+                    indexModulMax = 11;
                 }
                 for (indexModul = indexModulMin; indexModul < indexModulMax; indexModul++)
                 {
@@ -395,8 +394,8 @@ namespace CT7
                     }
 
                     m_testProgressBar1.Value = (int)(100.0 / 13 * indexModul);
-                    testCounterMax = col_Dcal * indexModul;
-                    if (!Measure(indexModul, m_AxisDisplayResultsCheck.Checked)) testCounterMax = col_Dcal * indexModul;
+                    testCounterMax = 10 * indexModul;
+                    if (!Measure(indexModul, m_AxisDisplayResultsCheck.Checked)) testCounterMax = 10 * indexModul;
 
                     foreach (Object objS in m_AsisBoxSignal.CheckedItems)
                     {
@@ -413,7 +412,7 @@ namespace CT7
                                 command = "RASI;" + m_test + ";" + indexS + ";" + indexD + ";" + indexT + ";100\n";
                                 // A timeout stops the timers, but the loops carry on with the next
                                 // combination.
-                                if (!Console.CT7SendReceive(false, command, out reply, col_Dcal))
+                                if (!Console.CT7SendReceive(false, command, out reply, ResponseTimeout))
                                 {
                                     MessageBox.Show(Console.ResMan().GetString("TimeoutMeasure"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     m_MeasureTimer.Enabled = false;
@@ -717,9 +716,9 @@ namespace CT7
                     DateTime DT = new DateTime();
                     try
                     {
-                        // The date text is the col_DMC characters that follow the "GTIM" echo. A
+                        // The date text is the 19 characters that follow the "GTIM" echo. A
                         // parse failure leaves the fields and m_CT7Params unchanged.
-                        DT = DateTime.Parse(reply.Substring(4, col_DMC));
+                        DT = DateTime.Parse(reply.Substring(4, 19));
                     }
                     catch
                     {

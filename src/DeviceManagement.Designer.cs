@@ -127,8 +127,8 @@ namespace CT7
             m_ToolTip = new ToolTip(components);
             SuspendLayout();
 
-            // Split: tabs above, a strip of fixed height below. m_MeasureBtn sits at Y = col_IDR
-            // (15) in Panel2, so DeviceManagement_Paint leaves the splitter where it is.
+            // Split: tabs above, a strip of fixed height below. m_MeasureBtn sits at Y = 15
+            // in Panel2, so DeviceManagement_Paint leaves the splitter where it is.
             splitContainer1.Size = new Size(1000, 650);
             splitContainer1.Orientation = Orientation.Horizontal;
             splitContainer1.SplitterDistance = 566;
@@ -179,17 +179,17 @@ namespace CT7
             Preset(5, 0, m_Set_R_PGA_btn, "12", m_Set_R_PGA_btn_Click_1, "Set GRR and GRS to 12");
             Preset(6, 0, m_Set_R_PGA_Rin_btn, "1", m_Set_R_PGA_Rin_btn_Click, "Set IRR and IRS to 1");
             Preset(9, 0, m_Set_RD_repeat_btn, "1", m_Set_RD_repeat_btn_Click, "Set RMC and DMC to 1");
-            Preset(10, 0, m_SetDCalTo1Btn, "1", m_SetDCalTo1Btn_Click, "Set Dcal to 1.00");
-            Preset(11, 0, m_SetDTCoefTo0Btn, "0", m_SetDTCoefTo0Btn_Click, "Set TDcal to 0.00");
-            Preset(12, 0, m_SetDust100Btn, "10", m_SetDust100Btn_Click, "Set dust targets to 10.00");
-            Preset(12, 1, m_SetScatterongBtn, "5", m_SetScatterongBtn_Click, "Set dust targets to 5.00");
-            Preset(13, 1, m_CopyModulationBtn, "=R", m_CopyModulationBtn_Click, "Copy R modulation into D modulation");
-            Preset(14, 0, m_Set_D_PGA_btn, "12", m_Set_D_PGA_btn_Click_1, "Set GDR and GDS to 12");
-            Preset(14, 1, m_CopyPGA_RToD_Btn, "=R", m_CopyPGA_RToD_Btn_Click_1, "Copy GRR, IRR, GRS, IRS into GDR, IDR, GDS, IDS");
-            Preset(15, 0, m_Set_D_PGA_Rin_btn, "1", m_Set_D_PGA_Rin_btn_Click, "Set IDR and IDS to 1");
-            Preset(18, 0, m_SetDNOTo0Btn, "0", m_SetDNOTo0Btn_Click, "Set DNO to 0.0");
-            Preset(18, 1, m_GuessDNOBtn, "Est", m_GuessDNOBtn_Click, "Estimate DNO from the last measurement row");
-            Preset(20, 0, m_SetLED128Btn, "128", m_SetLED128Btn_Click, "Set LEDdc to 128");
+            Preset(col_Dcal, 0, m_SetDCalTo1Btn, "1", m_SetDCalTo1Btn_Click, "Set Dcal to 1.00");
+            Preset(col_DTcal, 0, m_SetDTCoefTo0Btn, "0", m_SetDTCoefTo0Btn_Click, "Set TDcal to 0.00");
+            Preset(col_DTcoef, 0, m_SetDust100Btn, "10", m_SetDust100Btn_Click, "Set dust targets to 10.00");
+            Preset(col_DTcoef, 1, m_SetScatterongBtn, "5", m_SetScatterongBtn_Click, "Set dust targets to 5.00");
+            Preset(col_Dmodul, 1, m_CopyModulationBtn, "=R", m_CopyModulationBtn_Click, "Copy R modulation into D modulation");
+            Preset(col_GDR, 0, m_Set_D_PGA_btn, "12", m_Set_D_PGA_btn_Click_1, "Set GDR and GDS to 12");
+            Preset(col_GDR, 1, m_CopyPGA_RToD_Btn, "=R", m_CopyPGA_RToD_Btn_Click_1, "Copy GRR, IRR, GRS, IRS into GDR, IDR, GDS, IDS");
+            Preset(col_IDR, 0, m_Set_D_PGA_Rin_btn, "1", m_Set_D_PGA_Rin_btn_Click, "Set IDR and IDS to 1");
+            Preset(col_DNO, 0, m_SetDNOTo0Btn, "0", m_SetDNOTo0Btn_Click, "Set DNO to 0.0");
+            Preset(col_DNO, 1, m_GuessDNOBtn, "Est", m_GuessDNOBtn_Click, "Estimate DNO from the last measurement row");
+            Preset(col_LEDdc, 0, m_SetLED128Btn, "128", m_SetLED128Btn_Click, "Set LEDdc to 128");
 
             Grp(m_ParamsTab, m_ParamDeviceGrp, 4, 266, 254, 108, "Instrument parameters");
             Btn(m_ParamDeviceGrp, GetParams, 8, 20, 116, "Read all", GetParams_Click);

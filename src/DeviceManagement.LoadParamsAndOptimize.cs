@@ -292,9 +292,7 @@ namespace CT7
             m_FilterSelectBox.SelectedIndex = 1;
             m_RefPhaseFinebox.SelectedIndex = 4;
             m_RefPhaseCoarseBox.SelectedIndex = 0;//total delay - 0
-            // The index used here is the value of the column constant col_Dcal, so it must stay
-            // within this box's item count.
-            m_SigPhaseCoarseBox.SelectedIndex = col_Dcal;
+            m_SigPhaseCoarseBox.SelectedIndex = 10;
             m_RefPhaseFinebox1.SelectedIndex = 0;
             m_RefPhaseCoarseBox1.SelectedIndex = 0;//total delay - 0
             m_SigPhaseCoarseBox1.SelectedIndex = 0;
@@ -321,7 +319,7 @@ namespace CT7
 
         /// <summary>
         /// Fills the grid with a recognisable test pattern in which each value steps per row. For
-        /// example, row 3 gets Dcal 2+3 = 5 and LEDdc 100 + col_Dcal*3.
+        /// example, row 3 gets Dcal 2+3 = 5 and LEDdc 100 + 10*3.
         /// </summary>
         private void m_DefektParamsBtn_Click(object sender, EventArgs e)
         {
@@ -344,7 +342,7 @@ namespace CT7
                 ChannelParametersDGV.Rows[i].Cells[4].Value = dtemp.ToString();
                 dtemp = -0.1 - 0.1 * i;
                 ChannelParametersDGV.Rows[i].Cells[col_Dmodul].Value = dtemp.ToString();
-                itemp = 100 + col_Dcal * i;
+                itemp = 100 + 10 * i;
                 ChannelParametersDGV.Rows[i].Cells[col_LEDdc].Value = itemp.ToString();
                 // col_DTcoef was already set earlier in this loop. This later value, -4.1 - 0.1*i,
                 // is the one kept.
@@ -399,14 +397,14 @@ namespace CT7
             int vBits = 0, aBits = 0;//proposed gain
             // The second dimension is indexed 0..13. Indices 0..6 hold channel data from the
             // second-to-last measurement row, and indices i+7 hold data from the last row.
-            double[,] fitmodel = new double[4, col_IDR];
+            double[,] fitmodel = new double[4, 15];
             int fitModelMax;
             double fmax;
             double qDet, qRef;
-            double[,] Dmodul = new double[4, col_IDR];
-            double[,] DvalBuff = new double[4, col_IDR];
-            bool[,] Runaway = new bool[4, col_IDR];
-            bool[,] satUp = new bool[4, col_IDR];
+            double[,] Dmodul = new double[4, 15];
+            double[,] DvalBuff = new double[4, 15];
+            bool[,] Runaway = new bool[4, 15];
+            bool[,] satUp = new bool[4, 15];
             bool[] selected = new bool[7];
             bool[] current = new bool[7];
             double[] rDvalBuff = new double[7];
@@ -549,9 +547,9 @@ namespace CT7
 
                 k = 0;
                 Complete = false;
-                // At most col_IDR measuring passes are made. The loop also ends once every channel
+                // At most 15 measuring passes are made. The loop also ends once every channel
                 // has run away, or once any modulation reaches modAvailMax (0.98).
-                while (k++ < col_IDR && !Complete)
+                while (k++ < 15 && !Complete)
                 {
                     Complete = true;
                     for (i = 0; i < 7; i++)

@@ -238,9 +238,8 @@ namespace CT7
         {
             int i;
             const int n = 60;
-            const int MAXLENGTH = 4800;
             // A start above 4740 is rejected, so start + 60 never passes 4800.
-            if (m_nstart > MAXLENGTH - n) return false;
+            if (m_nstart > RAWDATA_LENGTH - n) return false;
             if (m_nstart < 0) return false;
             if (m_Type > 1 || m_Type < 0) return false;
             // LED numbers 0 to 7 are accepted, type only 0 or 1.
@@ -265,10 +264,10 @@ namespace CT7
             {
                 for (i = 0; i < n; i++)
                 {
-                    // Each sample is four hex digits starting at col_DTcoef. Convert.ToInt16 with
+                    // Each sample is four hex digits starting at character 12. Convert.ToInt16 with
                     // base 16 reads them as two's complement, so "FFFF" gives -1 and "0190" gives
                     // 400.
-                    hexAddr = response.Substring(col_DTcoef + i * 4, 4);//Dmodulation start column
+                    hexAddr = response.Substring(12 + i * 4, 4);
                     // One bad sample aborts the block; samples already stored in this block stay
                     // in the array.
                     try { RRawData[m_Led, m_nstart + i] = Convert.ToInt16(hexAddr, 16); }
@@ -279,7 +278,7 @@ namespace CT7
             {
                 for (i = 0; i < n; i++)
                 {
-                    hexAddr = response.Substring(col_DTcoef + i * 4, 4);
+                    hexAddr = response.Substring(12 + i * 4, 4);
                     try { SRawData[m_Led, m_nstart + i] = Convert.ToInt16(hexAddr, 16); }
                     catch { return false; }
                 }

@@ -162,12 +162,12 @@ namespace CT7
         int i, j, n;
         int nn;
         int rownumber;
-        int[,] X = new int[4, col_IDR];
+        int[,] X = new int[4, 15];
         int ChanelMeasured;
         double y;
-        double[,] Y = new double[4, col_IDR];
-        int[,] Yi = new int[4, col_IDR];
-        int[,] Xi = new int[4, col_IDR];
+        double[,] Y = new double[4, 15];
+        int[,] Yi = new int[4, 15];
+        int[,] Xi = new int[4, 15];
         double coefK = 1.5;
         double coefK2 = 0.5;
         double[,] dXi = new double[4, 15];
@@ -342,9 +342,9 @@ namespace CT7
         }
         j = 0;
         NotCrosTarget = false;
-        // Runs at most col_IDR - 1 passes. It ends early when a pass finds no channel left in
+        // Runs at most 14 passes. It ends early when a pass finds no channel left in
         // ChannelOn2, because NotCrosTarget then stays true.
-        while (((j += 1) < col_IDR) && (!NotCrosTarget))
+        while (((j += 1) < 15) && (!NotCrosTarget))
         {
             NotCrosTarget = true;
             for (i = 0; i < 7; i++)

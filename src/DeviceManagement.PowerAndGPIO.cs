@@ -79,12 +79,12 @@ namespace CT7
             m_IO16ListBox.SetItemChecked(7, true);         /*16 bit value 128     */
             m_IO16ListBox.SetItemChecked(8, true);         /*16 bit value 256     */
             m_IO16ListBox.SetItemChecked(9, true);         /*16 bit value 512     */
-            m_IO16ListBox.SetItemChecked(col_Dcal, true);         /*16 bit value 1024 */
-            m_IO16ListBox.SetItemChecked(col_DTcal, true);         /*16 bit value 2048 */
-            m_IO16ListBox.SetItemChecked(col_DTcoef, true);         /*16 bit value 4096*/
-            m_IO16ListBox.SetItemChecked(col_Dmodul, true);         /*16 bit value 8192*/
-            m_IO16ListBox.SetItemChecked(col_GDR, true);         /*16 bit value 16384*/
-            m_IO16ListBox.SetItemChecked(col_IDR, true);         /*16 bit value 32768*/
+            m_IO16ListBox.SetItemChecked(10, true);         /*16 bit value 1024 */
+            m_IO16ListBox.SetItemChecked(11, true);         /*16 bit value 2048 */
+            m_IO16ListBox.SetItemChecked(12, true);         /*16 bit value 4096*/
+            m_IO16ListBox.SetItemChecked(13, true);         /*16 bit value 8192*/
+            m_IO16ListBox.SetItemChecked(14, true);         /*16 bit value 16384*/
+            m_IO16ListBox.SetItemChecked(15, true);         /*16 bit value 32768*/
             m_VauxAutoCBx.Checked = true;   
             m_IO16SendBtn_Click(null, null);
         }
@@ -103,12 +103,12 @@ namespace CT7
             m_IO16ListBox.SetItemChecked(7, true);         /*16 bit value 128     */
             m_IO16ListBox.SetItemChecked(8, true);         /*16 bit value 256     */
             m_IO16ListBox.SetItemChecked(9, true);         /*16 bit value 512     */
-            m_IO16ListBox.SetItemChecked(col_Dcal, true);         /*16 bit value 1024 */
-            m_IO16ListBox.SetItemChecked(col_DTcal, true);         /*16 bit value 2048 */
-            m_IO16ListBox.SetItemChecked(col_DTcoef, true);         /*16 bit value 4096*/
-            m_IO16ListBox.SetItemChecked(col_Dmodul, true);         /*16 bit value 8192*/
-            m_IO16ListBox.SetItemChecked(col_GDR, true);         /*16 bit value 16384*/
-            m_IO16ListBox.SetItemChecked(col_IDR, true);         /*16 bit value 32768*/
+            m_IO16ListBox.SetItemChecked(10, true);         /*16 bit value 1024 */
+            m_IO16ListBox.SetItemChecked(11, true);         /*16 bit value 2048 */
+            m_IO16ListBox.SetItemChecked(12, true);         /*16 bit value 4096*/
+            m_IO16ListBox.SetItemChecked(13, true);         /*16 bit value 8192*/
+            m_IO16ListBox.SetItemChecked(14, true);         /*16 bit value 16384*/
+            m_IO16ListBox.SetItemChecked(15, true);         /*16 bit value 32768*/
             m_VauxAutoCBx.Checked = true;
             m_IO16SendBtn_Click(null, null);
         }
