@@ -727,7 +727,7 @@ namespace CT7
                 timeOutTimer = new System.Threading.Timer(timerDelegate, null, 0, 100);
 
                 if (command != "") { m_CT7Serial.Write(command); }
-                // monitors event AND time - I1
+                // monitors event AND time
                 do
                 {
                 } while (!m_ReplyReceived && (m_CT7SerialTimeout < TimeOut*ResponseTimeout));
@@ -798,7 +798,7 @@ namespace CT7
 
             m_CT7Serial.Write(Buffer, 0, BlockLength);
 
-            // monitors event AND time - I1
+            // monitors event AND time
             do
             {
             } while (!m_ReplyReceived && (m_CT7SerialTimeout < 50));
@@ -1097,7 +1097,7 @@ namespace CT7
         }
 
         /// <summary>
-        /// Codes below 1000 are passed to DeviceManagement.m_ButonClick. Code 1001 shows the device
+        /// Codes below 1000 are passed to DeviceManagement.m_ButtonClick. Code 1001 shows the device
         /// panel, and 2000 refreshes the connection display with the current state. Other codes do
         /// nothing.
         /// </summary>
@@ -1125,7 +1125,7 @@ namespace CT7
         {
             try
             {
-                m_DeviceManagement.m_ButonClick(select);
+                m_DeviceManagement.m_ButtonClick(select);
             }
             catch { }
         }

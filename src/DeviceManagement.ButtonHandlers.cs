@@ -21,8 +21,8 @@ namespace CT7
             // Only the first 0x10000 bytes of the file are read, and only by a single Read call.
             // The progress and size checks below use the count actually read, not the file length.
             byte[] fileBuffer = new byte[0x10000];
-            int nowBytesInArrey = 0, indexBytesInArrey = 0;
-            int indexBytesArrey = 0;
+            int nowBytesInArray = 0, indexBytesInArray = 0;
+            int indexBytesArray = 0;
             // 256 bytes covers the largest frame: 2 header bytes, 128 data bytes and 1 checksum
             // byte, which is 131.
             byte[] dataTXbl = new byte[256];
@@ -51,15 +51,15 @@ namespace CT7
             }
 
             FileStream readStream = File.OpenRead(m_CT7OLEDProgramFileName);
-            nowBytesInArrey = readStream.Read(fileBuffer, 0, 0x10000);
+            nowBytesInArray = readStream.Read(fileBuffer, 0, 0x10000);
             readStream.Close();
-            indexBytesArrey = 0;
+            indexBytesArray = 0;
             m_ProgressBarLabel.Text = Console.ResMan().GetString("OledProgramDownload");
             m_ProgressBarLabel.Refresh();
 
             m_ProgressBar.Minimum = 0;
-            m_ProgressBar.Maximum = nowBytesInArrey;
-            m_ProgressBar.Value = indexBytesArrey;
+            m_ProgressBar.Maximum = nowBytesInArray;
+            m_ProgressBar.Value = indexBytesArray;
             m_ProgressBar.Visible = true;
             m_ProgressBar.Refresh();
 
@@ -91,34 +91,34 @@ namespace CT7
                 // After the last data byte has gone, the count stays 0 and chkSum stays 0. The
                 // loop then sends an empty frame {0, 0, 0}, and the device answers it with
                 // something other than "NB\n", which ends the loop.
-                indexBytesInArrey = 0;
+                indexBytesInArray = 0;
                 ushort chkSum = 0;
-                if (indexBytesArrey < nowBytesInArrey)
+                if (indexBytesArray < nowBytesInArray)
                 {
                     // A 300-byte image goes out as 128, 128 and 44 bytes, followed by the empty
                     // frame.
-                    for (; indexBytesInArrey < 128; indexBytesInArrey++)
+                    for (; indexBytesInArray < 128; indexBytesInArray++)
                     {
-                        dataTXbl[indexBytesInArrey + 2] = fileBuffer[indexBytesArrey + indexBytesInArrey];
+                        dataTXbl[indexBytesInArray + 2] = fileBuffer[indexBytesArray + indexBytesInArray];
                         // The sum runs in a ushort and may wrap, but only its low byte is sent, so
                         // the wrap does not change the value sent.
-                        chkSum += fileBuffer[indexBytesArrey + indexBytesInArrey];
+                        chkSum += fileBuffer[indexBytesArray + indexBytesInArray];
                         // At the final byte of the file the count is advanced here by hand,
                         // because the break skips the for increment. Without it the last byte
                         // would be left out of the length and the offset.
-                        if (indexBytesArrey + indexBytesInArrey >= (nowBytesInArrey - 1))
+                        if (indexBytesArray + indexBytesInArray >= (nowBytesInArray - 1))
                         {
-                            indexBytesInArrey++;
+                            indexBytesInArray++;
                             break;
                         }
                     }
                 }
-                indexBytesArrey += indexBytesInArrey;
+                indexBytesArray += indexBytesInArray;
                 dataTXbl[0] = 0;
-                dataTXbl[1] = (byte)indexBytesInArrey;
+                dataTXbl[1] = (byte)indexBytesInArray;
                 // The checksum byte goes right after the data, so its position moves with the
                 // block length. In the empty frame it lands at index 2.
-                dataTXbl[indexBytesInArrey + 2] = (byte)(chkSum & 0xFF);
+                dataTXbl[indexBytesInArray + 2] = (byte)(chkSum & 0xFF);
                 if (!Console.CT7SendBlockReceive(dataTXbl, out reply))
                 {
                     MessageBox.Show(Console.ResMan().GetString("TimeoutDataBlock"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -136,13 +136,13 @@ namespace CT7
                     EnableUpdate(true);
                     return;
                 }
-                m_ProgressBar.Value = indexBytesArrey;
+                m_ProgressBar.Value = indexBytesArray;
                 m_ProgressBar.Refresh();
             }
 
             // The device has stopped asking for blocks. If fewer bytes were sent than were read,
             // the upload is reported as incomplete.
-            if (indexBytesArrey != nowBytesInArrey)
+            if (indexBytesArray != nowBytesInArray)
             {
                 MessageBox.Show(Console.ResMan().GetString("UpdateErrorSize"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 m_ProgressBarLabel.Text = "        ";
@@ -212,9 +212,7 @@ namespace CT7
             if (!m_CT7TimeOK)
                 if (!m_ProposeExportPCClock()) return;
             Calibration m_frmCalibration = new Calibration();
-            FormStartPosition oldPosition = FormStartPosition.Manual;
-            oldPosition = FormStartPosition.CenterParent;
-            m_frmCalibration.StartPosition = oldPosition;
+            m_frmCalibration.StartPosition = FormStartPosition.CenterParent;
             m_frmCalibration.ShowDialog();
 
             // Add Calibration values to the table
@@ -300,9 +298,7 @@ namespace CT7
         private void m_StatusBtn_Click(object sender, EventArgs e)
         {
             CT7Status m_frmStatus = new CT7Status();
-            FormStartPosition oldPosition = FormStartPosition.Manual;
-            oldPosition = FormStartPosition.CenterParent;
-            m_frmStatus.StartPosition = oldPosition;
+            m_frmStatus.StartPosition = FormStartPosition.CenterParent;
             m_frmStatus.ShowDialog();
 
         }
@@ -345,7 +341,7 @@ namespace CT7
         {
             int indexModul;
             string reply, command;
-            int m_test = 0, testCounterMax = 100;
+            int combinationCount = 0, testCounterMax = 100;
             String caselets = "Asis";
             // An empty list is given its first item, so each count is at least 1 and the product
             // below is never 0.
@@ -353,9 +349,9 @@ namespace CT7
             if (m_AsisBoxData.CheckedItems.Count == 0) m_AsisBoxData.SetItemChecked(0, true);
             if (m_AsisBoxType.CheckedItems.Count == 0) m_AsisBoxType.SetItemChecked(0, true);
             if (m_AsisBoxValue.CheckedItems.Count == 0) m_AsisBoxValue.SetItemChecked(0, true);
-            // m_test is the number of combinations, for example 2 * 1 * 3 * 1 = 6. The Value list
+            // combinationCount is the number of combinations, for example 2 * 1 * 3 * 1 = 6. The Value list
             // is part of the count but is not looped over below.
-            m_test = m_AsisBoxSignal.CheckedItems.Count * m_AsisBoxData.CheckedItems.Count * m_AsisBoxType.CheckedItems.Count * m_AsisBoxValue.CheckedItems.Count;
+            combinationCount = m_AsisBoxSignal.CheckedItems.Count * m_AsisBoxData.CheckedItems.Count * m_AsisBoxType.CheckedItems.Count * m_AsisBoxValue.CheckedItems.Count;
 
 
 
@@ -409,7 +405,7 @@ namespace CT7
                                 caselets = testCounterMax + " " + objS + " " + objD + " " + objT;
                                 // The request holds the combination count and the item indexes
                                 // within each list, not the checked positions.
-                                command = "RASI;" + m_test + ";" + indexS + ";" + indexD + ";" + indexT + ";100\n";
+                                command = "RASI;" + combinationCount + ";" + indexS + ";" + indexD + ";" + indexT + ";100\n";
                                 // A timeout stops the timers, but the loops carry on with the next
                                 // combination.
                                 if (!Console.CT7SendReceive(false, command, out reply, ResponseTimeout))
@@ -502,7 +498,7 @@ namespace CT7
             this.SetPhaseDelayScat();  
         }
 
-        private void m_PLL_readBtm_Click(object sender, EventArgs e)
+        private void m_PLL_readBtn_Click(object sender, EventArgs e)
         {
             this.GetPhaseDelayScat();  
         }
@@ -528,7 +524,7 @@ namespace CT7
         /// Each write button below reports a failure with the same message. The grid values it
         /// writes are not changed by a failure.
         /// </summary>
-        private void button18_Click(object sender, EventArgs e)
+        private void m_CAL_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetCalibParams())
@@ -537,7 +533,7 @@ namespace CT7
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void m_TCC_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetTcalParams())
@@ -547,7 +543,7 @@ namespace CT7
 
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void m_TDC_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetTDcalParams())
@@ -556,7 +552,7 @@ namespace CT7
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void m_MIR_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetMirrorParams())
@@ -565,7 +561,7 @@ namespace CT7
             }
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void m_RMOD_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetModulParams())
@@ -574,7 +570,7 @@ namespace CT7
             }
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void m_DCA_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetDcalParams())
@@ -583,7 +579,7 @@ namespace CT7
             }
         }
 
-        private void button7_Click(object sender, EventArgs e)
+        private void m_DTC_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetDTcoefParams())
@@ -592,7 +588,7 @@ namespace CT7
             }
         }
 
-        private void button8_Click(object sender, EventArgs e)
+        private void m_DMOD_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetModulParams())
@@ -601,7 +597,7 @@ namespace CT7
             }
         }
 
-        private void button10_Click(object sender, EventArgs e)
+        private void m_LDC_btn_Click(object sender, EventArgs e)
         {
             CommaToDot();
             if (!SetLEDdcParams())
@@ -615,8 +611,7 @@ namespace CT7
         /// </summary>
         private void m_TimePCBtn_Click(object sender, System.EventArgs e)
         {
-            DateTime dt = new DateTime();
-            dt = System.DateTime.Now;
+            DateTime dt = System.DateTime.Now;
             m_TimeYearNum.Value = dt.Year;
             m_TimeMonthNum.Value = dt.Month;
             m_TimeDayNum.Value = dt.Day;
@@ -832,7 +827,7 @@ namespace CT7
             }
         }
 
-        private void m_SetScatterongBtn_Click(object sender, EventArgs e)
+        private void m_SetScatteringBtn_Click(object sender, EventArgs e)
         {
             for (int i = 0; i < 7; i++)
             {
@@ -864,7 +859,7 @@ namespace CT7
             }
         }
 
-        private void m_DefaulLED_Click(object sender, EventArgs e)
+        private void m_DefaultLED_Click(object sender, EventArgs e)
         {
             for (int i = 0; i < 7; i++)
             {
@@ -904,13 +899,13 @@ namespace CT7
         /// Order matters here. The LED default is written before the modulation copy, so the copy
         /// picks up the default current.
         /// </summary>
-        private void m_SetDafaultsBtn_Click(object sender, EventArgs e)
+        private void m_SetDefaultsBtn_Click(object sender, EventArgs e)
         {
             m_SetCalTo1Btn_Click(null, null);
             m_SetTCalTo0Btn_Click(null, null);
 
             m_SetMirrorBtn_Click(null, null);
-            m_DefaulLED_Click(null, null);
+            m_DefaultLED_Click(null, null);
             m_CopyModulationBtn_Click(null, null);
 
             m_SetDust100Btn_Click(null, null);
@@ -937,7 +932,7 @@ namespace CT7
         /// </summary>
         private void m_UpdateParamBtn_Click(object sender, EventArgs e)
         {
-            m_SetDafaultsBtn_Click(null, null);
+            m_SetDefaultsBtn_Click(null, null);
             GetParams_Click(null, null);
 
             m_CopyModulationBtn_Click(null, null);

@@ -27,17 +27,17 @@ namespace CT7
 
         // Parameters tab: whole-grid actions, one write button per grid column, column presets
         private Button GetParams = new Button(), SetParams = new Button(), m_UpdateParamBtn = new Button(), m_SaveConfigBtn = new Button(),
-            m_LoadParamsBtn = new Button(), m_SetDafaultsBtn = new Button(), m_DefektParamsBtn = new Button();
-        private Button button18 = new Button(), button1 = new Button(), button2 = new Button(), button3 = new Button(), m_GRR_btn = new Button(),
-            m_IRR_btn = new Button(), m_GRS_btn = new Button(), m_IRS_btn = new Button(), button5 = new Button(), button6 = new Button(),
-            button4 = new Button(), button7 = new Button(), button8 = new Button(), m_GDR_btn = new Button(), m_IDR_btn = new Button(),
-            m_GDS_btn = new Button(), m_IDS_btn = new Button(), m_WDNO = new Button(), button9 = new Button(), button10 = new Button();
+            m_LoadParamsBtn = new Button(), m_SetDefaultsBtn = new Button(), m_DefektParamsBtn = new Button();
+        private Button m_CAL_btn = new Button(), m_TCC_btn = new Button(), m_MIR_btn = new Button(), m_RMOD_btn = new Button(), m_GRR_btn = new Button(),
+            m_IRR_btn = new Button(), m_GRS_btn = new Button(), m_IRS_btn = new Button(), m_RMC_btn = new Button(), m_DCA_btn = new Button(),
+            m_TDC_btn = new Button(), m_DTC_btn = new Button(), m_DMOD_btn = new Button(), m_GDR_btn = new Button(), m_IDR_btn = new Button(),
+            m_GDS_btn = new Button(), m_IDS_btn = new Button(), m_WDNO = new Button(), m_DMC_btn = new Button(), m_LDC_btn = new Button();
         private Button m_SetCalTo1Btn = new Button(), m_SetTCalTo0Btn = new Button(), m_SetMirror100Btn = new Button(), m_SetMirrorBtn = new Button(),
-            m_DefaulLED = new Button(), m_CopyDModulationBtn = new Button(), m_Set_R_PGA_btn = new Button(), m_Set_R_PGA_Rin_btn = new Button(),
+            m_DefaultLED = new Button(), m_CopyDModulationBtn = new Button(), m_Set_R_PGA_btn = new Button(), m_Set_R_PGA_Rin_btn = new Button(),
             m_Set_RD_repeat_btn = new Button(), m_SetDCalTo1Btn = new Button(), m_SetDTCoefTo0Btn = new Button(), m_SetDust100Btn = new Button(),
-            m_SetScatterongBtn = new Button(), m_CopyModulationBtn = new Button(), m_Set_D_PGA_btn = new Button(), m_Set_D_PGA_Rin_btn = new Button(),
+            m_SetScatteringBtn = new Button(), m_CopyModulationBtn = new Button(), m_Set_D_PGA_btn = new Button(), m_Set_D_PGA_Rin_btn = new Button(),
             m_CopyPGA_RToD_Btn = new Button(), m_SetDNOTo0Btn = new Button(), m_GuessDNOBtn = new Button(), m_SetLED128Btn = new Button();
-        private Button m_PLL_readBtm = new Button(), m_PLL_writeBtn = new Button(), m_defaultFilterBtn = new Button(), m_ZeroFilterBtn = new Button();
+        private Button m_PLL_readBtn = new Button(), m_PLL_writeBtn = new Button(), m_defaultFilterBtn = new Button(), m_ZeroFilterBtn = new Button();
         private ComboBox m_RefPhaseFinebox1 = new ComboBox(), m_RefPhaseCoarseBox1 = new ComboBox(), m_SigPhaseCoarseBox1 = new ComboBox(),
             m_RefPhaseFinebox = new ComboBox(), m_RefPhaseCoarseBox = new ComboBox(), m_SigPhaseCoarseBox = new ComboBox(),
             m_FilterSelectBox = new ComboBox(), m_STS_CBox = new ComboBox();
@@ -50,7 +50,7 @@ namespace CT7
             m_External_Battery_Chbox = new CheckBox(), m_External_LED_T_Chbox = new CheckBox(), m_External_RH_Chbox = new CheckBox(),
             m_External_T_A_Chbox = new CheckBox(), m_External_T_B_Chbox = new CheckBox(), m_CT7_AUX_V_Chbox = new CheckBox(),
             m_ExternalDataChkBox = new CheckBox();
-        private Button m_AnalysisBtn = new Button(), m_LintestBtn = new Button(), m_LEDoffestTestBtn = new Button(), m_ReadRhBtn = new Button();
+        private Button m_AnalysisBtn = new Button(), m_LintestBtn = new Button(), m_LEDoffsetTestBtn = new Button(), m_ReadRhBtn = new Button();
         private ProgressBar m_testProgressBar1 = new ProgressBar();
         private Label m_RhLabel = new Label();
 
@@ -95,12 +95,12 @@ namespace CT7
 
         // Raw data tab
         private ComboBox m_LEDCmbX = new ComboBox(), m_TypeCmbX = new ComboBox();
-        private NumericUpDown m_StartNumbX = new NumericUpDown(), m_StopNumbX = new NumericUpDown();
+        private NumericUpDown m_StartNumbX = new NumericUpDown(), m_LengthNumbX = new NumericUpDown();
         private CheckBox m_ForceMeasChBx = new CheckBox(), m_ILEDChBox2 = new CheckBox(), m_RawToGraphChBx = new CheckBox(), m_RawToFileChBx = new CheckBox();
         private Button m_ReadRAW_Btn = new Button();
 
         // Bottom strip, shown under every tab
-        private Button m_MeasureBtn = new Button(), m_ContinousMeasureBtn = new Button(), m_ContinousMeasureStopBtn = new Button();
+        private Button m_MeasureBtn = new Button(), m_ContinuousMeasureBtn = new Button(), m_ContinuousMeasureStopBtn = new Button();
         private ComboBox m_PeriodSelect = new ComboBox();
         private CheckBox m_LogToFileChkBox = new CheckBox();
         private TextBox ExportFile = new TextBox();
@@ -154,19 +154,19 @@ namespace CT7
             // One write button under each grid column 1..20 (x = 69 + 36 * (column - 1) in the tab).
             Place(m_ParamsTab, m_ParamWritePnl, 69, 187, 720, 23, null);
             Cap(m_ParamsTab, 6, 191, "Write:");
-            Button[] writeBtns = { button18, button1, button2, button3, m_GRR_btn, m_IRR_btn, m_GRS_btn, m_IRS_btn, button5, button6,
-                button4, button7, button8, m_GDR_btn, m_IDR_btn, m_GDS_btn, m_IDS_btn, m_WDNO, button9, button10 };
+            Button[] writeBtns = { m_CAL_btn, m_TCC_btn, m_MIR_btn, m_RMOD_btn, m_GRR_btn, m_IRR_btn, m_GRS_btn, m_IRS_btn, m_RMC_btn, m_DCA_btn,
+                m_TDC_btn, m_DTC_btn, m_DMOD_btn, m_GDR_btn, m_IDR_btn, m_GDS_btn, m_IDS_btn, m_WDNO, m_DMC_btn, m_LDC_btn };
             string[] writeCmds = { "WCAL", "WTCC", "WMIR", "WMOD", "WGRR", "WIRR", "WGRS", "WIRS", "WRMC", "WDCA",
                 "WTDC", "WDTC", "WMOD", "WGDR", "WIDR", "WGDS", "WIDS", "WDNO", "WDMC", "WLDC" };
-            EventHandler[] writeHandlers = { button18_Click, button1_Click, button2_Click, button3_Click, m_GRR_btn_Click_1, m_IRR_btn_Click_1,
-                m_GRS_btn_Click_1, m_IRS_btn_Click_1, button5_Click, button6_Click, button4_Click, button7_Click, button8_Click,
-                m_GDR_btn_Click_1, m_IDR_btn_Click_1, m_GDS_btn_Click_1, m_IDS_btn_Click_1, m_WDNO_Click, button9_Click, button10_Click };
+            EventHandler[] writeHandlers = { m_CAL_btn_Click, m_TCC_btn_Click, m_MIR_btn_Click, m_RMOD_btn_Click, m_GRR_btn_Click_1, m_IRR_btn_Click_1,
+                m_GRS_btn_Click_1, m_IRS_btn_Click_1, m_RMC_btn_Click, m_DCA_btn_Click, m_TDC_btn_Click, m_DTC_btn_Click, m_DMOD_btn_Click,
+                m_GDR_btn_Click_1, m_IDR_btn_Click_1, m_GDS_btn_Click_1, m_IDS_btn_Click_1, m_WDNO_Click, m_DMC_btn_Click, m_LDC_btn_Click };
             for (int i = 0; i < 20; i++)
             {
                 Btn(m_ParamWritePnl, writeBtns[i], 36 * i, 0, 36, "W", writeHandlers[i], "Write this column to the instrument (" + writeCmds[i] + ")");
             }
-            m_ToolTip.SetToolTip(button3, "Write both modulation columns to the instrument (WMOD)");
-            m_ToolTip.SetToolTip(button8, "Write both modulation columns to the instrument (WMOD)");
+            m_ToolTip.SetToolTip(m_RMOD_btn, "Write both modulation columns to the instrument (WMOD)");
+            m_ToolTip.SetToolTip(m_DMOD_btn, "Write both modulation columns to the instrument (WMOD)");
 
             // Presets: they change the grid only.
             Cap(m_ParamsTab, 6, 216, "Presets:");
@@ -174,7 +174,7 @@ namespace CT7
             Preset(2, 0, m_SetTCalTo0Btn, "0", m_SetTCalTo0Btn_Click, "Set TRcal to 0.00");
             Preset(3, 0, m_SetMirror100Btn, "100", m_SetMirror100Btn_Click, "Set mirror targets to 100.00");
             Preset(3, 1, m_SetMirrorBtn, "Nom", m_SetMirrorBtn_Click, "Set the nominal mirror targets");
-            Preset(4, 0, m_DefaulLED, "Def", m_DefaulLED_Click, "Set the default R modulation");
+            Preset(4, 0, m_DefaultLED, "Def", m_DefaultLED_Click, "Set the default R modulation");
             Preset(4, 1, m_CopyDModulationBtn, "=D", m_CopyDModulationBtn_Click, "Copy D modulation into R modulation");
             Preset(5, 0, m_Set_R_PGA_btn, "12", m_Set_R_PGA_btn_Click_1, "Set GRR and GRS to 12");
             Preset(6, 0, m_Set_R_PGA_Rin_btn, "1", m_Set_R_PGA_Rin_btn_Click, "Set IRR and IRS to 1");
@@ -182,7 +182,7 @@ namespace CT7
             Preset(col_Dcal, 0, m_SetDCalTo1Btn, "1", m_SetDCalTo1Btn_Click, "Set Dcal to 1.00");
             Preset(col_DTcal, 0, m_SetDTCoefTo0Btn, "0", m_SetDTCoefTo0Btn_Click, "Set TDcal to 0.00");
             Preset(col_DTcoef, 0, m_SetDust100Btn, "10", m_SetDust100Btn_Click, "Set dust targets to 10.00");
-            Preset(col_DTcoef, 1, m_SetScatterongBtn, "5", m_SetScatterongBtn_Click, "Set dust targets to 5.00");
+            Preset(col_DTcoef, 1, m_SetScatteringBtn, "5", m_SetScatteringBtn_Click, "Set dust targets to 5.00");
             Preset(col_Dmodul, 1, m_CopyModulationBtn, "=R", m_CopyModulationBtn_Click, "Copy R modulation into D modulation");
             Preset(col_GDR, 0, m_Set_D_PGA_btn, "12", m_Set_D_PGA_btn_Click_1, "Set GDR and GDS to 12");
             Preset(col_GDR, 1, m_CopyPGA_RToD_Btn, "=R", m_CopyPGA_RToD_Btn_Click_1, "Copy GRR, IRR, GRS, IRS into GDR, IDR, GDS, IDS");
@@ -198,7 +198,7 @@ namespace CT7
             Btn(m_ParamDeviceGrp, m_SaveConfigBtn, 130, 48, 116, "Save to file...", m_SaveConfigBtn_Click);
             Btn(m_ParamDeviceGrp, m_LoadParamsBtn, 130, 76, 116, "Load from file...", m_LoadParamsBtn_Click);
             Grp(m_ParamsTab, m_ParamPresetGrp, 4, 382, 254, 55, "Whole grid");
-            Btn(m_ParamPresetGrp, m_SetDafaultsBtn, 8, 20, 116, "Set defaults", m_SetDafaultsBtn_Click);
+            Btn(m_ParamPresetGrp, m_SetDefaultsBtn, 8, 20, 116, "Set defaults", m_SetDefaultsBtn_Click);
             Btn(m_ParamPresetGrp, m_DefektParamsBtn, 130, 20, 116, "Test pattern", m_DefektParamsBtn_Click);
 
             Grp(m_ParamsTab, m_ChannelNamesGrp, 264, 266, 180, 208, "Channel names");
@@ -222,7 +222,7 @@ namespace CT7
             Combo(m_PLLGrp, m_SigPhaseCoarseBox, 252, 66, 80, coarse);
             Cap(m_PLLGrp, 8, 101, "Filter"); Combo(m_PLLGrp, m_FilterSelectBox, 80, 98, 80, "0", "1", "2", "3", "4", "5", "6", "7");
             Cap(m_PLLGrp, 166, 101, "STS"); Combo(m_PLLGrp, m_STS_CBox, 252, 98, 80, "0", "1");
-            Btn(m_PLLGrp, m_PLL_readBtm, 8, 134, 78, "Read", m_PLL_readBtm_Click);
+            Btn(m_PLLGrp, m_PLL_readBtn, 8, 134, 78, "Read", m_PLL_readBtn_Click);
             Btn(m_PLLGrp, m_PLL_writeBtn, 89, 134, 78, "Write", m_PLL_writeBtn_Click);
             Btn(m_PLLGrp, m_defaultFilterBtn, 170, 134, 78, "Defaults", m_defaultFilterBtn_Click);
             Btn(m_PLLGrp, m_ZeroFilterBtn, 251, 134, 81, "All zero", m_ZeroFilterBtn_Click);
@@ -252,7 +252,7 @@ namespace CT7
             Chk(m_AnalysisGrp, m_AnalysisLoopChk, 310, 112, 100, "Repeat", false, null);
             Btn(m_AnalysisGrp, m_AnalysisBtn, 8, 140, 130, "Analysis", m_AnalysisBtn_Click);
             Btn(m_AnalysisGrp, m_LintestBtn, 146, 140, 130, "Linearity test", m_LintestBtn_Click);
-            Btn(m_AnalysisGrp, m_LEDoffestTestBtn, 284, 140, 148, "LED offset sweep", m_LEDoffestTestBtn_Click);
+            Btn(m_AnalysisGrp, m_LEDoffsetTestBtn, 284, 140, 148, "LED offset sweep", m_LEDoffsetTestBtn_Click);
             Place(m_AnalysisGrp, m_testProgressBar1, 8, 174, 424, 18, null);
 
             Grp(m_AnalysisTab, m_ColumnsGrp, 450, 280, 180, 225, "Columns shown");
@@ -417,9 +417,9 @@ namespace CT7
             Cap(m_RawGrp, 10, 24, "LED"); Combo(m_RawGrp, m_LEDCmbX, 70, 20, 110, leds).SelectedIndex = 0;
             Cap(m_RawGrp, 200, 24, "Type"); Combo(m_RawGrp, m_TypeCmbX, 260, 20, 120, "Reflection", "Dust").SelectedIndex = 0;
             Cap(m_RawGrp, 10, 54, "Start"); Num(m_RawGrp, m_StartNumbX, 70, 50, 110, 0, RAWDATA_LENGTH - 25, 0, 0);
-            Cap(m_RawGrp, 200, 54, "Length"); Num(m_RawGrp, m_StopNumbX, 260, 50, 120, 25, RAWDATA_LENGTH, 300, 0);
+            Cap(m_RawGrp, 200, 54, "Length"); Num(m_RawGrp, m_LengthNumbX, 260, 50, 120, 25, RAWDATA_LENGTH, 300, 0);
             m_StartNumbX.ValueChanged += new EventHandler(m_StartNumbX_ValueChanged);
-            m_StopNumbX.ValueChanged += new EventHandler(m_StopNumbX_ValueChanged_1);
+            m_LengthNumbX.ValueChanged += new EventHandler(m_LengthNumbX_ValueChanged_1);
             Chk(m_RawGrp, m_ForceMeasChBx, 10, 84, 180, "Force a measurement", false, null);
             Chk(m_RawGrp, m_ILEDChBox2, 200, 84, 180, "I-LED", false, m_ILEDChBox2_CheckedChanged);
             Chk(m_RawGrp, m_RawToGraphChBx, 10, 108, 180, "Show graph", true, null);
@@ -429,9 +429,9 @@ namespace CT7
             // ---- Bottom strip ----
             SplitterPanel strip = splitContainer1.Panel2;
             Btn(strip, m_MeasureBtn, 8, 15, 90, "Measure", m_MeasureBtn_Click);
-            Btn(strip, m_ContinousMeasureBtn, 104, 15, 90, "Start", m_ContinousMeasureBtn_Click);
-            Btn(strip, m_ContinousMeasureStopBtn, 200, 15, 90, "Stop", m_ContinousMeasureStopBtn_Click);
-            m_ContinousMeasureStopBtn.Enabled = false;
+            Btn(strip, m_ContinuousMeasureBtn, 104, 15, 90, "Start", m_ContinuousMeasureBtn_Click);
+            Btn(strip, m_ContinuousMeasureStopBtn, 200, 15, 90, "Stop", m_ContinuousMeasureStopBtn_Click);
+            m_ContinuousMeasureStopBtn.Enabled = false;
             Cap(strip, 300, 20, "Period");
             Combo(strip, m_PeriodSelect, 348, 16, 90, "10 s", "15 s", "30 s", "1 min", "2 min", "5 min", "10 min", "15 min", "30 min", "1 h", "2 h");
             m_PeriodSelect.SelectedIndexChanged += new EventHandler(m_PeriodSelect_SelectedIndexChanged);
@@ -448,7 +448,7 @@ namespace CT7
             Name = "DeviceManagement";
             Size = new Size(1000, 650);
             Paint += new PaintEventHandler(DeviceManagement_Paint);
-            VisibleChanged += new EventHandler(m_CT7Management_VisibleChanged);
+            VisibleChanged += new EventHandler(DeviceManagement_VisibleChanged);
             ResumeLayout(false);
         }
 

@@ -653,7 +653,7 @@ namespace CT7
                     for (i = 0; i < 7; i++)
                     {
                         // Run-away channels are unticked in the configuration, so later passes
-                        // measure only the channels still being tuned. k stays the pass count.
+                        // measure only the channels still being tuned.
                         current[i] = current[i] && (!Runaway[j, i] && !Runaway[j, i + 7]);
                     }
 
@@ -820,7 +820,7 @@ namespace CT7
         /// </summary>
         private bool GetDetTemp(out double Dtemp)
         {
-            char[] delimeters = { ';', '\n' };
+            char[] delimiters = { ';', '\n' };
             string[] tokens;
             string reply;
 
@@ -832,7 +832,7 @@ namespace CT7
                 return false;
             }
 
-            tokens = reply.Split(delimeters);
+            tokens = reply.Split(delimiters);
 
             if (tokens[0] != "TDET")
             {
@@ -861,7 +861,7 @@ namespace CT7
         /// </summary>
         private bool GetBattTemp(out double Btemp)
         {
-            char[] delimeters = { ';', '\n' };
+            char[] delimiters = { ';', '\n' };
             string[] tokens;
             string reply;
 
@@ -872,7 +872,7 @@ namespace CT7
                 return false;
             }
 
-            tokens = reply.Split(delimeters);
+            tokens = reply.Split(delimiters);
 
             if (tokens[0] != "TBAT")
             {
@@ -888,29 +888,29 @@ namespace CT7
         /// <summary>
         /// Uses the same form with "TLED". No handler here calls it.
         /// </summary>
-        private bool GetLEDTemp(out double Btemp)
+        private bool GetLEDTemp(out double Ltemp)
         {
-            char[] delimeters = { ';', '\n' };
+            char[] delimiters = { ';', '\n' };
             string[] tokens;
             string reply;
 
-            Btemp = 99.9;
+            Ltemp = 99.9;
 
             if (!Console.CT7SendReceive(false, "TLED\n", out reply))
             {
                 return false;
             }
 
-            tokens = reply.Split(delimeters);
+            tokens = reply.Split(delimiters);
 
             if (tokens[0] != "TLED")
             {
                 return false;
             }
 
-            Btemp = Convert.ToDouble(tokens[1]);
-            m_LEDTempLbl.Text = Btemp.ToString() + "°C";
-            m_CT7Params.TLED = Btemp;
+            Ltemp = Convert.ToDouble(tokens[1]);
+            m_LEDTempLbl.Text = Ltemp.ToString() + "°C";
+            m_CT7Params.TLED = Ltemp;
             return true;
         }
 
@@ -920,7 +920,7 @@ namespace CT7
         /// </summary>
         private bool GetBattVolt(out double Bvolts)
         {
-            char[] delimeters = { ';', '\n' };
+            char[] delimiters = { ';', '\n' };
             string[] tokens;
             string reply;
 
@@ -933,7 +933,7 @@ namespace CT7
                 return false;
             }
 
-            tokens = reply.Split(delimeters);
+            tokens = reply.Split(delimiters);
 
             if (tokens[0] != "VBAT")
             {
@@ -948,7 +948,7 @@ namespace CT7
                 return false;
             }
 
-            tokens = reply.Split(delimeters);
+            tokens = reply.Split(delimiters);
 
             if (tokens[0] != "GBST")
             {

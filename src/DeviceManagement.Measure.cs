@@ -57,7 +57,7 @@ namespace CT7
                         string CT7UserDocumentsFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\CT7";
                         // Registry.GetValue returns the given default when the value is missing,
                         // and null when the key itself is missing.
-                        string CT7Folder = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7Folder", (CT7UserDocumentsFolder ?? (string)""));
+                        string CT7Folder = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7Folder", (CT7UserDocumentsFolder ?? ""));
 
                         string CT7DirPath = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ResultsFolder", CT7UserDocumentsFolder+"\\Results");
 
@@ -106,7 +106,7 @@ namespace CT7
 
                             // Existence is checked before the writer is opened, because opening
                             // creates the file.
-                            bool isnewFile = File.Exists(m_MeasureFileName);
+                            bool fileExists = File.Exists(m_MeasureFileName);
 
                             try
                             {
@@ -124,7 +124,7 @@ namespace CT7
 
                             // The header row is written only when the file did not exist before
                             // opening, so appended sessions add no second header.
-                            if (isnewFile == false)
+                            if (fileExists == false)
                             {
                                 // Columns are tab separated: reflection then dust for the seven
                                 // channel names, then battery and temperatures.
@@ -259,7 +259,7 @@ namespace CT7
                 m_MeasureTimer.Enabled = false; m_RefreshTimer.Enabled = false;
                 return false;
             }
-            string hexAddr;
+            string hexSample;
             if (m_Type == 0)
             {
                 for (i = 0; i < n; i++)
@@ -267,10 +267,10 @@ namespace CT7
                     // Each sample is four hex digits starting at character 12. Convert.ToInt16 with
                     // base 16 reads them as two's complement, so "FFFF" gives -1 and "0190" gives
                     // 400.
-                    hexAddr = response.Substring(12 + i * 4, 4);
+                    hexSample = response.Substring(12 + i * 4, 4);
                     // One bad sample aborts the block; samples already stored in this block stay
                     // in the array.
-                    try { RRawData[m_Led, m_nstart + i] = Convert.ToInt16(hexAddr, 16); }
+                    try { RRawData[m_Led, m_nstart + i] = Convert.ToInt16(hexSample, 16); }
                     catch { return false; }
                 }
             }
@@ -278,8 +278,8 @@ namespace CT7
             {
                 for (i = 0; i < n; i++)
                 {
-                    hexAddr = response.Substring(12 + i * 4, 4);
-                    try { SRawData[m_Led, m_nstart + i] = Convert.ToInt16(hexAddr, 16); }
+                    hexSample = response.Substring(12 + i * 4, 4);
+                    try { SRawData[m_Led, m_nstart + i] = Convert.ToInt16(hexSample, 16); }
                     catch { return false; }
                 }
             }
@@ -297,11 +297,11 @@ namespace CT7
 
             if (m_LEDCmbX.SelectedIndex < 0) m_LEDCmbX.SelectedIndex = 0;
             if (m_LEDCmbX.SelectedIndex > 7) m_LEDCmbX.SelectedIndex = 7;
-            if (m_StopNumbX.Value < 25) m_StopNumbX.Value = 25;
+            if (m_LengthNumbX.Value < 25) m_LengthNumbX.Value = 25;
 
 
             int m_Led = m_LEDCmbX.SelectedIndex; int m_Type = m_TypeCmbX.SelectedIndex;
-            int m_offset = (int)m_StartNumbX.Value; int m_length = (int)m_StopNumbX.Value;
+            int m_offset = (int)m_StartNumbX.Value; int m_length = (int)m_LengthNumbX.Value;
             // The range is cut to fit RAWDATA_LENGTH, e.g. start 4700 and length 200 with 4800
             // become length 100.
             if (m_offset + m_length > RAWDATA_LENGTH) m_length = RAWDATA_LENGTH - m_offset;
@@ -433,7 +433,7 @@ namespace CT7
             if (m_RawToFileChBx.Checked)
             {
                 string CT7UserDocumentsFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\CT7";
-                string CT7Folder = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7Folder", (CT7UserDocumentsFolder ?? (string)""));
+                string CT7Folder = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7Folder", (CT7UserDocumentsFolder ?? ""));
 
                 // The raw file start folder is read from "CT7ResultsFolder", as the log does.
                 string CT7DirPath = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\CT7", "CT7ResultsFolder", CT7UserDocumentsFolder + "\\Results");
@@ -481,7 +481,7 @@ namespace CT7
 
         }
 
-        private void m_StopNumbX_ValueChanged(object sender, EventArgs e)
+        private void m_LengthNumbX_ValueChanged(object sender, EventArgs e)
         {
 
         }
@@ -691,14 +691,14 @@ namespace CT7
         private void m_useI2CpreBtn_Click(object sender, EventArgs e)
         {
             int i;
-            int[] know_i2c = new int[] 
+            int[] known_i2c = new int[] 
             {0,    0x4C,  0x4B, 0x4F, 0x49, 0x48, 0x4A, 0x09, 0x20, 0x23, 0x18, 0x50,    0x2C,    0x27, 0x68, 0}; 
             //              MCP4725, pressure, humidity, Tdetector, Tbatt, Scharger, heater, Timer,
             if (m_knownI2C_CBox.SelectedIndex == -1) i = 0; else i = m_knownI2C_CBox.SelectedIndex;
             // Indices beyond the table take the manually entered address instead.
-            if (i >= 0 && i < know_i2c.Length)
+            if (i >= 0 && i < known_i2c.Length)
             {
-                int i2cval = know_i2c[i];
+                int i2cval = known_i2c[i];
                 m_I2CAddressBox.Text = i2cval.ToString();
                 m_I2CReadAddressBox.Text = i2cval.ToString();
             }
@@ -933,14 +933,14 @@ namespace CT7
 
         /// <summary>
         /// Starts continuous measurement at the period chosen in m_PeriodSelect, with a first
-        /// measurement at once; m_ContinousMeasureStopBtn_Click is its counterpart.
+        /// measurement at once; m_ContinuousMeasureStopBtn_Click is its counterpart.
         /// </summary>
-        private void m_ContinousMeasureBtn_Click(object sender, EventArgs e)
+        private void m_ContinuousMeasureBtn_Click(object sender, EventArgs e)
         {
             if (!PreMeasure()) return;
-            m_ContinousMeasureBtn.Enabled = false;
-            m_ContinousMeasureStopBtn.Enabled = true;
-            m_ContinousMeasureBtn.Text = m_PeriodSelect.Text;
+            m_ContinuousMeasureBtn.Enabled = false;
+            m_ContinuousMeasureStopBtn.Enabled = true;
+            m_ContinuousMeasureBtn.Text = m_PeriodSelect.Text;
             m_ProgressBarLabel.Text = "";
             m_ProgressBarLabel.Visible = true;
             EnableUpdate(false);
@@ -960,7 +960,7 @@ namespace CT7
             m_MeasureTimer.Enabled = false;
             if (!Measure(0, true))
             {
-                m_ContinousMeasureStopBtn_Click(null, null);
+                m_ContinuousMeasureStopBtn_Click(null, null);
                 return;
             }
             DataGridViewRow row = MeasureDGV.Rows[MeasureDGV.Rows.Count - 2];

@@ -163,7 +163,7 @@ namespace CT7
         int nn;
         int rownumber;
         int[,] X = new int[4, 15];
-        int ChanelMeasured;
+        int ChannelMeasured;
         double y;
         double[,] Y = new double[4, 15];
         int[,] Yi = new int[4, 15];
@@ -185,8 +185,8 @@ namespace CT7
         double[] Y0 = new double[7];
         double[] Y0OLD = new double[7];
 
-        int ChanelMeasuredNum;
-        bool NotCrosTarget;
+        int ChannelMeasuredNum;
+        bool NoChannelLeft;
         int TargetLimit;
         int TargetLimitRef;
         int PGAInt = 500;     // Max delta for ADC of sample
@@ -257,14 +257,14 @@ namespace CT7
 
         // Only channels enabled in the current measurement configuration take part: Rx for
         // reflectance, Sx for difference.
-        ChanelMeasuredNum = 0;
+        ChannelMeasuredNum = 0;
         if (IR)
         {
             for (i = 0; i < 7; i++)
             {
                 ChannelOn[i] = cMeasureCfg.Rx[i];
                 ChannelOn2[i] = ChannelOn[i];
-                if (ChannelOn[i]) ChanelMeasuredNum++;
+                if (ChannelOn[i]) ChannelMeasuredNum++;
             }
         }
         else
@@ -273,13 +273,13 @@ namespace CT7
             {
                 ChannelOn[i] = cMeasureCfg.Sx[i];
                 ChannelOn2[i] = ChannelOn[i];
-                if (ChannelOn[i]) ChanelMeasuredNum++;
+                if (ChannelOn[i]) ChannelMeasuredNum++;
             }
         }
 
         // With no enabled channel there is nothing to tune, so the run stops before touching the
         // device.
-        if (ChanelMeasuredNum == 0) return;
+        if (ChannelMeasuredNum == 0) return;
 
         // Reload parameters from the device so the starting gains read below match what the
         // instrument holds.
@@ -341,12 +341,12 @@ namespace CT7
             if (ChannelOn2[i]) X[2, i] = Convert.ToInt32(ChannelParametersDGV.Rows[i].Cells[col_OPTI_X2].Value);
         }
         j = 0;
-        NotCrosTarget = false;
+        NoChannelLeft = false;
         // Runs at most 14 passes. It ends early when a pass finds no channel left in
-        // ChannelOn2, because NotCrosTarget then stays true.
-        while (((j += 1) < 15) && (!NotCrosTarget))
+        // ChannelOn2, because NoChannelLeft then stays true.
+        while (((j += 1) < 15) && (!NoChannelLeft))
         {
-            NotCrosTarget = true;
+            NoChannelLeft = true;
             for (i = 0; i < 7; i++)
             {
                 // The gains for this pass are pushed into the grid first, because
@@ -400,7 +400,7 @@ namespace CT7
                         XsetOld2[2, i] = true;
                     }
                     // At least one channel was measured, so another pass is allowed.
-                    NotCrosTarget = false;
+                    NoChannelLeft = false;
                 }
             // These values replace the ones given at declaration, so 1.0 and 0.3 are the gains
             // actually used by the correction below.
@@ -453,7 +453,7 @@ namespace CT7
                         else
                             if (Y[2, i] > 0.9 * TargetLimit)
                             {
-                                X[2, i] += (int)(dibits / 6);
+                                X[2, i] += dibits / 6;
                             }
                             else
                                 if (Y[2, i] > 0.7 * TargetLimit)
@@ -596,7 +596,7 @@ namespace CT7
     /// which is 10 steps, running an analysis at each step. The saved values are written back at
     /// the end, and a failed restore is reported.
     /// </summary>
-    private void m_LEDoffestTestBtn_Click(object sender, EventArgs e)
+    private void m_LEDoffsetTestBtn_Click(object sender, EventArgs e)
     {
         int i;
         int[] storeDC = new int[7];
@@ -780,15 +780,15 @@ namespace CT7
     /// Stops both timers, re-enables the start button and restores its text. This is the
     /// counterpart of starting continuous measurement.
     /// </summary>
-    private void m_ContinousMeasureStopBtn_Click(object sender, EventArgs e)
+    private void m_ContinuousMeasureStopBtn_Click(object sender, EventArgs e)
     {
-        m_ContinousMeasureBtn.Enabled = true;
-        m_ContinousMeasureStopBtn.Enabled = false;
+        m_ContinuousMeasureBtn.Enabled = true;
+        m_ContinuousMeasureStopBtn.Enabled = false;
         m_MeasureTimer.Enabled = false;
         m_RefreshTimer.Enabled = false;
         m_ProgressBarLabel.Visible = false;
         m_ProgressBarLabel.Refresh();
-        m_ContinousMeasureBtn.Text = Console.ResMan().GetString("Start");
+        m_ContinuousMeasureBtn.Text = Console.ResMan().GetString("Start");
         EnableUpdate(true);
     }
 
@@ -813,11 +813,11 @@ namespace CT7
             if (dResult == System.Windows.Forms.DialogResult.No) return;
             if (dResult != DialogResult.Yes) return;
         }
-        button2_Click(null, null);
+        m_MIR_btn_Click(null, null);
     }
 
     /// <summary>
-    /// Same check as above on column col_DTcoef before button7_Click writes it.
+    /// Same check as above on column col_DTcoef before m_DTC_btn_Click writes it.
     /// </summary>
     private void m_DTValBtn2_Click(object sender, EventArgs e)
     {
@@ -836,10 +836,10 @@ namespace CT7
             if (dResult == System.Windows.Forms.DialogResult.No) return;
             if (dResult != DialogResult.Yes) return;
         }
-        button7_Click(null, null);
+        m_DTC_btn_Click(null, null);
     }
 
-    private void m_ContinousGB_Enter(object sender, EventArgs e)
+    private void m_ContinuousGB_Enter(object sender, EventArgs e)
     {
 
     }

@@ -195,7 +195,7 @@ namespace CT7
 
         #region logging
 
-        private void m_CT7Management_VisibleChanged(object sender, EventArgs e)
+        private void DeviceManagement_VisibleChanged(object sender, EventArgs e)
         {
             // Any open log file is closed before the box is cleared, so toggling visibility always
             // ends logging.
@@ -211,20 +211,20 @@ namespace CT7
 
         #region Area of interrest
 
-        private void m_StopNumbX_ValueChanged_1(object sender, EventArgs e)
+        private void m_LengthNumbX_ValueChanged_1(object sender, EventArgs e)
         {
             // Start plus width must fit in RAWDATA_LENGTH and the width must be at least 25. If
             // RAWDATA_LENGTH were 1000, start 990 with width 50 first gives width 10, which is
             // raised to 25 and moves start back to 975.
-            if (m_StartNumbX.Value + m_StopNumbX.Value > RAWDATA_LENGTH)
+            if (m_StartNumbX.Value + m_LengthNumbX.Value > RAWDATA_LENGTH)
             {
                 // Setting Value here raises the other ValueChanged handler again, which then sees
                 // an already valid pair and does nothing.
-                m_StopNumbX.Value = RAWDATA_LENGTH - m_StartNumbX.Value;
-                if (m_StopNumbX.Value < 25)
+                m_LengthNumbX.Value = RAWDATA_LENGTH - m_StartNumbX.Value;
+                if (m_LengthNumbX.Value < 25)
                 {
-                    m_StopNumbX.Value = 25;
-                    m_StartNumbX.Value = RAWDATA_LENGTH - m_StopNumbX.Value;
+                    m_LengthNumbX.Value = 25;
+                    m_StartNumbX.Value = RAWDATA_LENGTH - m_LengthNumbX.Value;
                 }
             }
         }
@@ -233,13 +233,13 @@ namespace CT7
         {
             // This is the same clamp as for the width, so editing either box keeps the pair within
             // the raw data length.
-            if (m_StartNumbX.Value + m_StopNumbX.Value > RAWDATA_LENGTH)
+            if (m_StartNumbX.Value + m_LengthNumbX.Value > RAWDATA_LENGTH)
             {
-                m_StopNumbX.Value = RAWDATA_LENGTH - m_StartNumbX.Value;
-                if (m_StopNumbX.Value < 25)
+                m_LengthNumbX.Value = RAWDATA_LENGTH - m_StartNumbX.Value;
+                if (m_LengthNumbX.Value < 25)
                 {
-                    m_StopNumbX.Value = 25;
-                    m_StartNumbX.Value = RAWDATA_LENGTH - m_StopNumbX.Value;
+                    m_LengthNumbX.Value = 25;
+                    m_StartNumbX.Value = RAWDATA_LENGTH - m_LengthNumbX.Value;
                 }
             }
         }
@@ -272,10 +272,9 @@ namespace CT7
             // The write reply is not checked. The state shown comes only from the read-back that
             // follows.
             Console.CT7SendReceive(false, sGPIO, out ret);
-            int timeOut = 400;
             // This waits on the UI thread, so the form does not respond for 400 ms before the
             // read-back.
-            System.Threading.Thread.Sleep(timeOut);
+            System.Threading.Thread.Sleep(400);
             m_GPIOREADBtn_Click(null, null);
         }
 
@@ -457,7 +456,7 @@ namespace CT7
 
         }
 
-        private void button5_Click(object sender, EventArgs e)
+        private void m_RMC_btn_Click(object sender, EventArgs e)
         {
             // Column 9 is the reflection repeat count, the same column that m_Set_RD_repeat_btn
             // fills with 1.
@@ -468,7 +467,7 @@ namespace CT7
             }
         }
 
-        private void button9_Click(object sender, EventArgs e)
+        private void m_DMC_btn_Click(object sender, EventArgs e)
         {
             if (!SetColumnOfParams("WDMC", col_DMC))
             {

@@ -31,8 +31,7 @@ namespace CT7
             m_CT7Params.CT7Serial = parts[0];
             // The same timestamp fills the clock controls and the file_date line, so both show the
             // moment the save began, not when the dialog closed.
-            System.DateTime nowTime = new System.DateTime();
-            nowTime = System.DateTime.Now;
+            System.DateTime nowTime = System.DateTime.Now;
             m_TimeYearNum.Value = nowTime.Year;
             m_TimeMonthNum.Value = nowTime.Month;
             m_TimeDayNum.Value = nowTime.Day;
@@ -65,7 +64,7 @@ namespace CT7
             // not rely on either; they fill m_CT7Params fields that the file sections below read,
             // so they have to run before the dialog.
             m_UpdateParamBtn_Click(null, null);
-            m_PLL_readBtm_Click(null, null);
+            m_PLL_readBtn_Click(null, null);
             mGetCT7TimeBtn_Click(null, null);
             m_CT7VerBtn_Click(null, null);
             m_GetTempBtn_Click(null, null);
@@ -73,10 +72,9 @@ namespace CT7
             m_GetBattTempBtn_Click(null, null);
             m_GetLEDTempBtn_Click(null, null);
             m_testVAUX_Btn_Click(null, null);
-            int waitf = 400; 
             // Waits 400 ms after the burst of device requests before GetParams_Click reads the
             // remaining coefficients; shortening it changes the timing between those exchanges.
-            System.Threading.Thread.Sleep(waitf);
+            System.Threading.Thread.Sleep(400);
             GetParams_Click(null, null);
             // Default folder when the registry value is absent: Documents\CT7, with Config below
             // it for the initial dialog directory.

@@ -83,12 +83,12 @@ namespace CT7
             if (!Connected)
             {
                 // The Stop button is enabled only while continuous measurement runs.
-                if (m_ContinousMeasureStopBtn.Enabled) m_ContinousMeasureStopBtn_Click(null, null);
+                if (m_ContinuousMeasureStopBtn.Enabled) m_ContinuousMeasureStopBtn_Click(null, null);
                 // Its handler closes LogWriter.
                 m_LogToFileChkBox.Checked = false;
             }
             foreach (Control c in m_DeviceControls) c.Enabled = Connected;
-            m_ContinousMeasureBtn.Enabled = Connected && !m_ContinousMeasureStopBtn.Enabled;
+            m_ContinuousMeasureBtn.Enabled = Connected && !m_ContinuousMeasureStopBtn.Enabled;
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace CT7
         /// Shortcuts sent through Console.CallSubpanelFunction by DataPanel (1..9) and About
         /// (99 apply options, 610/611 external mode on/off, set in Console before the call).
         /// </summary>
-        public void m_ButonClick(int select)
+        public void m_ButtonClick(int select)
         {
             switch (select)
             {
@@ -548,15 +548,15 @@ namespace CT7
         private void SetParams_Click(object sender, EventArgs e)
         {
             int j;
-            bool fnull = true;
+            bool allFilled = true;
             for (int i = 0; i < 7; i++)
             {
                 for (j = 1; j < PARAM_lastColumn; j++)
                 {
                     string S1 = ChannelParametersDGV.Rows[i].Cells[j].FormattedValue.ToString();
-                    // fnull becomes false once any cell is empty. Empty cells are still sent as
+                    // allFilled becomes false once any cell is empty. Empty cells are still sent as
                     // empty fields if the user confirms.
-                    if (String.IsNullOrEmpty(S1)) fnull = false;
+                    if (String.IsNullOrEmpty(S1)) allFilled = false;
                     else
                     {
                         if (S1.Contains(","))
@@ -567,7 +567,7 @@ namespace CT7
                     }
                 }
             }
-            if (!fnull)
+            if (!allFilled)
             {
                 DialogResult sel = MessageBox.Show("You are going to write some not initialized values to CT7.\nDo you want to continue?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 if (sel == DialogResult.No) return;

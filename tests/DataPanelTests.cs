@@ -73,7 +73,7 @@ namespace CT7.Tests
             .Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).ToArray()).ToList());
     }
 
-    /// <summary>Issue 6: the data panel's jobs, on the panel the console shows, against the instrument stand-in.</summary>
+    /// <summary>The data panel's jobs, on the panel the console shows, against the instrument stand-in.</summary>
     public class DataPanelTests : ArchiveFolder
     {
         [Fact]
@@ -255,7 +255,7 @@ namespace CT7.Tests
             Show();
         }
 
-        /// <summary>The mended slip: answering Yes to "Skip next errors?" drops that measure and the next bad-dated ones.</summary>
+        /// <summary>Answering Yes to "Skip next errors?" drops that measure and the next bad-dated ones.</summary>
         [Fact]
         public void SkippingDateErrorsDropsTheBadDatedMeasuresWithoutAskingAgain()
         {

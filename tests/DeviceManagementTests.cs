@@ -12,7 +12,7 @@ using Xunit;
 namespace CT7.Tests
 {
     /// <summary>
-    /// Issue 4: the device management panel as the console creates it, against the instrument
+    /// The device management panel as the console creates it, against the instrument
     /// stand-in. Measuring, analysis, optimisers and calibration are tested elsewhere.
     /// </summary>
     public class DeviceManagementTests
@@ -20,8 +20,8 @@ namespace CT7.Tests
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         static readonly int[] IntCols = { 5, 6, 7, 8, 9, 14, 15, 16, 17, 19, 20 };
         // The write button under each grid column 1..20.
-        static readonly string[] WriteBtns = { "button18", "button1", "button2", "button3", "m_GRR_btn", "m_IRR_btn", "m_GRS_btn", "m_IRS_btn",
-            "button5", "button6", "button4", "button7", "button8", "m_GDR_btn", "m_IDR_btn", "m_GDS_btn", "m_IDS_btn", "m_WDNO", "button9", "button10" };
+        static readonly string[] WriteBtns = { "m_CAL_btn", "m_TCC_btn", "m_MIR_btn", "m_RMOD_btn", "m_GRR_btn", "m_IRR_btn", "m_GRS_btn", "m_IRS_btn",
+            "m_RMC_btn", "m_DCA_btn", "m_TDC_btn", "m_DTC_btn", "m_DMOD_btn", "m_GDR_btn", "m_IDR_btn", "m_GDS_btn", "m_IDS_btn", "m_WDNO", "m_DMC_btn", "m_LDC_btn" };
         static readonly string[] Phase = { "m_RefPhaseFinebox1", "m_RefPhaseCoarseBox1", "m_SigPhaseCoarseBox1", "m_RefPhaseFinebox",
             "m_RefPhaseCoarseBox", "m_SigPhaseCoarseBox", "m_FilterSelectBox" };
         static readonly string[] Clock = { "m_TimeYearNum", "m_TimeMonthNum", "m_TimeDayNum", "m_TimeHourNum", "m_TimeMinNum", "m_TimeSecNum" };
@@ -126,7 +126,7 @@ namespace CT7.Tests
                 SetPhase(phase);
                 Click("m_PLL_writeBtn");
                 Click("m_ZeroFilterBtn");
-                Click("m_PLL_readBtm");
+                Click("m_PLL_readBtn");
                 Assert.Equal(phase, PhaseIndexes());
                 Assert.Empty(App.Messages);
             }
@@ -180,9 +180,9 @@ namespace CT7.Tests
         {
             Show();
             foreach (var p in new (string, int[], double)[] { ("m_SetCalTo1Btn", new[] { 1 }, 1), ("m_SetTCalTo0Btn", new[] { 2 }, 0),
-                ("m_SetMirror100Btn", new[] { 3 }, 100), ("m_DefaulLED", new[] { 4 }, 0.6), ("m_Set_R_PGA_btn", new[] { 5, 7 }, 12),
+                ("m_SetMirror100Btn", new[] { 3 }, 100), ("m_DefaultLED", new[] { 4 }, 0.6), ("m_Set_R_PGA_btn", new[] { 5, 7 }, 12),
                 ("m_Set_R_PGA_Rin_btn", new[] { 6, 8 }, 1), ("m_Set_RD_repeat_btn", new[] { 9, 19 }, 1), ("m_SetDCalTo1Btn", new[] { 10 }, 1),
-                ("m_SetDTCoefTo0Btn", new[] { 11 }, 0), ("m_SetDust100Btn", new[] { 12 }, 10), ("m_SetScatterongBtn", new[] { 12 }, 5),
+                ("m_SetDTCoefTo0Btn", new[] { 11 }, 0), ("m_SetDust100Btn", new[] { 12 }, 10), ("m_SetScatteringBtn", new[] { 12 }, 5),
                 ("m_Set_D_PGA_btn", new[] { 14, 16 }, 12), ("m_Set_D_PGA_Rin_btn", new[] { 15, 17 }, 1), ("m_SetDNOTo0Btn", new[] { 18 }, 0),
                 ("m_SetLED128Btn", new[] { 20 }, 128) })
             {
@@ -206,7 +206,7 @@ namespace CT7.Tests
             Click("m_DefektParamsBtn");
             Assert.Equal(new double[] { 5, 130 }, new[] { Cell(3, 10), Cell(3, 20) });
             Assert.All(PhaseIndexes(), x => Assert.Equal(-1, x));
-            Click("m_SetDafaultsBtn");
+            Click("m_SetDefaultsBtn");
             double[] defaults = { 0, 1, 0, 82.6, 0.6, 12, 1, 12, 1, 1, 1, 0, 10, 0.6, 12, 1, 12, 1, 0, 1, 128 };
             for (int c = 1; c < 21; c++) Assert.Equal(defaults[c], Cell(0, c));
             Assert.Equal(new[] { 0, 0, 0, 4, 0, 10, 1 }, PhaseIndexes());
@@ -585,7 +585,7 @@ namespace CT7.Tests
             try
             {
                 App.Do(() => Grid.Rows[0].Cells[1].Value = "abc");
-                foreach (string b in new[] { "button18", "SetParams" })
+                foreach (string b in new[] { "m_CAL_btn", "SetParams" })
                 {
                     App.ClearMessages();
                     Click(b);

@@ -12,7 +12,7 @@ using Xunit;
 namespace CT7.Tests
 {
     /// <summary>
-    /// Issue 7: the raw-data graph (GraphPop drawing through SimpleGraph) opened by the device
+    /// The raw-data graph (GraphPop drawing through SimpleGraph) opened by the device
     /// panel's "Read raw data" with "Show graph" ticked, against the stand-in's raw buffers.
     /// </summary>
     public class RawGraphTests
@@ -44,7 +44,7 @@ namespace CT7.Tests
             {
                 C<ComboBox>(Dm, "m_LEDCmbX").SelectedIndex = Led;
                 C<ComboBox>(Dm, "m_TypeCmbX").SelectedIndex = 0;
-                C<NumericUpDown>(Dm, "m_StopNumbX").Value = length;
+                C<NumericUpDown>(Dm, "m_LengthNumbX").Value = length;
                 C<NumericUpDown>(Dm, "m_StartNumbX").Value = start;
             });
             foreach (var box in new[] { ("m_RawToGraphChBx", true), ("m_RawToFileChBx", false), ("m_ForceMeasChBx", false) })
@@ -188,7 +188,7 @@ namespace CT7.Tests
     }
 
     /// <summary>
-    /// Issue 9: the firmware uploads of the device panel take CT7.BIN and CT7_DSP.BIN picked by a
+    /// The firmware uploads of the device panel take CT7.BIN and CT7_DSP.BIN picked by a
     /// '/' path, run to their end against the stand-in, and refuse other names.
     /// </summary>
     public class FirmwareUpdateTests : IDisposable

@@ -9,7 +9,7 @@ using Xunit;
 namespace CT7.Tests
 {
     /// <summary>
-    /// Issue 11: the measure configuration panel: its 64 slots, the .MeasCfg file, the exchange
+    /// The measure configuration panel: its 64 slots, the .MeasCfg file, the exchange
     /// with the instrument, the selected configuration and the channel names.
     /// </summary>
     public class MeasureConfigurationTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace CT7.Tests
 {
     /// <summary>
-    /// Issue 5: the measuring core of the device management panel (linearity test, analysis,
+    /// The measuring core of the device management panel (linearity test, analysis,
     /// optimisers, LED-offset test, guess DNO, calibration, continuous measurement and its log),
     /// through the panels the console created, against the instrument stand-in.
     /// </summary>
@@ -144,7 +144,7 @@ namespace CT7.Tests
             try
             {
                 Put(mine);
-                Click("m_LEDoffestTestBtn");
+                Click("m_LEDoffsetTestBtn");
                 Assert.Equal(mine, Ask("RLDC"));
             }
             finally { Put(ldc); }
@@ -319,17 +319,17 @@ namespace CT7.Tests
         {
             App.Do(() => C<ComboBox>("m_PeriodSelect").SelectedIndex = 0);
             int n = Count();
-            Click("m_ContinousMeasureBtn");
+            Click("m_ContinuousMeasureBtn");
             try
             {
-                Assert.Equal("10 s", Text("m_ContinousMeasureBtn"));
-                Assert.False(Enabled("m_ContinousMeasureBtn"));
+                Assert.Equal("10 s", Text("m_ContinuousMeasureBtn"));
+                Assert.False(Enabled("m_ContinuousMeasureBtn"));
                 Assert.True(App.Wait(() => C<DataGridView>("MeasureDGV").Rows.Count - 1 >= n + rows, 15000));
             }
-            finally { Click("m_ContinousMeasureStopBtn"); }
-            Assert.Equal("Start", Text("m_ContinousMeasureBtn"));
-            Assert.True(Enabled("m_ContinousMeasureBtn"));
-            Assert.False(Enabled("m_ContinousMeasureStopBtn"));
+            finally { Click("m_ContinuousMeasureStopBtn"); }
+            Assert.Equal("Start", Text("m_ContinuousMeasureBtn"));
+            Assert.True(Enabled("m_ContinuousMeasureBtn"));
+            Assert.False(Enabled("m_ContinuousMeasureStopBtn"));
         }
 
         /// <summary>The log line of a MeasureDGV row: its first fields cells, tab separated.</summary>
@@ -419,15 +419,15 @@ namespace CT7.Tests
             {
                 // As before any row was entered.
                 index.SetValue(Cfg, -1);
-                foreach (string b in new[] { "m_MeasureBtn", "m_LintestBtn", "m_AnalysisBtn", "m_ContinousMeasureBtn", "m_LogToFileChkBox" })
+                foreach (string b in new[] { "m_MeasureBtn", "m_LintestBtn", "m_AnalysisBtn", "m_ContinuousMeasureBtn", "m_LogToFileChkBox" })
                 {
                     App.ClearMessages();
                     Click(b);
                     Assert.Equal(new[] { "Information|" + Res("SelectMeasureFirst") }, App.Messages);
                 }
                 Assert.False(Checked("m_LogToFileChkBox"));
-                Assert.True(Enabled("m_ContinousMeasureBtn"));
-                Assert.False(Enabled("m_ContinousMeasureStopBtn"));
+                Assert.True(Enabled("m_ContinuousMeasureBtn"));
+                Assert.False(Enabled("m_ContinuousMeasureStopBtn"));
                 Assert.Equal(n, Count());
             }
             finally { index.SetValue(Cfg, 0); }

@@ -11,7 +11,7 @@ using Xunit;
 namespace CT7.Tests
 {
     /// <summary>
-    /// Issue 3: every screen opens from its resources with a usable layout, and the string table
+    /// Every screen opens from its resources with a usable layout, and the string table
     /// gives a text for every key the code reads.
     /// </summary>
     public class ScreenTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace CT7.Tests
 {
     /// <summary>
-    /// Issue 11: the main window's own jobs (version, navigation, port selection, connect without
+    /// The main window's own jobs (version, navigation, port selection, connect without
     /// a port, help) and the settings panel (folders, modes, support web and help).
     /// </summary>
     public class SettingsTests
