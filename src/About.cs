@@ -464,7 +464,7 @@ namespace CT7
 			this.m_OptionExternalcheckBox.Name = "m_OptionExternalcheckBox";
 			this.toolTip1.SetToolTip(this.m_OptionExternalcheckBox, resources.GetString("m_OptionExternalcheckBox.ToolTip"));
 			this.m_OptionExternalcheckBox.UseVisualStyleBackColor = true;
-			this.m_OptionExternalcheckBox.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+			this.m_OptionExternalcheckBox.CheckedChanged += new System.EventHandler(this.m_OptionExternalcheckBox_CheckedChanged);
 			// 
 			// About
 			// 
@@ -681,7 +681,7 @@ namespace CT7
 				m_OptionOPOTestcheckBox.Checked = false;
 				//
 				m_OptionExternalcheckBox.Visible = false;
-				// Unchecking External runs checkBox1_CheckedChanged, which writes "OFF" and calls
+				// Unchecking External runs m_OptionExternalcheckBox_CheckedChanged, which writes "OFF" and calls
 				// subpanel function 611. The repeated assignment has no further effect because the
 				// value no longer changes.
 				m_OptionExternalcheckBox.Checked = false;
@@ -726,7 +726,7 @@ namespace CT7
 		/// call, which may read that flag. 610 is sent on entering external mode and 611 on leaving
 		/// it.
 		/// </summary>
-		private void checkBox1_CheckedChanged(object sender, System.EventArgs e)
+		private void m_OptionExternalcheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
 			//
 			// put GPIB bus into EXT mode and read data
@@ -771,7 +771,6 @@ namespace CT7
 			Console.m_SELVERIXMode = m_OptionOPOcheckBox.Checked;
 			Console.m_SELVERIXTestMode = m_OptionOPOTestcheckBox.Checked;
 			//
-			bool reconfigResult = Console.CT7Connected;
 			// Function 99 runs before 2000, and 2000 loads the chapter file for the selected
 			// language.
 			Console.CallSubpanelFunction(99);
@@ -890,9 +889,9 @@ namespace CT7
 			}
 			catch(Exception ee)
 			{
-				string  m_CT7_TestNameError = "Directory creation failed:" +  (string)ee.ToString();
+				string  errorMessage = "Directory creation failed:" +  ee.ToString();
 				MessageBoxIcon iconOne = MessageBoxIcon.Hand;	// "Hand" for error, "Exclamation" for warning
-				DialogResult result = MessageBox.Show(m_CT7_TestNameError, m_CT7_Folder, MessageBoxButtons.OK, iconOne);
+				DialogResult result = MessageBox.Show(errorMessage, m_CT7_Folder, MessageBoxButtons.OK, iconOne);
 				return;
 			}
 			finally

@@ -67,8 +67,7 @@ namespace CT7
         {           
             string Ret;
             char[] splitter = { ';', '\n' };
-            int tps = 0;
-            int dist = 0;
+            int step = 0;
 
             // The flags are cleared before the confirmation box, so cancelling still leaves
             // neither calibration recorded.
@@ -76,7 +75,7 @@ namespace CT7
             Console.m_CalibrationDDone = false;
 
             m_CalibDGV.Rows.Clear();
-            m_CalibrationProgressBar.Value = tps;
+            m_CalibrationProgressBar.Value = 0;
             m_MeasureProgressBar.Value = 0;
 
             // Avertissement de lancement
@@ -141,7 +140,7 @@ namespace CT7
 
                     int i = m_CalibDGV.Rows.Add();
                     // The step number shown is one-based and counts only result messages.
-                    m_CalibDGV.Rows[i].Cells[0].Value = (dist + 1).ToString();
+                    m_CalibDGV.Rows[i].Cells[0].Value = (step + 1).ToString();
                     m_CalibDGV.Rows[i].Cells[1].Value = s[2];
                     m_CalibDGV.Rows[i].Cells[2].Value = s[3];
                     m_CalibDGV.Rows[i].Cells[3].Value = s[4];
@@ -160,7 +159,7 @@ namespace CT7
                     m_MeasureProgressBar.Refresh();
 
                     m_CalibDGV.Refresh();
-                    dist++;
+                    step++;
 
                     if (!Console.CT7SendReceive(false, "\n", out Ret, 5))
                     {
@@ -196,14 +195,13 @@ namespace CT7
         {
             string Ret;
             char[] splitter = { ';', '\n' };
-            int tps = 0;
-            int dist = 0;
+            int step = 0;
 
             Console.m_CalibrationRDone = false;
             Console.m_CalibrationDDone = false;
 
             m_CalibDGV.Rows.Clear();
-            m_CalibrationProgressBar.Value = tps;
+            m_CalibrationProgressBar.Value = 0;
             m_MeasureProgressBar.Value = 0;
 
             // Avertissement de lancement
@@ -258,7 +256,7 @@ namespace CT7
                     }
 
                     int i = m_CalibDGV.Rows.Add();
-                    m_CalibDGV.Rows[i].Cells[0].Value = (dist + 1).ToString();
+                    m_CalibDGV.Rows[i].Cells[0].Value = (step + 1).ToString();
                     m_CalibDGV.Rows[i].Cells[1].Value = s[2];
                     m_CalibDGV.Rows[i].Cells[2].Value = s[3];
                     m_CalibDGV.Rows[i].Cells[3].Value = s[4];
@@ -275,7 +273,7 @@ namespace CT7
                     m_MeasureProgressBar.Refresh();
 
                     m_CalibDGV.Refresh();
-                    dist++;
+                    step++;
 
                     if (!Console.CT7SendReceive(false, "\n", out Ret, 5))
                     {

@@ -433,9 +433,9 @@ namespace CT7
                 // becomes "12345;x\n" here and then "12345" after the split.
                 String SerialNo = Reply.Substring(0 + 4);
 
-                String[] resss = SerialNo.Split(charSeparators);
-                m_ShowSerialBox.Text = resss[0];
-                DeviceManagement.m_CT7Params.CT7Serial = resss[0];
+                String[] serialFields = SerialNo.Split(charSeparators);
+                m_ShowSerialBox.Text = serialFields[0];
+                DeviceManagement.m_CT7Params.CT7Serial = serialFields[0];
 
                 m_ShowSerialBox.Refresh();
             }

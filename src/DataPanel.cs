@@ -60,7 +60,7 @@ namespace CT7
            
             // Called once here with null arguments so the grid column headers get the channel
             // names before the panel is first shown.
-            DataAccess_VisibleChanged(null, null);
+            DataPanel_VisibleChanged(null, null);
 
             // List creation for measures
             m_MeasureList = new List<St_Measure>();
@@ -251,10 +251,9 @@ namespace CT7
             {
                 foreach (Object Label2 in m_lstFullAvailableLabels.Items)
                 {
-                    Object obj = Label2;
-                    if (Object.Equals(obj, Label1))
+                    if (Object.Equals(Label2, Label1))
                     {
-                        Selected.Add(obj);
+                        Selected.Add(Label2);
                     }
                 }
             }
@@ -683,7 +682,7 @@ namespace CT7
                 ifp = CultureInfo.CreateSpecificCulture("en-US");
                 Measure.Label = Fields[3];
                 // ID must fit a byte (0..255), or Convert.ToByte throws.
-                Measure.ID = Convert.ToByte(@Fields[2]);
+                Measure.ID = Convert.ToByte(Fields[2]);
                 Measure.Temperature = Convert.ToSingle(Fields[4], ifp);
                 Measure.Rx0 = Convert.ToSingle(Fields[5], ifp);
                 Measure.Rx1 = Convert.ToSingle(Fields[6], ifp);
@@ -712,10 +711,10 @@ namespace CT7
         }
 
         //-------------------------------
-        // DataAccess_VisibleChanged()
+        // DataPanel_VisibleChanged()
         //-------------------------------
         
-        private void DataAccess_VisibleChanged(object sender, EventArgs e)
+        private void DataPanel_VisibleChanged(object sender, EventArgs e)
         {
             if (Visible)
             {
@@ -864,8 +863,7 @@ namespace CT7
             // Boucle sur tous les fichers de notre archive
             for (long MeasureInd = StartIndex; MeasureInd <= StopIndex; MeasureInd++)
             {
-                St_Measure Measure = new St_Measure();
-                Measure = m_MeasureFile[MeasureInd];
+                St_Measure Measure = m_MeasureFile[MeasureInd];
                 for (int i = 0; i < m_lstSelectedLabels.Items.Count; i++)
                 {
                     if (m_lstSelectedLabels.Items[i].ToString() == Measure.Label)
@@ -952,11 +950,10 @@ namespace CT7
             {
                 foreach (Object Label2 in m_lstAvailableLabels.Items)
                 {
-                    Object obj = Label2;
-                    if (Object.Equals(obj, Label1))
+                    if (Object.Equals(Label2, Label1))
                     {
-                        m_lstSelectedLabels.Items.Add(obj);
-                        Selected.Add(obj);
+                        m_lstSelectedLabels.Items.Add(Label2);
+                        Selected.Add(Label2);
                     }
                 }
             }
@@ -998,9 +995,8 @@ namespace CT7
             List<Object> Selected = new List<Object>();
             foreach (Object Label1 in m_lstSelectedLabels.SelectedItems)
             {
-                Object o1 = Label1;
-                m_lstAvailableLabels.Items.Add(o1);
-                Selected.Add(o1);
+                m_lstAvailableLabels.Items.Add(Label1);
+                Selected.Add(Label1);
             }
             foreach (Object o in Selected) m_lstSelectedLabels.Items.Remove(o);
         }

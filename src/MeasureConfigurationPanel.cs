@@ -178,11 +178,11 @@ namespace CT7
 
                 System.IO.StreamReader sr = new System.IO.StreamReader(this.m_MeasureConfigurationFileName);
 
-                String dummy;
-                dummy = sr.ReadLine();
+                String header;
+                header = sr.ReadLine();
                 sr.Close();
 
-                if (dummy != "CT7 measure configuration file")
+                if (header != "CT7 measure configuration file")
                 {
                     MessageBox.Show(Console.ResMan().GetString("BadConfigMeasureFile"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -199,10 +199,10 @@ namespace CT7
             if (SelectExistingConfigurationMeasureFile())
             {
                 using System.IO.StreamReader sr = new System.IO.StreamReader(this.m_MeasureConfigurationFileName);
-                String dummy;
-                dummy = sr.ReadLine();
+                String line;
+                line = sr.ReadLine();
 
-                char[] delima = { ';' };
+                char[] separators = { ';' };
 
                 string[] Datafields;
                 string Status1 = true.ToString();
@@ -211,9 +211,9 @@ namespace CT7
                 {
                     DataGridViewRow dr = m_MeasureCfgDGV.Rows[n];
 
-                    dummy = sr.ReadLine();
+                    line = sr.ReadLine();
 
-                    Datafields = dummy.Split(delima);
+                    Datafields = line.Split(separators);
 
                     dr.Cells["Index"].Value = Datafields[0];
                     dr.Cells["NameCfg"].Value = Datafields[1];
@@ -297,11 +297,11 @@ namespace CT7
 
         public void UpLoad()
         {
-            char[] delima1 = { ';' };
+            char[] separators = { ';' };
 
             string[] Datafields;
             string Status1 = "1";
-            string StatusX;
+            string command;
             string CT7Rsp;
 
             m_MeasureConfigList.Clear();
@@ -312,18 +312,18 @@ namespace CT7
                 m_ProgressBar.Visible = true;
                 m_ProgressBar.Refresh();
 
-                StatusX = "GCMS" + n.ToString("00") + "\n";
+                command = "GCMS" + n.ToString("00") + "\n";
 
-                if (Console.CT7SendReceive(true, StatusX, out CT7Rsp))
+                if (Console.CT7SendReceive(true, command, out CT7Rsp))
                 {
-                    if (StatusX.Substring(0, 6) != CT7Rsp.Substring(0, 6))
+                    if (command.Substring(0, 6) != CT7Rsp.Substring(0, 6))
                     {
                         MessageBox.Show(Console.ResMan().GetString("ProtocolErrorMeasConfig"), Console.ResMan().GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         m_ProgressBar.Visible = false;
                         return;
                     }
 
-                    Datafields = CT7Rsp.Split(delima1);
+                    Datafields = CT7Rsp.Split(separators);
                     DataGridViewRow dr = m_MeasureCfgDGV.Rows[n];
                     dr.Cells["Index"].Value = n;
                     dr.Cells["NameCfg"].Value = Datafields[1];
