@@ -843,7 +843,7 @@ namespace CT7
             }
         }
 
-        private void m_SetDTCoefTo0Btn_Click(object sender, EventArgs e)
+        private void m_SetTDCalTo0Btn_Click(object sender, EventArgs e)
         {
             for (int i = 0; i < 7; i++)
             {
@@ -910,7 +910,7 @@ namespace CT7
 
             m_SetDust100Btn_Click(null, null);
             m_SetDCalTo1Btn_Click(null, null);
-            m_SetDTCoefTo0Btn_Click(null, null);
+            m_SetTDCalTo0Btn_Click(null, null);
             m_SetDNOTo0Btn_Click(null, null);
 
             m_SetLED128Btn_Click(null, null);

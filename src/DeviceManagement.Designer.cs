@@ -34,7 +34,7 @@ namespace CT7
             m_GDS_btn = new Button(), m_IDS_btn = new Button(), m_WDNO = new Button(), m_DMC_btn = new Button(), m_LDC_btn = new Button();
         private Button m_SetCalTo1Btn = new Button(), m_SetTCalTo0Btn = new Button(), m_SetMirror100Btn = new Button(), m_SetMirrorBtn = new Button(),
             m_DefaultLED = new Button(), m_CopyDModulationBtn = new Button(), m_Set_R_PGA_btn = new Button(), m_Set_R_PGA_Rin_btn = new Button(),
-            m_Set_RD_repeat_btn = new Button(), m_SetDCalTo1Btn = new Button(), m_SetDTCoefTo0Btn = new Button(), m_SetDust100Btn = new Button(),
+            m_Set_RD_repeat_btn = new Button(), m_SetDCalTo1Btn = new Button(), m_SetTDCalTo0Btn = new Button(), m_SetDust100Btn = new Button(),
             m_SetScatteringBtn = new Button(), m_CopyModulationBtn = new Button(), m_Set_D_PGA_btn = new Button(), m_Set_D_PGA_Rin_btn = new Button(),
             m_CopyPGA_RToD_Btn = new Button(), m_SetDNOTo0Btn = new Button(), m_GuessDNOBtn = new Button(), m_SetLED128Btn = new Button();
         private Button m_PLL_readBtn = new Button(), m_PLL_writeBtn = new Button(), m_defaultFilterBtn = new Button(), m_ZeroFilterBtn = new Button();
@@ -180,7 +180,7 @@ namespace CT7
             Preset(6, 0, m_Set_R_PGA_Rin_btn, "1", m_Set_R_PGA_Rin_btn_Click, "Set IRR and IRS to 1");
             Preset(9, 0, m_Set_RD_repeat_btn, "1", m_Set_RD_repeat_btn_Click, "Set RMC and DMC to 1");
             Preset(col_Dcal, 0, m_SetDCalTo1Btn, "1", m_SetDCalTo1Btn_Click, "Set Dcal to 1.00");
-            Preset(col_DTcal, 0, m_SetDTCoefTo0Btn, "0", m_SetDTCoefTo0Btn_Click, "Set TDcal to 0.00");
+            Preset(col_DTcal, 0, m_SetTDCalTo0Btn, "0", m_SetTDCalTo0Btn_Click, "Set TDcal to 0.00");
             Preset(col_DTcoef, 0, m_SetDust100Btn, "10", m_SetDust100Btn_Click, "Set dust targets to 10.00");
             Preset(col_DTcoef, 1, m_SetScatteringBtn, "5", m_SetScatteringBtn_Click, "Set dust targets to 5.00");
             Preset(col_Dmodul, 1, m_CopyModulationBtn, "=R", m_CopyModulationBtn_Click, "Copy R modulation into D modulation");

@@ -182,7 +182,7 @@ namespace CT7.Tests
             foreach (var p in new (string, int[], double)[] { ("m_SetCalTo1Btn", new[] { 1 }, 1), ("m_SetTCalTo0Btn", new[] { 2 }, 0),
                 ("m_SetMirror100Btn", new[] { 3 }, 100), ("m_DefaultLED", new[] { 4 }, 0.6), ("m_Set_R_PGA_btn", new[] { 5, 7 }, 12),
                 ("m_Set_R_PGA_Rin_btn", new[] { 6, 8 }, 1), ("m_Set_RD_repeat_btn", new[] { 9, 19 }, 1), ("m_SetDCalTo1Btn", new[] { 10 }, 1),
-                ("m_SetDTCoefTo0Btn", new[] { 11 }, 0), ("m_SetDust100Btn", new[] { 12 }, 10), ("m_SetScatteringBtn", new[] { 12 }, 5),
+                ("m_SetTDCalTo0Btn", new[] { 11 }, 0), ("m_SetDust100Btn", new[] { 12 }, 10), ("m_SetScatteringBtn", new[] { 12 }, 5),
                 ("m_Set_D_PGA_btn", new[] { 14, 16 }, 12), ("m_Set_D_PGA_Rin_btn", new[] { 15, 17 }, 1), ("m_SetDNOTo0Btn", new[] { 18 }, 0),
                 ("m_SetLED128Btn", new[] { 20 }, 128) })
             {
