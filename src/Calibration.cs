@@ -89,8 +89,8 @@ namespace CT7
             m_StartCalibration.Enabled = false;
             m_StartDustCalibration.Enabled = false;
 
-            // The first reply gets a 10 s timeout and each later reply 5 s; the meaning of the
-            // false argument is not visible here.
+            // The first reply gets a 10 s timeout and each later reply 5 s; false sends to the DSP
+            // side.
             if (!Console.CT7SendReceive(false, "PCAL\n", out Ret, 10))
             {
                 MessageBox.Show(Console.ResMan().GetString("TimeoutCalib"), Console.ResMan().GetString("Error"), MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
