@@ -62,6 +62,13 @@ namespace CT7.Tests
             if (!Wait(() => Get<Console>(typeof(Console), "m_Console").IsHandleCreated, 30000))
                 throw new TimeoutException("the main window did not open");
             m_Main = Get<Console>(typeof(Console), "m_Console");
+            // When the runner exits, the program is closed first: Mono's shutdown could otherwise
+            // abort the UI thread inside a paint and hang there.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                m_Main.BeginInvoke((MethodInvoker)Application.Exit);
+                ui.Join(20000);
+            };
             Wait(() => Console.CT7Connected, 30000);
         }
 
